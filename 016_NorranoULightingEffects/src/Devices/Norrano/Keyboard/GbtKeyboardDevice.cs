@@ -1,0 +1,187 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using Norrano.ULightingEffects.Win32;
+
+namespace Norrano.ULightingEffects.Devices.Norrano.Keyboard
+{
+    /// <summary>
+    /// Norrano keyboard device
+    /// </summary>
+    /// <seealso cref="Norrano.ULightingEffects.Devices.Norrano.GbtGenericPeripheralDevice" />
+    /// <seealso cref="Norrano.ULightingEffects.Devices.IUleInputOutputDevice" />
+    public class GbtKeyboardDevice : GbtGenericPeripheralDevice, IUleInputOutputDevice
+    {
+        /// <summary>
+        /// Error code returned when the operation cannot be performed
+        /// </summary>
+        private const uint ERROR_INVALID_FUNCTION = 1;
+
+        /// <summary>
+        /// Device hardware vendor name
+        /// </summary>
+        public UleMemDeviceVendor Vendor { get; set; }
+
+        /// <summary>
+        /// Ule device type
+        /// </summary>
+        public UleDeviceTypes Type { get; set; }
+        /// <summary>
+        /// Initializes a new instance of the <see cref="GbtKeyboardDevice"/> class.
+        /// </summary>
+        public GbtKeyboardDevice()
+        {
+            // Looks up supported keyboards through the HID interface first, then through the
+            // generic driver. IsSupported and ID are set only when a K7 or K9 is found.
+            GbtPeripheralDeviceIds peripheralDeviceIds = GbtPeripheralDeviceIds.None;
+            List<GbtPeripheralDeviceIds> supportedIds = null;
+
+            this.ID = GbtPeripheralDeviceIds.None;
+            this.IsSupported = false;
+            this.Type = UleDeviceTypes.Keyboard;
+
+            supportedIds = new List<GbtPeripheralDeviceIds>();
+
+            //Find device with HID
+            if (0 != InitializeLib(false, ref supportedIds))
+            {
+                return;
+            }
+
+            peripheralDeviceIds = FindDevice(supportedIds);
+            if (GbtPeripheralDeviceIds.None != peripheralDeviceIds)
+            {
+                this.IsSupported = true;
+                this.ID = peripheralDeviceIds;
+                return;
+            }
+
+            //if not found, find with Generic driver
+            if (0 != InitializeLib(true, ref supportedIds))
+            {
+                return;
+            }
+
+            if (supportedIds.Count == 0 )
+            {
+                return;
+            }
+
+            peripheralDeviceIds = FindDevice(supportedIds);
+            if (GbtPeripheralDeviceIds.None != peripheralDeviceIds)
+            {
+                this.IsSupported = true;
+                this.ID = peripheralDeviceIds;
+                return;
+            }
+
+        }
+        /// <summary>
+        /// Enables the real-time procedure.
+        /// </summary>
+        /// <param name="bEnable">if set to <c>true</c> [b enable].</param>
+        /// <returns></returns>
+        public uint EnableRealTimeProcedure(bool bEnable)
+        {
+            // Returns ERROR_INVALID_FUNCTION (1) when no keyboard is found. Otherwise it returns
+            // the library's result code.
+            uint uRet = 0;
+            int deviceId = 0;
+            uRet = ERROR_INVALID_FUNCTION;
+
+            if (false == this.IsSupported)
+            {
+                return uRet;
+            }
+
+            if (GbtPeripheralDeviceIds.None == this.ID)
+            {
+                return uRet;
+            }
+
+            deviceId = (int)this.ID;
+            if (true == bEnable)
+            {
+                uRet = InvkGvLedApi.GvKKBRealTimeLedStart(deviceId);
+            }
+            else
+            {
+                uRet = InvkGvLedApi.GvKKBRealTimeLedStop(deviceId);
+            }
+
+            return uRet;
+        }
+        /// <summary>
+        /// Setups the color.
+        /// </summary>
+        /// <param name="newKeyboardColorArray">The new keyboard color array.</param>
+        /// <returns></returns>
+        public uint SetupColor(List<List<uint>> newKeyboardColorArray)
+        {
+
+            // Each inner list is the colour data for the row or zone at index i, and is sent in
+            // order. Per-row results are ignored, so on a supported device with a non-empty list
+            // this always returns ERROR_INVALID_FUNCTION, even after sending the colours.
+            uint uRet = 0;
+            int deviceId = 0;
+            uRet = ERROR_INVALID_FUNCTION;
+
+            if (false == this.IsSupported)
+            {
+                return uRet;
+            }
+
+            // This is checked before the ID test. A null list throws instead of returning an error
+            // code.
+            if (newKeyboardColorArray.Count == 0)
+            {
+                return uRet;
+            }
+            if (GbtPeripheralDeviceIds.None == this.ID)
+            {
+                return uRet;
+            }
+
+            deviceId = (int)this.ID;
+
+
+            for (int i = 0; i < newKeyboardColorArray.Count; i++)
+            {
+                uint[] newRGBColor = newKeyboardColorArray[i].ToArray();
+                InvkGvLedApi.GvKKBRealTimeLedMapping(deviceId, i, newRGBColor);
+            }
+
+            return uRet;
+        }
+
+        /// <summary>
+        /// Finds the specified device.
+        /// </summary>
+        /// <param name="sourceDeviceIds">The source device ids.</param>
+        /// <returns></returns>
+        private GbtPeripheralDeviceIds FindDevice(List<GbtPeripheralDeviceIds> sourceDeviceIds)
+        {
+            GbtPeripheralDeviceIds retPeripheralDeviceIds = GbtPeripheralDeviceIds.None;
+            if (sourceDeviceIds.Count == 0)
+            {
+                return retPeripheralDeviceIds;
+            }
+
+            // When both keyboards are present, the K7 takes priority over the K9.
+            if (0 <= sourceDeviceIds.IndexOf(GbtPeripheralDeviceIds.SELTEVIA_K7_Keyboard))
+            {
+                retPeripheralDeviceIds = GbtPeripheralDeviceIds.SELTEVIA_K7_Keyboard;
+            }
+            else if (0 <= sourceDeviceIds.IndexOf(GbtPeripheralDeviceIds.SELTEVIA_K9_Keyboard))
+            {
+                retPeripheralDeviceIds = GbtPeripheralDeviceIds.SELTEVIA_K9_Keyboard;
+            }
+            else
+            {
+                retPeripheralDeviceIds = GbtPeripheralDeviceIds.None;
+            }
+
+            return retPeripheralDeviceIds;
+        }
+    }
+}
