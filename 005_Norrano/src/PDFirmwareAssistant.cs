@@ -99,10 +99,16 @@ namespace Norrano
                             }
 
                             sw = Stopwatch.StartNew();
-                            EnterFlash();
+                            if (EnterFlash() == false)
+                            {
+                                throw new InvalidOperationException("EnterFlash is failed.");
+                            }
                             // The version is read after entering flash mode, and it comes from the
                             // controller selected above.
-                            ReadFirmwareVersionFromDevice(out pCurrentPDFirmwareVersion);
+                            if (ReadFirmwareVersionFromDevice(out pCurrentPDFirmwareVersion) == false)
+                            {
+                                throw new InvalidOperationException("ReadOuid is failed.");
+                            }
 
                             /// 判斷選擇的韌體是否與裝置韌體的版本相同
                             PDFirmwareBinary newBinary = new PDFirmwareBinary(newBinaryFilePath);

@@ -68,7 +68,7 @@ namespace GvUserControl
             IconComboBoxHoverProperty = DependencyProperty.Register("IconComboBoxHover", typeof(ImageSource), typeof(UComboBox));
             IconComboBoxClickProperty = DependencyProperty.Register("IconComboBoxClick", typeof(ImageSource), typeof(UComboBox));
             IconDropDownBackgroundProperty = DependencyProperty.Register("IconDropDownBackground", typeof(ImageSource), typeof(UComboBox));
-            IconScrollThicknessProperty = DependencyProperty.Register("IconScrollThickness", typeof(int), typeof(UScrollViewer));
+            IconScrollThicknessProperty = DependencyProperty.Register("IconScrollThickness", typeof(int), typeof(UComboBox));
             IconScrollBackgroundProperty = DependencyProperty.Register("IconScrollBackground", typeof(ImageSource), typeof(UComboBox));
             // Each name must be registered only once per owner type. Registering a name again for
             // the same owner throws when the type is first used, so keep names unique when adding

@@ -1,0 +1,119 @@
+/*
+ * Stand-in for YccDrvv3.dll, the vendor's port-I/O driver library (gb_inp/gb_outp and their word and
+ * dword forms). It is a plain embedded controller behind the LPC index/data ports 0x4E/0x4F: index 0x2E
+ * takes a sub-index (0x11 high address, 0x10 low address, 0x12 data) and 0x2F its value, which reaches a
+ * 64 KiB EC RAM. One USB-PD controller answers the mailbox at 0xCD00..0xCD0A when 0xCD0A selects it
+ * (0x40); the second select value (0x42) finds none. The controller keeps the image written through the
+ * mailbox and takes its version from it (bytes 0x9E..0xA5) at reboot. Other ports read back what was
+ * written to them.
+ */
+#include <stdint.h>
+#include <string.h>
+
+static uint8_t ports[65536];
+static uint8_t ec_ram[65536];
+static uint8_t lpc_index;     /* last index written to 0x4E */
+static uint8_t sub_index;     /* value last written to index 0x2E */
+static uint16_t ec_address;
+
+static uint8_t pd_version[8] = {0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08};
+static uint8_t pd_image[0x10000];
+static uint32_t pd_image_length, pd_write_offset;
+static int pd_selected, pd_in_flash;
+
+static void pd_command(uint8_t command)
+{
+    if (!pd_selected)
+        return;
+    switch (command) {
+    case 0x01: memcpy(&ec_ram[0xCD03], pd_version, 8); break;          /* read version */
+    case 0x03: memset(pd_image, 0xFF, sizeof pd_image); pd_image_length = 0; break; /* erase */
+    case 0x04: pd_write_offset = 0; break;                              /* start address */
+    case 0x05:                                                          /* write 32 bytes */
+        if (pd_write_offset + 32 > sizeof pd_image)
+            return;
+        memcpy(&pd_image[pd_write_offset], &ec_ram[0xCD22], 32);
+        pd_write_offset += 32;
+        if (pd_write_offset > pd_image_length)
+            pd_image_length = pd_write_offset;
+        break;
+    case 0x09:                                                          /* reboot */
+        if (pd_image_length >= 0xA6)
+            memcpy(pd_version, &pd_image[0x9E], 8);
+        pd_in_flash = 0;
+        break;
+    }
+    ec_ram[0xCD02] = 0xA1;
+}
+
+static void ec_write(uint16_t address, uint8_t value)
+{
+    ec_ram[address] = value;
+    if (address == 0xCD0A && (value == 0x40 || value == 0x42))
+        pd_selected = (value == 0x40);
+    else if (address == 0xCD00 && value == 0x01) {   /* a new request clears the status first */
+        ec_ram[0xCD02] = 0x00;
+        if (!pd_selected)
+            return;
+        pd_in_flash = 1;
+        ec_ram[0xCD00] = 0xA0;
+        ec_ram[0xCD02] = 0xA1;
+    } else if (address == 0xCD00 && value == 0x00)
+        pd_in_flash = 0;
+    else if (address == 0xCD02 && value == 0x00 && pd_in_flash)
+        pd_command(ec_ram[0xCD01]);
+}
+
+void gb_outp(uint32_t port, uint8_t value)
+{
+    port &= 0xFFFF;
+    ports[port] = value;
+    if (port == 0x4E)
+        lpc_index = value;
+    else if (port == 0x4F) {
+        if (lpc_index == 0x2E)
+            sub_index = value;
+        else if (lpc_index == 0x2F) {
+            if (sub_index == 0x11)
+                ec_address = (uint16_t)((value << 8) | (ec_address & 0xFF));
+            else if (sub_index == 0x10)
+                ec_address = (uint16_t)((ec_address & 0xFF00) | value);
+            else if (sub_index == 0x12)
+                ec_write(ec_address, value);
+        }
+    }
+}
+
+uint8_t gb_inp(uint32_t port)
+{
+    port &= 0xFFFF;
+    if (port == 0x4E)
+        return lpc_index;
+    if (port == 0x4F && lpc_index == 0x2F && sub_index == 0x12)
+        return ec_ram[ec_address];
+    if (port == 0x4F && lpc_index == 0x2E)
+        return sub_index;
+    return ports[port];
+}
+
+void gb_outpw(uint32_t port, uint16_t value)
+{
+    gb_outp(port, (uint8_t)value);
+    gb_outp(port + 1, (uint8_t)(value >> 8));
+}
+
+void gb_outpd(uint32_t port, uint32_t value)
+{
+    gb_outpw(port, (uint16_t)value);
+    gb_outpw(port + 2, (uint16_t)(value >> 16));
+}
+
+uint16_t gb_inpw(uint32_t port)
+{
+    return (uint16_t)(gb_inp(port) | (gb_inp(port + 1) << 8));
+}
+
+uint32_t gb_inpd(uint32_t port)
+{
+    return gb_inpw(port) | ((uint32_t)gb_inpw(port + 2) << 16);
+}
