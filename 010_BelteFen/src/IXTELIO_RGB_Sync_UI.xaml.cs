@@ -11,7 +11,7 @@ using Color_Setting_Usercontrol;
 using Pattern_But_Usercontrol;
 using Pattern_Args_Usercontrol;
 using System.Xml;
-using IXTELIO_Comm_Fun;
+using GBT_Comm_Fun;
 using System.Windows.Threading;
 using System.Threading.Tasks;
 using IXTELIO_RGB_Sync_Ani;
@@ -32,8 +32,8 @@ namespace BelteFen
         private int iResume = 0;
 
         //===== event handler =====
-        public event IXTELIO_Capability_Event_delegate device_Plug_Event;
-        public event IXTELIO_Capability_Event_delegate UI_Event;
+        public event GBT_Capability_Event_delegate device_Plug_Event;
+        public event GBT_Capability_Event_delegate UI_Event;
 
         #region -- Public Var --
         public List<Device_Capability_Desp> lstEventArgs { get; set; }        

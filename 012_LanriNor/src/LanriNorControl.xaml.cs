@@ -1,6 +1,6 @@
 namespace LanriNor
 {
-    using IXTELIO_Comm_Fun;
+    using GBT_Comm_Fun;
     using Norrano.DeviceDriver;
     using MB_Update_Lib;
     using RgbCommon;
@@ -31,9 +31,9 @@ namespace LanriNor
 
         public List<Device_Capability_Desp> lstEventArgs { get; set; }
 
-         public event IXTELIO_Capability_Event_delegate device_Plug_Event;
+         public event GBT_Capability_Event_delegate device_Plug_Event;
 
-        public event IXTELIO_Capability_Event_delegate UI_Event;
+        public event GBT_Capability_Event_delegate UI_Event;
 
         public LanriNorControl()
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Microsoft.Win32;
 using GCC_Main_COMM_Fun;
 using HTTP_LIB;
-using IXTELIO_Comm_Fun;
+using GBT_Comm_Fun;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Text;

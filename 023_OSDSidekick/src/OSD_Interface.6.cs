@@ -422,7 +422,7 @@ namespace OSDSidekick
         {
             string mFileHeader = null;
             int mHTTPReslut = 0;
-            HTTP_LIB.HTTP_DL_LIB.Get_File_Header_VIA_HTTP(URL, ref mHTTPReslut, ref mFileHeader);
+            HTTP_LIB.HTTP_DL_LIB.Get_File_Header_VIA_HTTP(URL, out mHTTPReslut, out mFileHeader);
             mFHeader = mFileHeader;
             return mHTTPReslut;
         }
