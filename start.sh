@@ -16,7 +16,21 @@ if [ -z "$exe" ]; then
 fi
 export LD_LIBRARY_PATH="$root/stubs/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 export MONO_IOMAP=all
-if grep -q "System.Windows.Forms" "$exe" && [ -z "$DISPLAY" ]; then
-    exec xvfb-run -a mono "$exe" "$@"
+# The download servers the code names are stood in for by a static file server on 127.0.0.1 over
+# stubs/server/; HTTP_LIB's Download_Lib_Class reads its address from DL_SERVER_ADDR.
+if [ -d "$root/stubs/server" ] && [ -z "$DL_SERVER_ADDR" ]; then
+    port=$(python3 -c 'import socket; s = socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])')
+    python3 -m http.server --bind 127.0.0.1 "$port" --directory "$root/stubs/server" >/dev/null 2>&1 &
+    server=$!
+    trap 'kill $server 2>/dev/null' EXIT
+    for _ in $(seq 50); do
+        python3 -c "import socket; socket.create_connection(('127.0.0.1', $port))" 2>/dev/null && break
+        sleep 0.1
+    done
+    export DL_SERVER_ADDR="http://127.0.0.1:$port/LiveUpdate4/"
 fi
-exec mono "$exe" "$@"
+if grep -q "System.Windows.Forms" "$exe" && [ -z "$DISPLAY" ]; then
+    xvfb-run -a mono "$exe" "$@"
+else
+    mono "$exe" "$@"
+fi
