@@ -4,45 +4,6 @@ using System.Runtime.InteropServices;
 namespace BelveLio
 {
     /// <summary>
-    /// Each family starts at its own base: keyboards 0x2xxx, mice 0x3xxx, others 0x4xxx. Keyboard
-    /// variants count up from the base, for example K_XK700_105 = 0x2002 and K_XK700_109 = 0x2004.
-    /// </summary>
-    public enum DEVICE_ID : int
-    {
-        K_XK700_104 = 0x2001, K_XK700_105, K_XK700_106, K_XK700_109,
-        K_K7_104 = 0x2011, K_K7_105, K_K7_106, K_K7_109,
-        K_K9_104 = 0x2021, K_K9_105,
-        K_K1_104 = 0x2031, K_K1_105,
-        M_XM300 = 0x3001,
-        M_M3 = 0x3002,
-        M_M5 = 0x3003,
-        M_M2 = 0x3004,
-        M_M4 = 0x3005,
-        X_1070IXEB = 0x4001,
-        X_1080IXEB = 0x4002,
-        X_XTC700 = 0x4003,
-        X_XC300W = 0x4004,
-        X_XC700W = 0x4005,
-        X_XH300 = 0x4006,
-        X_H5 = 0x4007,
-        X_AC300W = 0x4008,
-        X_ATC700 = 0x4009,
-        X_P7 = 0x400A,
-        X_AC300W_LITE = 0x400B,
-        X_ATC800 = 0x400C,
-        X_GAMINGBOX = 0x400D,
-        X_AIO = 0x400E,
-        X_AMP900 = 0x400F,
-        X_208TIXEB = 0x4010,
-        X_AC700G = 0x4011,
-        X_AIOV2 = 0x4012,
-        X_AIO_NO_LED = 0x4013,
-        X_P1200W = 0x4014,
-        X_AIOV2H = 0x4015,
-        X_AIOV2EX = 0x4016,
-    }
-
-    /// <summary>
     /// The numeric values are kept explicit. Inserting a member would shift any stored values that
     /// follow it.
     /// </summary>
@@ -79,18 +40,6 @@ namespace BelveLio
         GV_LED_API_OK = 0,                  //!< Everything is OK
         GV_LED_API_FAIL = 1,                //!< FAIL 一般性错误
         GV_LED_API_DEVICE_NOT_AVAILABLE = 2 //!< Device is unavailable 设备不可用
-    };
-
-    public enum LED_TYPE : int
-    {
-        UNKNOWN = -1,
-        VGA,
-        KEYBOARD,
-        MOUSE,
-        POWER,
-        CASE,
-        COOLER,
-        SINGLE
     };
 
     /// <summary>
@@ -293,6 +242,105 @@ namespace BelveLio
         /// </summary>
         public byte times;
         public byte delay;
+    }
+
+    // The structs below are the data Peripheral.cs and HidDriver.cs hand to the native peripheral
+    // and HID libraries (InvkGvPeripheral, InvkGvHidDriver), in the layout those libraries read.
+
+    public struct MOUSE_FUN
+    {
+        public MOUSE_KEY msbutton;
+    }
+
+    public struct KEYBOARD_FUN
+    {
+        public byte modifier;
+        public byte keycode;
+    }
+
+    public struct SCROLL_FUN
+    {
+        public SCROLL_DICT dict;
+    }
+
+    public struct MACROS_FUN
+    {
+        public int nIndex;
+        public MACROS_RUN run;
+        public byte times;
+    }
+
+    public struct MEDIA_FUN
+    {
+        public MEDIA_KEY key;
+    }
+
+    /// <summary>
+    /// One key's function in one profile: type says which member of val holds the data.
+    /// </summary>
+    public struct KEY_FUN
+    {
+        public int nIndex;
+        public int nProfile;
+        public FUN_TYPE type;
+        public KEY_FUN_VAL val;
+
+        public KEY_FUN(int nIndex, int nProfile)
+        {
+            this.nIndex = nIndex;
+            this.nProfile = nProfile;
+            type = FUN_TYPE.DEFAULT;
+            val = new KEY_FUN_VAL();
+        }
+    }
+
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+    public struct DEVICE_INFO
+    {
+        public uint uVID;
+        public uint uPID;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+        public string sVersion;
+    }
+
+    /// <summary>
+    /// One macro: nCount steps, step i is type[i] with value[i] (key code, button, distance or
+    /// delay in ms).
+    /// </summary>
+    public struct MACROS
+    {
+        public const int MAX_STEPS = 64;
+
+        public int nIndex;
+        public int nCount;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = MAX_STEPS)]
+        public MACROS_TYPE[] type;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = MAX_STEPS)]
+        public int[] value;
+
+        public void alloc()
+        {
+            type = new MACROS_TYPE[MAX_STEPS];
+            value = new int[MAX_STEPS];
+        }
+    }
+
+    /// <summary>
+    /// One entry of the device's macro list.
+    /// </summary>
+    public struct MACROS_ATTR
+    {
+        public int nIndex;
+        public int nCount;
+    }
+
+    /// <summary>
+    /// The search key of HidDriver.Search.
+    /// </summary>
+    public struct GVHID_INFO
+    {
+        public ushort VID;
+        public ushort PID;
     }
 
 }

@@ -95,7 +95,7 @@ namespace BelveLio
                 nSpeed = this.Speed,
                 nMinBright = 0,
                 nMaxBright = this.Bright,
-                nOn = this.On ? 0 : 1,
+                nOn = this.On ? 1 : 0,
                 dwColor = this.Color,
                 nSync = 0,
             };
