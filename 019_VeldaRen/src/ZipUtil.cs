@@ -380,7 +380,7 @@ namespace VeldaRen
             bool bRet = true;
             ICSharpCode.SharpZipLib.Zip.ZipEntry entry = null;
             FileStream fs = null;
-            ICSharpCode.SharpZipLib.Checksums.Crc32 crc = new ICSharpCode.SharpZipLib.Checksums.Crc32();
+            ICSharpCode.SharpZipLib.Checksum.Crc32 crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
             try
             {
                 // The trailing "/" marks this as a directory entry, so empty folders survive in
