@@ -81,13 +81,13 @@ namespace VeldaRen
                 StreamReader readerStdOutput = process.StandardOutput;
                 StreamReader readerErrorOutput = process.StandardError;
 
+                string sStdOutput = readerStdOutput.ReadToEnd();
+                string sErrOutput = readerErrorOutput.ReadToEnd();
+
                 while (process.HasExited == false)
                 {
                     Thread.Sleep(1000);
                 }
-
-                string sStdOutput = readerStdOutput.ReadToEnd();
-                string sErrOutput = readerErrorOutput.ReadToEnd();
 
                 if (!string.IsNullOrEmpty(sStdOutput) && string.IsNullOrEmpty(sErrOutput))
                 {

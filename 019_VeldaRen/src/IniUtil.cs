@@ -33,9 +33,9 @@ namespace VeldaRen
             // Buffer holds 1024 bytes, so a stored value longer than that comes back cut short,
             // possibly mid-way through a multi-byte UTF-8 character.
             byte[] btReturn = new byte[1024];
-            byte[] btSection = Encoding.UTF8.GetBytes(sSection);
-            byte[] btKey = Encoding.UTF8.GetBytes(sKey);
-            byte[] btDefault = Encoding.UTF8.GetBytes("");
+            byte[] btSection = Encoding.UTF8.GetBytes(sSection + "\0");
+            byte[] btKey = Encoding.UTF8.GetBytes(sKey + "\0");
+            byte[] btDefault = Encoding.UTF8.GetBytes("\0");
 
             // The byte[] parameters go through the ANSI entry point, so section, key and value
             // bytes reach the file as UTF-8 rather than in the system code page. Reads and writes
@@ -258,9 +258,9 @@ namespace VeldaRen
         public void Write(string sSection, string sKey, string sValue)
         {
             WritePrivateProfileString(
-                Encoding.UTF8.GetBytes(sSection),
-                Encoding.UTF8.GetBytes(sKey),
-                Encoding.UTF8.GetBytes(sValue),
+                Encoding.UTF8.GetBytes(sSection + "\0"),
+                Encoding.UTF8.GetBytes(sKey + "\0"),
+                Encoding.UTF8.GetBytes(sValue + "\0"),
                 _sIniPath);
         }
 

@@ -283,6 +283,7 @@ namespace VeldaRen
                             continue;
                         }
 
+                        Directory.CreateDirectory(Path.GetDirectoryName(fileName));
                         sFileStream = File.Create(fileName);
 
                         // Copies in 2048-byte chunks. Read returns 0 at the end of the current
