@@ -3,7 +3,7 @@
 set -e
 cd "$(dirname "$0")"
 missing=""
-for package in mono-devel xvfb xauth libgdiplus; do
+for package in mono-devel xvfb xauth libgdiplus p7zip-full openssl; do
     dpkg -s "$package" >/dev/null 2>&1 || missing="$missing $package"
 done
 if [ -n "$missing" ]; then
