@@ -283,6 +283,7 @@ namespace VeldaRen
                             continue;
                         }
 
+                        Directory.CreateDirectory(Path.GetDirectoryName(fileName));
                         sFileStream = File.Create(fileName);
 
                         // Copies in 2048-byte chunks. Read returns 0 at the end of the current
@@ -380,7 +381,7 @@ namespace VeldaRen
             bool bRet = true;
             ICSharpCode.SharpZipLib.Zip.ZipEntry entry = null;
             FileStream fs = null;
-            ICSharpCode.SharpZipLib.Checksums.Crc32 crc = new ICSharpCode.SharpZipLib.Checksums.Crc32();
+            ICSharpCode.SharpZipLib.Checksum.Crc32 crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
             try
             {
                 // The trailing "/" marks this as a directory entry, so empty folders survive in
