@@ -12,9 +12,13 @@ namespace KeyboardDomainLogic
     /// </summary>
     public static class FusionMacroService
     {
-        public static ObservableCollection<HotkeyMacro> _MacroDetails = new ObservableCollection<HotkeyMacro>();
-        public static ObservableCollection<HotkeyMacroDateTime> _Macros = new ObservableCollection<HotkeyMacroDateTime>();
-        public static ObservableCollection<HotkeyMacroDateTime> _Macros1 = new ObservableCollection<HotkeyMacroDateTime>();
+        // The lists are made on first use, not by the type initializer: their item types hold a WPF
+        // BitmapImage, and the key-matrix and firmware members below must work without loading it.
+        private static ObservableCollection<HotkeyMacro> macroDetails;
+        private static ObservableCollection<HotkeyMacroDateTime> macros, macros1;
+        public static ObservableCollection<HotkeyMacro> _MacroDetails { get { return macroDetails ?? (macroDetails = new ObservableCollection<HotkeyMacro>()); } set { macroDetails = value; } }
+        public static ObservableCollection<HotkeyMacroDateTime> _Macros { get { return macros ?? (macros = new ObservableCollection<HotkeyMacroDateTime>()); } set { macros = value; } }
+        public static ObservableCollection<HotkeyMacroDateTime> _Macros1 { get { return macros1 ?? (macros1 = new ObservableCollection<HotkeyMacroDateTime>()); } set { macros1 = value; } }
         public static string newKey = string.Empty;
         public static int newMacroIndex = -1;
         public static string newMacroName = string.Empty;

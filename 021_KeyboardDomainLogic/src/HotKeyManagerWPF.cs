@@ -48,6 +48,11 @@ namespace KeyboardDomainLogic
             // The window must already have a native handle, or FromVisual returns null.
             hwndSource = PresentationSource.FromVisual(window) as HwndSource;
             hwndSource.AddHook(hook);
+            // WM_INPUT arrives only for registered devices: the keyboard (page 1, usage 6) and the mouse (1, 2).
+            RAWINPUTDEVICE[] devices = {
+                new RAWINPUTDEVICE { usUsagePage = 0x01, usUsage = 0x06, dwFlags = RIDEV_INPUTSINK, hwndTarget = hwndSource.Handle },
+                new RAWINPUTDEVICE { usUsagePage = 0x01, usUsage = 0x02, dwFlags = RIDEV_INPUTSINK, hwndTarget = hwndSource.Handle } };
+            RegisterRawInputDevices(devices, (uint)devices.Length, (uint)Marshal.SizeOf(typeof(RAWINPUTDEVICE)));
             SuppressException = SupressExceptions;
             Enabled = true;
 
