@@ -23,12 +23,12 @@ namespace Norrano.IC.Data
 
 		#region - Construct/Destruct -
 
-		public ICAsyncCompletedEventArgs(int uiCommandIndex, ICFeatureTypes uiFeatureIndex, Exception error, object userState)
+		public ICAsyncCompletedEventArgs(int uiCommandIndex, ICFeatureTypes featureSelection, Exception error = null, object userState = null)
 		{
 			m_uiCommandIndex = uiCommandIndex;
 			m_error = error;
 			m_userState = userState;
-			m_featureIndex = uiFeatureIndex;
+			m_featureIndex = featureSelection;
 		}
 
 		#endregion

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 
 
 namespace Norrano.IC.Data
@@ -19,6 +20,10 @@ namespace Norrano.IC.Data
 				return;
 
 			strEventArgs = ICGeneralStringValue.ExtractEventArgsToString(sourceDictionary);
+			if (string.IsNullOrEmpty(strEventArgs))
+				return;
+
+			destinationEventArgs = JsonConvert.DeserializeObject<ICAsyncCompletedEventArgs>(strEventArgs);
 		}
 
 		#endregion

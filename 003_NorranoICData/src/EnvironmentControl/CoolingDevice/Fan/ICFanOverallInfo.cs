@@ -22,7 +22,7 @@ namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
 			// without a null check.
 			this.GroupInfo = new ICMainboardGroupIdentificationBasicDescription(motherboardSIVID);
 			this.AllConfig = new ICFanOverallParameters();
-			this.FanAndTemperatureMap = new ICFanOverallTemperatureMap();
+			this.FanAndTemperatureMap = new ICFanAndTemperatureRelationship();
 			this.FanPositionMap = new ICFanPositionMap();
 			this.MotherboardInfo = new ICMotherboardInfo();
 	 		this.UserConfigurations = new List<ICConfigurationIndex>();
@@ -41,7 +41,7 @@ namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
 		/// <summary>
 		/// Gets or sets the FAN and temperature map.
 		/// </summary>
-		public ICFanOverallTemperatureMap FanAndTemperatureMap { get; set; }
+		public ICFanAndTemperatureRelationship FanAndTemperatureMap { get; set; }
 
 		/// <summary>
 		/// Gets or sets the FAN position map.
@@ -66,7 +66,7 @@ namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
 			// GroupInfo is rebuilt from GroupNumber through the constructor rather than cloned.
 			ICFanOverallInfo result = new ICFanOverallInfo(this.GroupInfo.GroupNumber);
 			result.AllConfig = (ICFanOverallParameters)this.AllConfig.Clone();
-			result.FanAndTemperatureMap = (ICFanOverallTemperatureMap)this.FanAndTemperatureMap.Clone();
+			result.FanAndTemperatureMap = (ICFanAndTemperatureRelationship)this.FanAndTemperatureMap.Clone();
 			result.FanPositionMap = (ICFanPositionMap)this.FanPositionMap.Clone();
 			result.MotherboardInfo = (ICMotherboardInfo)this.MotherboardInfo.Clone();
 			// Each configuration is cloned, so the clone's list shares no entries with this one.

@@ -1,0 +1,7 @@
+namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
+{
+    public enum ICFanConfigMode
+    {
+        Unknown = 0,
+    }
+}

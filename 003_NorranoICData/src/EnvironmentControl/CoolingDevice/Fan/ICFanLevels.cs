@@ -1,0 +1,9 @@
+namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
+{
+    public enum ICFanLevels
+    {
+        Unknown = 0,
+
+        UserCustom,
+    }
+}

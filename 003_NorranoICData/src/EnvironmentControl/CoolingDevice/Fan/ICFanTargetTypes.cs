@@ -1,0 +1,14 @@
+namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
+{
+    public enum ICFanTargetTypes
+    {
+        Unknown = 0,
+
+        Config,
+        HardwareMonitor,
+        HardwareMonitorTitle,
+        TemperatureInputSelection,
+        CalibrationPwm,
+        CalibrationPwmReaset,
+    }
+}

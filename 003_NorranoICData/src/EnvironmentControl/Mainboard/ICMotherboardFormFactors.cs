@@ -1,0 +1,7 @@
+namespace Norrano.IC.Data.EnvironmentControl.Mainboard
+{
+    public enum ICMotherboardFormFactors
+    {
+        ATX = 0,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Norrano.IC.Data.Globalization
+{
+    public enum ICTemperatureUnits
+    {
+        Unknown = 0,
+
+        CelsiusUnit,
+        FahrenheitUnit,
+    }
+}

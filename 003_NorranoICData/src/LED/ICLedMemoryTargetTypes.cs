@@ -1,0 +1,10 @@
+namespace Norrano.IC.Data.LED
+{
+    public enum ICLedMemoryTargetTypes
+    {
+        Unknown = 0,
+
+        MemoryInformation,
+        MemoryConfig,
+    }
+}

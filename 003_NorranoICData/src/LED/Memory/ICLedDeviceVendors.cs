@@ -1,0 +1,7 @@
+namespace Norrano.IC.Data.LED.Memory
+{
+    public enum ICLedDeviceVendors
+    {
+        Unknown = 0,
+    }
+}

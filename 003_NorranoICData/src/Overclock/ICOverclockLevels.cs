@@ -1,0 +1,7 @@
+namespace Norrano.IC.Data.Overclock
+{
+    public enum ICOverclockLevels
+    {
+        Unknown = 0,
+    }
+}
