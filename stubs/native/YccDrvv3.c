@@ -5,7 +5,7 @@
  * 64 KiB EC RAM. One USB-PD controller answers the mailbox at 0xCD00..0xCD0A when 0xCD0A selects it
  * (0x40); the second select value (0x42) finds none. The controller keeps the image written through the
  * mailbox and takes its version from it (bytes 0x9E..0xA5) at reboot. Other ports read back what was
- * written to them.
+ * written to them. A hardware-monitor chip answers on 0x2E/0x2F and its own ports (sensor block below).
  */
 #include <stdint.h>
 #include <string.h>
@@ -64,10 +64,76 @@ static void ec_write(uint16_t address, uint8_t value)
         pd_command(ec_ram[0xCD01]);
 }
 
+/* ---- Sensor block (hardware-monitor chip) ----------------------------------------------------------
+ * A Super I/O chip behind the configuration ports 0x2E (index) / 0x2F (data): registers 0x20/0x21 hold
+ * the chip ID, 0x07 selects a logical device, and logical device 4 (environment controller) holds its
+ * base address in 0x60/0x61 (0x0290). Its hardware-monitor registers are reached through base+5
+ * (address) / base+6 (data). They hold fixed raw values: temperatures 0x29..0x2B (signed degrees),
+ * fan tachometer counts 0x0D..0x0F (low bytes) and 0x18..0x1A (high bytes), voltage ADC readings
+ * 0x20..0x26. Every register keeps what is written to it.
+ */
+static uint8_t sio_index;
+static uint8_t sio_global[0x30] = { [0x20] = 0x86, [0x21] = 0x86 };
+static uint8_t sio_ldn[16][256] = { [4] = { [0x30] = 0x01, [0x60] = 0x02, [0x61] = 0x90 } };
+static uint8_t hwm_index;
+static uint8_t hwm[256] = {
+    [0x0D] = 0x77, [0x18] = 0x01,   /* fan 1 count 0x0177 */
+    [0x0E] = 0xC2, [0x19] = 0x01,   /* fan 2 count 0x01C2 */
+    [0x0F] = 0xFF, [0x1A] = 0xFF,   /* fan 3 count 0xFFFF (stopped) */
+    [0x20] = 100, [0x21] = 100, [0x22] = 138, [0x23] = 139, [0x24] = 167, [0x25] = 120, [0x26] = 70,
+    [0x29] = 40, [0x2A] = 35, [0x2B] = 45,
+};
+
+static uint8_t *sio_register(void)
+{
+    if (sio_index < 0x30)
+        return &sio_global[sio_index];
+    return &sio_ldn[sio_global[0x07] & 0x0F][sio_index];
+}
+
+static uint16_t hwm_base(void)
+{
+    return (uint16_t)((sio_ldn[4][0x60] << 8) | sio_ldn[4][0x61]);
+}
+
+/* Returns 1 when the port belongs to the sensor block. */
+static int sensor_outp(uint32_t port, uint8_t value)
+{
+    if (port == 0x2E)
+        sio_index = value;
+    else if (port == 0x2F)
+        *sio_register() = value;
+    else if (port == (uint32_t)hwm_base() + 5)
+        hwm_index = value;
+    else if (port == (uint32_t)hwm_base() + 6)
+        hwm[hwm_index] = value;
+    else
+        return 0;
+    return 1;
+}
+
+static int sensor_inp(uint32_t port, uint8_t *value)
+{
+    if (port == 0x2E)
+        *value = sio_index;
+    else if (port == 0x2F)
+        *value = *sio_register();
+    else if (port == (uint32_t)hwm_base() + 5)
+        *value = hwm_index;
+    else if (port == (uint32_t)hwm_base() + 6)
+        *value = hwm[hwm_index];
+    else
+        return 0;
+    return 1;
+}
+/* ---- end of the sensor block ------------------------------------------------------------------------ */
+
 void gb_outp(uint32_t port, uint8_t value)
 {
     port &= 0xFFFF;
     ports[port] = value;
+    if (sensor_outp(port, value))
+        return;
     if (port == 0x4E)
         lpc_index = value;
     else if (port == 0x4F) {
@@ -87,6 +153,9 @@ void gb_outp(uint32_t port, uint8_t value)
 uint8_t gb_inp(uint32_t port)
 {
     port &= 0xFFFF;
+    uint8_t sensor_value;
+    if (sensor_inp(port, &sensor_value))
+        return sensor_value;
     if (port == 0x4E)
         return lpc_index;
     if (port == 0x4F && lpc_index == 0x2F && sub_index == 0x12)
