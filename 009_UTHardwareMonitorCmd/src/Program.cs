@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UTHardwareMonitorCmd.Data;
+using SensorData = Norrano.IC.Data.EnvironmentControl.HardwareMonitor.ICHardwareMonitoredData;
 
 namespace UTHardwareMonitorCmd
 {
