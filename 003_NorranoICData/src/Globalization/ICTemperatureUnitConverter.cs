@@ -30,7 +30,7 @@ namespace Norrano.IC.Data.Globalization
             if (string.IsNullOrEmpty(temperatureUnit) || string.IsNullOrWhiteSpace(temperatureUnit))
                 return isCelsiusUnit;
 
-            isCelsiusUnit = (string.Compare(temperatureUnit, CelsiusUnit) == 0);
+            isCelsiusUnit = (string.Compare(temperatureUnit, CelsiusUnit, System.StringComparison.Ordinal) == 0);
 
             return isCelsiusUnit;
         }
@@ -42,7 +42,7 @@ namespace Norrano.IC.Data.Globalization
             if (string.IsNullOrEmpty(temperatureUnit) || string.IsNullOrWhiteSpace(temperatureUnit))
                 return isFahrenheitUnit;
 
-            isFahrenheitUnit = (string.Compare(temperatureUnit, FahrenheitUnit) == 0);
+            isFahrenheitUnit = (string.Compare(temperatureUnit, FahrenheitUnit, System.StringComparison.Ordinal) == 0);
 
             return isFahrenheitUnit;
         }
