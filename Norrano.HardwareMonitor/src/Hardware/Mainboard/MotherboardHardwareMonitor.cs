@@ -67,17 +67,17 @@ namespace Norrano.HardwareMonitor.Hardware.Mainboard
                 return;
 
             DateTime now = DateTime.Now;
-            foreach (TemperatureInput input in TemperatureInputs)
+            for (int i = 0; i < TemperatureInputs.Length; i++)
             {
-                sensorDatas.Add(ReadTemperature(chip, input, now));
+                sensorDatas.Add(ReadTemperature(chip, TemperatureInputs[i], i, now));
             }
-            foreach (FanInput input in FanInputs)
+            for (int i = 0; i < FanInputs.Length; i++)
             {
-                sensorDatas.Add(ReadFan(chip, input, now));
+                sensorDatas.Add(ReadFan(chip, FanInputs[i], i, now));
             }
-            foreach (VoltageInput input in VoltageInputs)
+            for (int i = 0; i < VoltageInputs.Length; i++)
             {
-                sensorDatas.Add(ReadVoltage(chip, input, now));
+                sensorDatas.Add(ReadVoltage(chip, VoltageInputs[i], i, now));
             }
         }
 
@@ -95,10 +95,10 @@ namespace Norrano.HardwareMonitor.Hardware.Mainboard
                 return;
 
             DateTime now = DateTime.Now;
-            foreach (FanInput input in FanInputs)
+            for (int i = 0; i < FanInputs.Length; i++)
             {
-                if (input.Type == fanSensorType)
-                    sensorDatas.Add(ReadFan(chip, input, now));
+                if (FanInputs[i].Type == fanSensorType)
+                    sensorDatas.Add(ReadFan(chip, FanInputs[i], i, now));
             }
         }
 
@@ -128,40 +128,40 @@ namespace Norrano.HardwareMonitor.Hardware.Mainboard
             return (float)Math.Round(raw * VoltageStep * factor, 3);
         }
 
-        private static ICHardwareMonitoredData ReadTemperature(SuperIoChip chip, TemperatureInput input, DateTime now)
+        private static ICHardwareMonitoredData ReadTemperature(SuperIoChip chip, TemperatureInput input, int number, DateTime now)
         {
             return new ICHardwareMonitoredData()
             {
                 Type = ICHardwareMonitorSensorTypes.Temperature,
                 Title = input.Title,
-                DeviceUUID = input.Register,
+                DeviceUUID = (ushort)number,
                 Value = ToCelsius(chip.ReadMonitor(input.Register)),
                 Unit = ICTemperatureUnitConverter.CelsiusUnit,
                 DetectionTime = now,
             };
         }
 
-        private static ICHardwareMonitoredData ReadFan(SuperIoChip chip, FanInput input, DateTime now)
+        private static ICHardwareMonitoredData ReadFan(SuperIoChip chip, FanInput input, int number, DateTime now)
         {
             ushort count = (ushort)((chip.ReadMonitor(input.HighRegister) << 8) | chip.ReadMonitor(input.LowRegister));
             return new ICHardwareMonitoredData()
             {
                 Type = ICHardwareMonitorSensorTypes.Fan,
                 Title = input.Title,
-                DeviceUUID = input.LowRegister,
+                DeviceUUID = (ushort)number,
                 Value = ToRpm(count),
                 Unit = "RPM",
                 DetectionTime = now,
             };
         }
 
-        private static ICHardwareMonitoredData ReadVoltage(SuperIoChip chip, VoltageInput input, DateTime now)
+        private static ICHardwareMonitoredData ReadVoltage(SuperIoChip chip, VoltageInput input, int number, DateTime now)
         {
             return new ICHardwareMonitoredData()
             {
                 Type = ICHardwareMonitorSensorTypes.Voltage,
                 Title = input.Title,
-                DeviceUUID = input.Register,
+                DeviceUUID = (ushort)number,
                 Value = ToVolts(chip.ReadMonitor(input.Register), input.Factor),
                 Unit = "V",
                 DetectionTime = now,
