@@ -50,9 +50,9 @@ namespace MinoLin
 							{
 								string text = directories[num];
 								// Takes the leaf folder name. For example, "C:\P\ModelA" gives
-								// 4+1=5, which yields "ModelA". With no backslash, -1+1=0 keeps
+								// 4+1=5, which yields "ModelA". With no separator, -1+1=0 keeps
 								// the whole string.
-								int num2 = text.LastIndexOf("\\") + 1;
+								int num2 = text.LastIndexOf(Path.DirectorySeparatorChar) + 1;
 								string text2 = text.Substring(num2, text.Length - num2);
 								if (text2 != this.FolderName)
 								{
@@ -63,7 +63,7 @@ namespace MinoLin
 								{
 									foreach (string text3 in Directory.GetDirectories(text))
 									{
-										int num3 = text3.LastIndexOf("\\") + 1;
+										int num3 = text3.LastIndexOf(Path.DirectorySeparatorChar) + 1;
 										string text4 = text3.Substring(num3, text3.Length - num3);
 										if (text4 != this.identity)
 										{
@@ -153,7 +153,7 @@ namespace MinoLin
 						for (int j = 0; j < directories2.Length; j++)
 						{
 							string text6 = directories2[j];
-							int num4 = text6.LastIndexOf("\\") + 1;
+							int num4 = text6.LastIndexOf(Path.DirectorySeparatorChar) + 1;
 							string text7 = text6.Substring(num4, text6.Length - num4);
 							if (text7 != this.FolderName)
 							{
@@ -164,7 +164,7 @@ namespace MinoLin
 							{
 								foreach (string text8 in Directory.GetDirectories(text6))
 								{
-									int num5 = text8.LastIndexOf("\\") + 1;
+									int num5 = text8.LastIndexOf(Path.DirectorySeparatorChar) + 1;
 									string text9 = text8.Substring(num5, text8.Length - num5);
 									if (text9 != this.identity)
 									{
