@@ -117,3 +117,64 @@ uint32_t gb_inpd(uint32_t port)
 {
     return gb_inpw(port) | ((uint32_t)gb_inpw(port + 2) << 16);
 }
+
+/* ---- MSR and physical-memory access (ReadMSR, WriteMSR, MapMemEx), used by 011 CPUOC ----
+ * One present processor: its model-specific registers keep what WriteMSR writes and ReadMSR returns it;
+ * MSR 0x606 (RAPL power unit) starts at 0x000A0E03 (power unit 1/8 W, energy 1/2^14 J, time 1/1024 s),
+ * every other register at 0. MapMemEx maps a physical range to a zeroed buffer that stays mapped, so a
+ * second map of the same address sees what was written through the first. */
+#include <stdlib.h>
+
+#define MSR_SLOTS 64
+static uint32_t msr_index[MSR_SLOTS];
+static uint64_t msr_value[MSR_SLOTS];
+static int msr_count;
+
+static int msr_slot(uint32_t idx, int create)
+{
+    int i;
+    for (i = 0; i < msr_count; i++)
+        if (msr_index[i] == idx)
+            return i;
+    if (!create || msr_count == MSR_SLOTS)
+        return -1;
+    msr_index[msr_count] = idx;
+    msr_value[msr_count] = (idx == 0x606) ? 0x000A0E03ULL : 0;
+    return msr_count++;
+}
+
+uint32_t ReadMSR(uint32_t idx, uint64_t *data)
+{
+    int slot = msr_slot(idx, 1);
+    if (slot < 0)
+        return 0;
+    *data = msr_value[slot];
+    return 1;
+}
+
+uint32_t WriteMSR(uint32_t idx, uint64_t *data)
+{
+    int slot = msr_slot(idx, 1);
+    if (slot < 0)
+        return 0;
+    msr_value[slot] = *data;
+    return 1;
+}
+
+#define MAP_SLOTS 16
+static uint64_t map_address[MAP_SLOTS], map_length[MAP_SLOTS];
+static uint8_t *map_buffer[MAP_SLOTS];
+static int map_count;
+
+void *MapMemEx(uint64_t address, uint64_t length)
+{
+    int i;
+    for (i = 0; i < map_count; i++)
+        if (address >= map_address[i] && address + length <= map_address[i] + map_length[i])
+            return map_buffer[i] + (address - map_address[i]);
+    if (map_count == MAP_SLOTS || (map_buffer[map_count] = calloc(1, length)) == NULL)
+        return NULL;
+    map_address[map_count] = address;
+    map_length[map_count] = length;
+    return map_buffer[map_count++];
+}
