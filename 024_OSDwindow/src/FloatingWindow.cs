@@ -1,0 +1,35 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace OSDwindow
+{
+    /// <summary>
+    /// The native popup window under FloatingOSDWindow: the handle comes from CreateHandle, and
+    /// UpdateLayeredWindow places and sizes it from Location and Size, so these hold plain values.
+    /// </summary>
+    public class FloatingWindow : NativeWindow, IDisposable
+    {
+        public Point Location { get; set; }
+
+        public Size Size { get; set; }
+
+        public virtual void Hide()
+        {
+            if (Handle != IntPtr.Zero)
+                User32.ShowWindow(Handle, 0);
+        }
+
+        public virtual void Close()
+        {
+            Hide();
+            Dispose();
+        }
+
+        public void Dispose()
+        {
+            if (Handle != IntPtr.Zero)
+                DestroyHandle();
+        }
+    }
+}
