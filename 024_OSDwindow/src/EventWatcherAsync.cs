@@ -10,8 +10,8 @@ namespace OSDwindow
 {
     /// <summary>
     /// Listens for firmware hotkey events from the root\WMI namespace and turns them into overlay
-    /// updates on OSDMain._osd. Only WmiEventHandler1 is attached in the constructor; the other
-    /// handlers must be attached elsewhere to run.
+    /// updates on OSDMain._osd. The constructor attaches WmiEventHandler1, WmiEventHandler (Watcher) and
+    /// HandleWMIACPIEvent (Watcher2).
     /// </summary>
     public class EventWatcherAsync
     {
@@ -73,9 +73,6 @@ namespace OSDwindow
                 }
                 scope.Connect();
 
-                //Wait to receive a WMI Event
-                Console.Read();
-
                 string bn = @"SELECT * FROM GB_WMIACPI_Event";
 
                 EventQuery eventQuery = new EventQuery(bn);
@@ -85,7 +82,16 @@ namespace OSDwindow
                 // WMI raises EventArrived on a thread other than the UI thread.
                 watchevent1.EventArrived += new EventArrivedEventHandler(WmiEventHandler1);
                 watchevent1.Start();
-                Console.Read();
+
+                // Panel brightness; BrightnessMonitor starts and stops it.
+                Watcher = new ManagementEventWatcher(scope, new EventQuery("SELECT * FROM WmiMonitorBrightnessEvent"));
+                Watcher.EventArrived += new EventArrivedEventHandler(WmiEventHandler);
+                Watcher.Start();
+
+                // The BIOS's 32-byte ACPI event (EventDetail); Stop/Restart/CloseMonitorWMIEvent act on it.
+                Watcher2 = new ManagementEventWatcher(scope, new EventQuery("SELECT * FROM GB_WMIACPI_EventDetail"));
+                Watcher2.EventArrived += new EventArrivedEventHandler(HandleWMIACPIEvent);
+                Watcher2.Start();
             }
             catch (Exception er)
             {

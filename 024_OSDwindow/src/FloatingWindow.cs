@@ -26,6 +26,24 @@ namespace OSDwindow
             Dispose();
         }
 
+        /// <summary>
+        /// Under Mono, destroying a native window that is not a Control throws InvalidCastException (Mono looks
+        /// the handle up as a Control's); the popup is then hidden and its handle let go, so the next show
+        /// creates a new one as on Windows.
+        /// </summary>
+        public override void DestroyHandle()
+        {
+            try
+            {
+                base.DestroyHandle();
+            }
+            catch (InvalidCastException)
+            {
+                User32.ShowWindow(Handle, 0);
+                ReleaseHandle();
+            }
+        }
+
         public void Dispose()
         {
             if (Handle != IntPtr.Zero)

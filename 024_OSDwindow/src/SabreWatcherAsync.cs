@@ -62,7 +62,6 @@ namespace OSDwindow
                 Watcher = new ManagementEventWatcher(scope, eventQuery);
                 Watcher.EventArrived += new EventArrivedEventHandler(WmiEventHandler);
                 Watcher.Start();
-                Console.Read();
 
                 //Trap the event
                 string q = @"SELECT * FROM GARNELIA_EVENT";
@@ -72,7 +71,6 @@ namespace OSDwindow
                 ManagementEventWatcher watchevent2 = new ManagementEventWatcher(scope, eventQuery1);
                 watchevent2.EventArrived += new EventArrivedEventHandler(WmiEventHandler1);
                 watchevent2.Start();
-                Console.Read();
             }
             catch (Exception er)
             {

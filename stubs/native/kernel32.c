@@ -264,3 +264,24 @@ int WritePrivateProfileString(const char *section, const char *key, const char *
     ini_free(&ini);
     return result;
 }
+
+/* ---- Power status (024 OSDwindow): GetSystemPowerStatus ----
+ * The machine is a notebook on AC power with a full battery, no battery time counted (as Windows reports
+ * while on AC). */
+typedef struct {
+    unsigned char ACLineStatus, BatteryFlag, BatteryLifePercent, SystemStatusFlag;
+    unsigned int BatteryLifeTime, BatteryFullLifeTime;
+} SYSTEM_POWER_STATUS;
+
+int GetSystemPowerStatus(SYSTEM_POWER_STATUS *status)
+{
+    if (!status)
+        return 0;
+    status->ACLineStatus = 1;                     /* online */
+    status->BatteryFlag = 1;                      /* high */
+    status->BatteryLifePercent = 100;
+    status->SystemStatusFlag = 0;
+    status->BatteryLifeTime = 0xFFFFFFFF;         /* unknown while on AC */
+    status->BatteryFullLifeTime = 0xFFFFFFFF;
+    return 1;
+}

@@ -1,0 +1,228 @@
+/*
+ * Stand-in for user32.dll (the Windows window and input library) under Mono on X11. Mono finds
+ * "user32.dll" as libuser32.so on LD_LIBRARY_PATH. Each block below serves the calls of one part.
+ */
+#include <dlfcn.h>
+#include <pthread.h>
+#include <stdlib.h>
+#include <string.h>
+
+/* ---- Layered popup windows (024 OSDwindow): GetDC, ReleaseDC, ShowWindow, UpdateLayeredWindow ----
+ * A window handle from Mono's System.Windows.Forms is an X11 window inside Mono's outer (top-level)
+ * window. ShowWindow maps or unmaps the outer window. UpdateLayeredWindow puts the bitmap selected into
+ * the source DC (gdi32.c; under Mono a GDI+ bitmap) at the given screen point and size, each pixel
+ * blended by its alpha over black (a screen with no compositor), and shapes the outer window to that
+ * rectangle, so the rest of it lets the screen show through as a layered window's transparent part does.
+ * (Moving or sizing Mono's window from outside would make Mono take the popup for a Control.) The
+ * window keeps its last bitmap and gets it again when shown; before any, it shows nothing. Libraries are
+ * opened at run time (libX11, libXext, libgdiplus); without a display the calls only answer success. */
+
+typedef unsigned long xid;
+typedef struct { void *selected; } gdi_dc;       /* as in gdi32.c */
+typedef struct { int x, y; } point;
+typedef struct { int cx, cy; } size;
+typedef struct { short x, y; unsigned short width, height; } x_rectangle;
+
+static pthread_mutex_t x_lock = PTHREAD_MUTEX_INITIALIZER;
+static void *x_display;
+static int (*x_previous_error_handler)(void *, void *);
+static void *(*pXOpenDisplay)(const char *);
+static int (*pXQueryTree)(void *, xid, xid *, xid *, xid **, unsigned int *);
+static int (*pXTranslateCoordinates)(void *, xid, xid, int, int, int *, int *, xid *);
+static int (*pXMapWindow)(void *, xid);
+static int (*pXUnmapWindow)(void *, xid);
+static int (*pXDefaultScreen)(void *);
+static void *(*pXDefaultVisual)(void *, int);
+static int (*pXDefaultDepth)(void *, int);
+static void *(*pXDefaultGC)(void *, int);
+static void *(*pXCreateImage)(void *, void *, unsigned int, int, int, char *, unsigned int, unsigned int, int, int);
+static int (*pXPutImage)(void *, xid, void *, void *, int, int, int, int, unsigned int, unsigned int);
+static int (*pXDestroyImage)(void *);
+static int (*pXSync)(void *, int);
+static int (*pXFree)(void *);
+static void (*pXShapeCombineRectangles)(void *, xid, int, int, int, x_rectangle *, int, int, int);
+static int (*pGdipGetImageWidth)(void *, unsigned int *);
+static int (*pGdipGetImageHeight)(void *, unsigned int *);
+static int (*pGdipBitmapGetPixel)(void *, int, int, unsigned int *);
+
+/* The last bitmap put into each window: where (screen), its size, 0x00RRGGBB pixels. */
+typedef struct { xid window; int x, y; unsigned int width, height; unsigned int *pixels; } window_content;
+#define MAX_WINDOWS 32
+static window_content contents[MAX_WINDOWS];
+
+static int x_error_handler(void *display, void *event)
+{
+    /* A window Mono has already destroyed answers BadWindow: ignored on this connection. */
+    if (display == x_display || !x_previous_error_handler)
+        return 0;
+    return x_previous_error_handler(display, event);
+}
+
+static int x_open(void)
+{
+    static int tried;
+    if (tried)
+        return x_display != NULL;
+    tried = 1;
+    void *x11 = dlopen("libX11.so.6", RTLD_NOW);
+    void *xext = dlopen("libXext.so.6", RTLD_NOW);
+    void *gdiplus = dlopen("libgdiplus.so.0", RTLD_NOW);
+    if (!x11 || !xext || !gdiplus)
+        return 0;
+#define LOAD(lib, name) (p##name = dlsym(lib, #name))
+    int (*(*set_error_handler)(int (*)(void *, void *)))(void *, void *) = dlsym(x11, "XSetErrorHandler");
+    if (!LOAD(x11, XOpenDisplay) || !LOAD(x11, XQueryTree) || !LOAD(x11, XTranslateCoordinates)
+        || !LOAD(x11, XMapWindow) || !LOAD(x11, XUnmapWindow) || !LOAD(x11, XDefaultScreen)
+        || !LOAD(x11, XDefaultVisual) || !LOAD(x11, XDefaultDepth) || !LOAD(x11, XDefaultGC)
+        || !LOAD(x11, XCreateImage) || !LOAD(x11, XPutImage) || !LOAD(x11, XDestroyImage) || !LOAD(x11, XSync)
+        || !LOAD(x11, XFree) || !set_error_handler || !LOAD(xext, XShapeCombineRectangles)
+        || !LOAD(gdiplus, GdipGetImageWidth) || !LOAD(gdiplus, GdipGetImageHeight)
+        || !LOAD(gdiplus, GdipBitmapGetPixel))
+        return 0;
+#undef LOAD
+    x_display = pXOpenDisplay(NULL);
+    if (x_display)
+        x_previous_error_handler = set_error_handler(x_error_handler);
+    return x_display != NULL;
+}
+
+/* The window under the root that holds this one (Mono's outer window of a form or popup). */
+static xid x_top_level(xid window, xid *root)
+{
+    xid parent = 0, *children = NULL;
+    unsigned int count = 0;
+    while (pXQueryTree(x_display, window, root, &parent, &children, &count)) {
+        if (children)
+            pXFree(children);
+        if (parent == 0 || parent == *root)
+            return window;
+        window = parent;
+    }
+    return 0;
+}
+
+static window_content *content_of(xid window, int create)
+{
+    window_content *free_slot = NULL;
+    for (int i = 0; i < MAX_WINDOWS; i++) {
+        if (contents[i].window == window)
+            return &contents[i];
+        if (!contents[i].window && !free_slot)
+            free_slot = &contents[i];
+    }
+    if (!create)
+        return NULL;
+    if (!free_slot) {                            /* windows long gone: reuse the first slot */
+        free_slot = &contents[0];
+        free(free_slot->pixels);
+    }
+    memset(free_slot, 0, sizeof *free_slot);
+    free_slot->window = window;
+    return free_slot;
+}
+
+/* Shapes the outer window to the content's rectangle (none: to nothing) and puts the pixels there. */
+static void x_show_content(xid window, xid top, xid root, window_content *content)
+{
+    int top_x = 0, top_y = 0, window_x = 0, window_y = 0, screen = pXDefaultScreen(x_display);
+    xid child;
+    pXTranslateCoordinates(x_display, top, root, 0, 0, &top_x, &top_y, &child);
+    pXTranslateCoordinates(x_display, window, root, 0, 0, &window_x, &window_y, &child);
+    if (!content || !content->pixels) {
+        pXShapeCombineRectangles(x_display, top, 0 /* ShapeBounding */, 0, 0, NULL, 0, 0 /* ShapeSet */, 0);
+        return;
+    }
+    x_rectangle shape = { content->x - top_x, content->y - top_y, content->width, content->height };
+    pXShapeCombineRectangles(x_display, top, 0 /* ShapeBounding */, 0, 0, &shape, 1, 0 /* ShapeSet */, 0);
+    size_t bytes = (size_t)content->width * content->height * 4;
+    char *data = malloc(bytes);
+    if (!data)
+        return;
+    memcpy(data, content->pixels, bytes);
+    void *image = pXCreateImage(x_display, pXDefaultVisual(x_display, screen), pXDefaultDepth(x_display, screen),
+        2 /* ZPixmap */, 0, data, content->width, content->height, 32, 0);
+    if (!image) {
+        free(data);
+        return;
+    }
+    pXPutImage(x_display, window, pXDefaultGC(x_display, screen), image, 0, 0, content->x - window_x,
+        content->y - window_y, content->width, content->height);
+    pXDestroyImage(image);
+}
+
+void *GetDC(void *hwnd)
+{
+    static gdi_dc screen_dc;
+    (void)hwnd;
+    return &screen_dc;
+}
+
+int ReleaseDC(void *hwnd, void *hdc)
+{
+    (void)hwnd;
+    return hdc != NULL;
+}
+
+int ShowWindow(void *hwnd, int command)
+{
+    xid window = (xid)hwnd, root = 0, top;
+    pthread_mutex_lock(&x_lock);
+    if (hwnd && x_open() && (top = x_top_level(window, &root))) {
+        if (command == 0) {
+            pXUnmapWindow(x_display, top);
+        } else {
+            pXMapWindow(x_display, window);
+            pXMapWindow(x_display, top);
+            pXSync(x_display, 0);
+            x_show_content(window, top, root, content_of(window, 0));
+        }
+        pXSync(x_display, 0);
+    }
+    pthread_mutex_unlock(&x_lock);
+    return 1;
+}
+
+int UpdateLayeredWindow(void *hwnd, void *hdc_dst, point *destination, size *new_size, void *hdc_src,
+    point *source, int color_key, void *blend, int flags)
+{
+    xid window = (xid)hwnd, root = 0, top, child;
+    gdi_dc *dc = hdc_src;
+    unsigned int bitmap_width = 0, bitmap_height = 0;
+    (void)hdc_dst; (void)color_key; (void)blend; (void)flags;
+    pthread_mutex_lock(&x_lock);
+    if (hwnd && x_open() && new_size && new_size->cx > 0 && new_size->cy > 0 && (top = x_top_level(window, &root))
+        && dc && dc->selected && pGdipGetImageWidth(dc->selected, &bitmap_width) == 0
+        && pGdipGetImageHeight(dc->selected, &bitmap_height) == 0) {
+        unsigned int width = new_size->cx, height = new_size->cy;
+        unsigned int *pixels = calloc((size_t)width * height, 4);
+        window_content *content = content_of(window, 1);
+        int from_x = source ? source->x : 0, from_y = source ? source->y : 0;
+        for (unsigned int y = 0; pixels && y < height; y++)
+            for (unsigned int x = 0; x < width; x++) {
+                unsigned int argb = 0;
+                int bx = from_x + (int)x, by = from_y + (int)y;
+                if (bx < 0 || by < 0 || bx >= (int)bitmap_width || by >= (int)bitmap_height
+                    || pGdipBitmapGetPixel(dc->selected, bx, by, &argb) != 0)
+                    continue;
+                unsigned int alpha = argb >> 24;
+                pixels[y * width + x] = ((((argb >> 16) & 0xff) * alpha / 255) << 16)
+                    | ((((argb >> 8) & 0xff) * alpha / 255) << 8) | ((argb & 0xff) * alpha / 255);
+            }
+        if (pixels) {
+            if (destination) {
+                content->x = destination->x;
+                content->y = destination->y;
+            } else if (!content->pixels) {            /* no point given: where the window is */
+                pXTranslateCoordinates(x_display, window, root, 0, 0, &content->x, &content->y, &child);
+            }
+            free(content->pixels);
+            content->pixels = pixels;
+            content->width = width;
+            content->height = height;
+            x_show_content(window, top, root, content);
+        }
+        pXSync(x_display, 0);
+    }
+    pthread_mutex_unlock(&x_lock);
+    return 1;
+}
