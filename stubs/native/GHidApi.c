@@ -1,0 +1,85 @@
+/*
+ * Stand-in for GHidApi.dll, the HID library of the lighting controllers (RgbCommon.InvkGHidApi).
+ * One controller is connected: the monitor's RGB controller, vendor 0x048D product 0x8295, devNum 0,
+ * feature reports of 64 bytes. A report starts with the report id and a command byte; the controller
+ * keeps the last report written with each command and hands it back when that command is read.
+ * Writes answer success (1); other vendor and product ids find nothing.
+ */
+#include <stdint.h>
+#include <string.h>
+
+#define REPORT_LENGTH 64
+
+enum { MCU_DEMO, MCU_MOTHERBOARD, MCU_LEDBOX, MCU_MONITOR, MCU_OTHER };  /* McuOnDevice */
+
+typedef struct { uint16_t feature, input, output; } report_lengths;     /* HID_ReportByteLengt */
+typedef struct { int32_t dev_num; int32_t device; } connected_device;   /* Connected_Devices */
+
+typedef struct {
+    uint16_t vid, pid;
+    int32_t device;
+    uint8_t reports[256][REPORT_LENGTH];   /* last report written, by command byte */
+} controller;
+
+static controller controllers[] = {
+    { 0x048D, 0x8295, MCU_MONITOR },
+};
+
+#define CONTROLLER_COUNT ((int)(sizeof controllers / sizeof controllers[0]))
+
+/* The dev_num-th controller with this vendor and product id, or NULL. */
+static controller *find(uint16_t vid, uint16_t pid, int dev_num)
+{
+    for (int i = 0; i < CONTROLLER_COUNT; i++)
+        if (controllers[i].vid == vid && controllers[i].pid == pid && dev_num-- == 0)
+            return &controllers[i];
+    return NULL;
+}
+
+int dllexp_ConnectDevice(uint16_t vid, uint16_t pid, uint16_t usage_page, uint16_t report_id,
+                         report_lengths *lengths)
+{
+    int count = 0;
+    (void)usage_page;
+    (void)report_id;
+    while (find(vid, pid, count)) {
+        lengths[count].feature = REPORT_LENGTH;
+        lengths[count].input = REPORT_LENGTH;
+        lengths[count].output = REPORT_LENGTH;
+        count++;
+    }
+    return count;
+}
+
+int dllexp_GetConnectedList(uint16_t vid, uint16_t pid, connected_device *list)
+{
+    int count = 0;
+    controller *c;
+    while ((c = find(vid, pid, count))) {
+        list[count].dev_num = count;
+        list[count].device = c->device;
+        count++;
+    }
+    return count;
+}
+
+int dllexp_ReadDataFromDevice(uint16_t vid, uint16_t pid, uint8_t dev_num, uint8_t *data, uint8_t size)
+{
+    controller *c = find(vid, pid, dev_num);
+    int length = size < REPORT_LENGTH ? size : REPORT_LENGTH;
+    if (!c || length < 2)
+        return 0;
+    memcpy(data + 2, c->reports[data[1]] + 2, length - 2);
+    return length;
+}
+
+int dllexp_WriteDataToDevice(uint16_t vid, uint16_t pid, uint8_t dev_num, const uint8_t *data, uint8_t size)
+{
+    controller *c = find(vid, pid, dev_num);
+    int length = size < REPORT_LENGTH ? size : REPORT_LENGTH;
+    if (!c || length < 2)
+        return 0;
+    memset(c->reports[data[1]], 0, REPORT_LENGTH);
+    memcpy(c->reports[data[1]], data, length);
+    return 1;
+}
