@@ -39,6 +39,8 @@ namespace GCCGpuSensord
         public MainWindow()
         {
             InitializeComponent();
+            // The poll and the watcher stop with the window (whichever path closes it).
+            this.Closed += new EventHandler(MainWindow_Closed);
             // The finally block reads this flag to choose between closing and hiding, so every
             // early return sets it first.
             Boolean bTerminte = false;
@@ -122,6 +124,12 @@ namespace GCCGpuSensord
 
             this.Left = workingArea.Right - this.Width;
             this.Top = workingArea.Bottom - this.Height;
+        }
+
+        private void MainWindow_Closed(object sender, EventArgs e)
+        {
+            StopGPUThermistorMonitor();
+            ReleaseFileSystemWatcher();
         }
 
         private void WmiVideoControllerCheck_DriverAvailabilityChanged(object sender, WmiVideoControllerDriverAvailabilityChangedEventArgs e)

@@ -16,7 +16,7 @@ namespace Norrano.HardwareMonitor.Hardware.Mainboard
         /// </summary>
         public const UInt32 ExternalTemperatureAddress = 0xC4A0;
 
-        public const int ExternalTemperatureInputCount = 2;
+        public const int ExternalTemperatureInputCount = 1;
 
         private readonly EmbeddedControllerRam m_ecRam;
 
