@@ -247,3 +247,10 @@ void *MapMemEx(uint64_t address, uint64_t length)
     map_length[map_count] = length;
     return map_buffer[map_count++];
 }
+
+/* ---- External temperature inputs (014 GCCGpuSensord) ----------------------------------------------
+ * The board's embedded controller takes the temperature of its external input 0 (the graphics card's,
+ * that 014 relays) as one byte of whole degrees Celsius in its RAM at 0xC4A0. ec_write keeps it in
+ * ec_ram like every EC RAM byte, and a read through 0x4E/0x4F (sub-index 0x12) returns it from there;
+ * nothing else in this stand-in reads or changes it.
+ * ---- end of the external temperature inputs ---------------------------------------------------------- */
