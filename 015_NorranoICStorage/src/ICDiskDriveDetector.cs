@@ -5,6 +5,9 @@ using Norrano.ComputerSystemHardware.Storage;
 using Norrano.ComputerSystemHardware.Storage.Win32.FileSystem;
 using Norrano.IC.Data;
 using Norrano.IC.Data.Storage;
+#if ULIGHTINGEFFECTS
+using Norrano.ULightingEffects.Metadata.Disk;
+#endif
 
 namespace Norrano.IC.Storage
 {
@@ -68,6 +71,9 @@ namespace Norrano.IC.Storage
         /// </summary>
         public static ICDiskDriveDetector Instance => m_instance ?? (m_instance = new ICDiskDriveDetector());
 
+        // DiskDriveFinder and DiskDriveInfo are 016's (Norrano.ULightingEffects); this method is built
+        // once that project is in the tree (Norrano.IC.Storage.csproj then references it).
+#if ULIGHTINGEFFECTS
         /// <summary>
         /// Checks about the NORRANO DiskDrive product is installed on device.
         /// </summary>
@@ -103,6 +109,7 @@ namespace Norrano.IC.Storage
 
             return isExist;
         }
+#endif
 
         /// <summary>
         /// observer, this event will trigger when work is done.
@@ -246,7 +253,7 @@ namespace Norrano.IC.Storage
 
                 switch (functionType)
                 {
-                    case ICStorageTargetTypes.InformationReport:
+                    case ICStorageTargetTypes.Information:
 
                         RetrieveInformation(inputArgs, out returnStringJson);
 
@@ -254,8 +261,8 @@ namespace Norrano.IC.Storage
 
                     // Temperature requests take the same path as a full SMART read; the decoded
                     // temperature is one of the entries in that report.
-                    case ICStorageTargetTypes.SmartAttribute:
-                    case ICStorageTargetTypes.Temperature:
+                    case ICStorageTargetTypes.SMART:
+                    case ICStorageTargetTypes.HardwareMonitor:
 
                         RetrieveSMART(inputArgs, out returnStringJson);
 
@@ -573,7 +580,7 @@ namespace Norrano.IC.Storage
             if (SmartAttributeConverter.ParsePowerOnTime(m_diskDriveManager.Items[nIndex].BusInterface, sourceData, out nAttribute_poh, out nAttribute_decodePOH))
             {
                 resultAttribute_PowerOn = new ICStorageSmartLog();
-                resultAttribute_PowerOn.LogType = ICStorageSmartLogTypes.PowerOnCount;
+                resultAttribute_PowerOn.LogType = ICStorageSmartLogTypes.PowerOnTime;
                 resultAttribute_PowerOn.DecodeValue = nAttribute_decodePOH;
 
                 if (nAttribute_poh >= 0 && nAttribute_poh < sourceData.Count)

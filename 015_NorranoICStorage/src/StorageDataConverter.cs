@@ -2,7 +2,6 @@ using Norrano.IC.Data.Storage;
 using System.Collections.Generic;
 using Norrano.ComputerSystemHardware.Storage.Controllers;
 using Norrano.ComputerSystemHardware.Storage;
-using Norrano.ComputerSystemHardware.Storage.Interface;
 
 namespace Norrano.IC.Storage
 {
