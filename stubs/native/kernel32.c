@@ -264,3 +264,218 @@ int WritePrivateProfileString(const char *section, const char *key, const char *
     ini_free(&ini);
     return result;
 }
+
+/* ======================================================================================================
+ * Disk calls (015 Norrano.IC.Storage): CreateFile, DeviceIoControl, CloseHandle, GetLogicalDrives.
+ * One plain SATA disk, \\.\PhysicalDrive0, holding the volumes C: and D:. It answers
+ *   IOCTL_STORAGE_QUERY_PROPERTY (device descriptor: bus type SATA, product, revision, serial),
+ *   IOCTL_STORAGE_GET_DEVICE_NUMBER (disk 0; volumes by partition),
+ *   SMART_RCV_DRIVE_DATA (IDENTIFY DEVICE 0xEC; SMART READ DATA 0xB0/0xD0: its attribute table),
+ *   IOCTL_ATA_PASS_THROUGH (every command succeeds: status 0x50 comes back in the task file).
+ * Other IOCTLs succeed with no data; other property queries (e.g. NVMe protocol data) fail, as for a
+ * SATA disk. When KERNEL32_DISK_LOG names a file, each pass-through command is appended to it as
+ * "ata <command> <features> <count> <lba low> <lba mid> <lba high> <data bytes>" (hex).
+ * ====================================================================================================== */
+#include <stdint.h>
+
+#define DISK_HANDLE ((void *)(intptr_t)0x5000)
+#define VOLUME_HANDLE_BASE 0x5100
+#define INVALID_HANDLE ((void *)(intptr_t)-1)
+
+#define IOCTL_STORAGE_QUERY_PROPERTY 0x002D1400u
+#define IOCTL_STORAGE_GET_DEVICE_NUMBER 0x002D1080u
+#define SMART_RCV_DRIVE_DATA 0x0007C088u
+#define IOCTL_ATA_PASS_THROUGH 0x0004D02Cu
+
+static const char disk_model[] = "NORRANO SSD 256GB";
+static const char disk_serial[] = "NR0000000001";
+static const char disk_firmware[] = "SN1.0";
+static const char disk_volumes[] = "CD";             /* partitions 1, 2 of disk 0 */
+
+typedef struct {
+    unsigned char id;
+    unsigned short flags;
+    unsigned char current, worst;
+    unsigned long long raw;                           /* 6 bytes on the wire */
+} smart_row;
+
+static const smart_row disk_smart[] = {
+    { 0x01, 0x000B, 100, 100, 0 },
+    { 0x05, 0x0013, 100, 100, 0 },
+    { 0x09, 0x0012, 100, 100, 1234 },
+    { 0x0C, 0x0012, 100, 100, 56 },
+    { 0xAD, 0x0012, 100, 100, 42 },
+    { 0xC2, 0x0022, 65, 60, 0x002800140023ULL },      /* 35 now, min 20, max 40 */
+    { 0xE7, 0x0013, 97, 97, 0 },
+    { 0xF1, 0x0012, 100, 100, 987654 },
+};
+
+typedef struct {
+    unsigned short Length, AtaFlags;
+    unsigned char PathId, TargetId, Lun, ReservedAsUchar;
+    unsigned int DataTransferLength, TimeOutValue, ReservedAsUlong;
+    uintptr_t DataBufferOffset;
+    unsigned char PreviousTaskFile[8], CurrentTaskFile[8];
+} ata_pass_through_ex;
+
+static void put16(unsigned char *p, unsigned int v) { p[0] = (unsigned char)v; p[1] = (unsigned char)(v >> 8); }
+static void put32(unsigned char *p, unsigned int v) { put16(p, v & 0xFFFF); put16(p + 2, v >> 16); }
+
+/* An ATA identify string: two characters per word, the first in the high byte, padded with spaces. */
+static void put_ata_string(unsigned char *identify, int word, int words, const char *text)
+{
+    int length = (int)strlen(text);
+    for (int i = 0; i < words * 2; i++)
+        identify[word * 2 + (i ^ 1)] = (unsigned char)(i < length ? text[i] : ' ');
+}
+
+static void disk_identify(unsigned char *identify)
+{
+    unsigned long long sectors = 500118192ULL;
+    memset(identify, 0, 512);
+    put16(identify + 0 * 2, 0x0040);
+    put_ata_string(identify, 10, 10, disk_serial);
+    put_ata_string(identify, 23, 4, disk_firmware);
+    put_ata_string(identify, 27, 20, disk_model);
+    put16(identify + 49 * 2, 0x0300);
+    put32(identify + 60 * 2, 0x0FFFFFFF);
+    put16(identify + 82 * 2, 0x4003);                 /* SMART, security */
+    put16(identify + 83 * 2, 0x4401);                 /* 48-bit addresses, DOWNLOAD MICROCODE */
+    put16(identify + 84 * 2, 0x4000);
+    put16(identify + 85 * 2, 0x4003);
+    put16(identify + 86 * 2, 0x0401);
+    put16(identify + 89 * 2, 0x0001);                 /* erase: 2 minutes */
+    put32(identify + 100 * 2, (unsigned int)sectors);
+    put32(identify + 102 * 2, (unsigned int)(sectors >> 32));
+    put16(identify + 128 * 2, 0x0001);                /* security supported, not enabled, not frozen */
+    put16(identify + 169 * 2, 0x0001);                /* TRIM */
+    put16(identify + 217 * 2, 0x0001);                /* not rotating */
+}
+
+static void disk_smart_data(unsigned char *data)
+{
+    memset(data, 0, 512);
+    put16(data, 0x0010);
+    for (size_t i = 0; i < sizeof disk_smart / sizeof disk_smart[0]; i++) {
+        unsigned char *row = data + 2 + i * 12;
+        row[0] = disk_smart[i].id;
+        put16(row + 1, disk_smart[i].flags);
+        row[3] = disk_smart[i].current;
+        row[4] = disk_smart[i].worst;
+        for (int n = 0; n < 6; n++)
+            row[5 + n] = (unsigned char)(disk_smart[i].raw >> (8 * n));
+    }
+}
+
+void *CreateFile(const char *name, unsigned int access, unsigned int share, void *security, unsigned int disposition,
+                 unsigned int flags, void *template_file)
+{
+    (void)access; (void)share; (void)security; (void)disposition; (void)flags; (void)template_file;
+    if (name && strcasecmp(name, "\\\\.\\PhysicalDrive0") == 0)
+        return DISK_HANDLE;
+    if (name && strlen(name) == 6 && strncmp(name, "\\\\.\\", 4) == 0 && name[5] == ':') {
+        const char *volume = strchr(disk_volumes, toupper((unsigned char)name[4]));
+        if (volume && *volume)
+            return (void *)(intptr_t)(VOLUME_HANDLE_BASE + (volume - disk_volumes));
+    }
+    return INVALID_HANDLE;
+}
+
+int CloseHandle(void *handle)
+{
+    (void)handle;
+    return 1;
+}
+
+unsigned int GetLogicalDrives(void)
+{
+    unsigned int mask = 0;
+    for (const char *volume = disk_volumes; *volume; volume++)
+        mask |= 1u << (*volume - 'A');
+    return mask;
+}
+
+static void log_ata(const ata_pass_through_ex *command)
+{
+    const char *path = getenv("KERNEL32_DISK_LOG");
+    FILE *file = path ? fopen(path, "a") : NULL;
+    if (!file)
+        return;
+    const unsigned char *task = command->CurrentTaskFile;
+    fprintf(file, "ata %02X %02X %02X %02X %02X %02X %X\n", task[6], task[0], task[1], task[2], task[3], task[4],
+            command->DataTransferLength);
+    fclose(file);
+}
+
+int DeviceIoControl(void *handle, unsigned int code, void *in, int in_size, void *out, int out_size, int *returned,
+                    void *overlapped)
+{
+    unsigned char *output = out;
+    const unsigned char *input = in;
+    int volume = (int)((intptr_t)handle - VOLUME_HANDLE_BASE);
+    (void)overlapped;
+
+    if (returned)
+        *returned = 0;
+    if (handle != DISK_HANDLE && (volume < 0 || volume >= (int)strlen(disk_volumes)))
+        return 0;
+
+    switch (code) {
+    case IOCTL_STORAGE_GET_DEVICE_NUMBER:
+        if (out_size < 12)
+            return 0;
+        put32(output, 7);                             /* FILE_DEVICE_DISK */
+        put32(output + 4, 0);
+        put32(output + 8, handle == DISK_HANDLE ? 0 : (unsigned int)volume + 1);
+        *returned = 12;
+        return 1;
+
+    case IOCTL_STORAGE_QUERY_PROPERTY: {
+        const char *texts[] = { disk_model, disk_firmware, disk_serial };
+        int offset = 36;
+        if (handle != DISK_HANDLE || in_size < 8 || input[0] | input[1] | input[2] | input[3] || out_size < 128)
+            return 0;                                 /* only StorageDeviceProperty */
+        memset(output, 0, out_size);
+        put32(output, 1);
+        put16(output + 8, 0);                         /* DeviceType: direct access */
+        for (int i = 0; i < 3; i++) {
+            put32(output + 12 + i * 4, (unsigned int)offset);
+            strcpy((char *)output + offset, texts[i]);
+            offset += (int)strlen(texts[i]) + 1;
+        }
+        put32(output + 24, 0x0B);                     /* BusTypeSata */
+        put32(output + 4, (unsigned int)offset);
+        *returned = offset;
+        return 1;
+    }
+
+    case SMART_RCV_DRIVE_DATA:
+        if (handle != DISK_HANDLE || in_size < 12 || out_size < 16 + 512)
+            return 0;
+        memset(output, 0, 16);
+        put32(output, 512);
+        if (input[10] == 0xEC)
+            disk_identify(output + 16);
+        else if (input[10] == 0xB0 && input[4] == 0xD0)
+            disk_smart_data(output + 16);
+        else if (input[10] == 0xB0 && input[4] == 0xD1)
+            memset(output + 16, 0, 512);
+        else
+            return 0;
+        *returned = 16 + 512;
+        return 1;
+
+    case IOCTL_ATA_PASS_THROUGH: {
+        ata_pass_through_ex *command = out;
+        if (handle != DISK_HANDLE || in_size < (int)sizeof(ata_pass_through_ex) || out_size < in_size)
+            return 0;
+        log_ata(command);
+        command->CurrentTaskFile[6] = 0x50;           /* DRDY | DSC, no error */
+        *returned = out_size;
+        return 1;
+    }
+
+    default:
+        return 1;
+    }
+}

@@ -477,7 +477,7 @@ namespace Norrano.ComputerSystemHardware.Storage
                     Identifier = data[nEntry],
                     Name = known.Item1,
                     Flag = BitConverter.ToInt16(data, nEntry + 1),
-                    DecodeValue = nRaw,
+                    DecodeValue = DecodeAta(known.Item2, data[nEntry + 3], nRaw),
                     Unit = known.Item2
                 };
                 attribute.OriginalValue.CurrentValue = data[nEntry + 3];
@@ -552,6 +552,20 @@ namespace Norrano.ComputerSystemHardware.Storage
             }
 
             return ICStorageManufacturers.Unknown;
+        }
+
+        /// <summary>
+        /// The value an ATA row shows: a temperature is the raw value's low byte, a percentage the
+        /// current (normalized) value, the rest the raw value.
+        /// </summary>
+        private static float DecodeAta(ICStorageSmartAttributeUnitTypes unit, byte current, ulong raw)
+        {
+            switch (unit)
+            {
+                case ICStorageSmartAttributeUnitTypes.TemperatureInCelsius: return raw & 0xFF;
+                case ICStorageSmartAttributeUnitTypes.Percetage: return current;
+                default: return raw;
+            }
         }
 
         private static ushort Word(byte[] identify, int word)
