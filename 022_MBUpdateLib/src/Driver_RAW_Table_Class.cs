@@ -508,7 +508,7 @@ namespace MB_Update_Lib
 			{
 				driverMode = Get_DriverVerIndex(DriverNumIndex);
 
-                if (driverMode == DriverVer_Index_enum.Check_PCIConfig)
+                if (driverMode == DriverVer_Index_enum.Check_PCI_Device)
 				{
 					result = PCI_Ver;
 				}
@@ -978,7 +978,7 @@ namespace MB_Update_Lib
 				returnString = new StringBuilder(512);
 				var key_http_file = Web_Addr + "Drvdata/ver2.ini";
 				dstKeyPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"LIB\Download\Drvdata.ini");
-				driverDataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"LIB\LanriNor\Drvdata");
+				driverDataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Lib\LanriNor\DrvData");
 
 				// get Drvdata.ini
 				if (HTTP_DL_LIB.Get_File_By_HTTP_Request_2(key_http_file, dstKeyPath) != 0)
@@ -1246,7 +1246,11 @@ namespace MB_Update_Lib
 								}
 								else
 								{
-									SearchSubKeys(skey, searchKey);
+									version = SearchSubKeys(skey, searchKey);
+									if (!string.IsNullOrEmpty(version))
+									{
+										break;
+									}
 								}
 							}
 						}

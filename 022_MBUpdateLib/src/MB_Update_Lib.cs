@@ -4,13 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
-using DMI_Lib_DASL;
-using GBT.Comm;
 using Norrano.DeviceDriver;
 using HTTP_LIB;
 using System.Management;
 using System.IO;
-using Norrano.GBWedge.Commom.Function;
 using McuFwUpdate;
 
 namespace MB_Update_Lib
@@ -183,6 +180,31 @@ namespace MB_Update_Lib
         ExDrv_FW_Update_5701_10 = 1692,
         ExDrv_FW_Update_5702_3 = 1693,
         ExDrv_FW_Update_5702_4 = 1694,
+
+        // 012's names for the same packages.
+        ITE_RAIDXpert2_SATAController = ExDrv_RaidXpert,
+        DirectX_9_June_2010 = ExDrv_XTU,
+        SMICEnable_IT8689FN_1 = ExDrv_FW_Update_5701_1,
+        SMICEnable_IT8689FN_2 = ExDrv_FW_Update_5701_2,
+        SMICEnable_IT8689FN_3 = ExDrv_FW_Update_5701_3,
+        SMICEnable_IT8689FN_4 = ExDrv_FW_Update_5701_4,
+        SMICEnable_IT8689FN_5 = ExDrv_FW_Update_5701_5,
+        SMICEnable_IT8689FN_6 = ExDrv_FW_Update_5701_6,
+        SMICEnable_IT8689FN_7 = ExDrv_FW_Update_5701_7,
+        SMICEnable_IT8689FN_8 = ExDrv_FW_Update_5701_8,
+        SMICEnable_IT8689FN_9 = ExDrv_FW_Update_5701_9,
+        SMICEnable_IT8689FN_10 = ExDrv_FW_Update_5701_10,
+        SMICEnable_IT8689FN_Dual_1 = ExDrv_FW_Update_5702_1,
+        SMICEnable_IT8689FN_Dual_2 = ExDrv_FW_Update_5702_2,
+        SMICEnable_IT8689FN_Dual_3 = ExDrv_FW_Update_5702_3,
+        SMICEnable_IT8689FN_Dual_4 = ExDrv_FW_Update_5702_4,
+        FWUpdate_Dongle = ExDrv_Dongle_FW_Update_5702,
+        // No file gives these ids; the Package CSVs use these values.
+        SVS_Mystic_Light = 1695,
+        autorun = 1696,
+        Realtek_Lan_Diagnostic_Utility = 1697,
+        Feature_Tool_HistroyRecord = 1698,
+        Desktop_Recovery = 1699,
     }
 
     //parse Driver_list
@@ -261,6 +283,16 @@ namespace MB_Update_Lib
         public string BiosVersion;
         public string ProjectID;
         public string ModelName;
+    }
+
+    /// <summary>
+    /// BDR_Fun's FunSel: NONE lists the PCI devices, BDR reads the BIOS data, PID asks for the project id.
+    /// </summary>
+    public enum BIOS_INFO_TYPES
+    {
+        BDR_INFO_NONE = 0,
+        BDR_INFO_BDR = 1,
+        BDR_INFO_PID = 2,
     }
 
     // GBT_MB_Lib.dll BDR_Fun function set
