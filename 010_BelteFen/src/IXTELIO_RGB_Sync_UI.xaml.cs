@@ -820,19 +820,13 @@ namespace BelteFen
                 // A white-only keyboard always uses white, whatever colour was loaded.
                 Current_Color = 0xFFFFFFFF;
                 P_Color.BG_Brush.Color = Color.FromArgb(0xFF, 0xFF, 0xFF, 0xFF);
-                if (Sync_But == null)
-                {
-                    Create_Sync_Pattern_But_AllWhite();
-                }
+                Create_Sync_Pattern_But_AllWhite();
             }
             else
             {
                 Color_Area_Control.Visibility = Visibility.Visible;
                 Color_Area_Control_AllWhite.Visibility = Visibility.Collapsed;
-                if (Sync_But == null)
-                {
-                    Create_Sync_Pattern_But();
-                }
+                Create_Sync_Pattern_But();
             }
         }
 
