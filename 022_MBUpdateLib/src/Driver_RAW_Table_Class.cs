@@ -796,8 +796,7 @@ namespace MB_Update_Lib
 						Tool_Fun.GetPrivateProfileString (Part_number, "BIOSVer0", "F0", returnedString, 512, dst_pathfile);
 						Bios_ver_temp = returnedString.ToString();
 						BIOS_File_Url = Web_Addr + "BIOS/" + Part_number + "/" + Part_number + "." + Bios_ver_temp;
-						// The status code returned by the header request is passed on as the size,
-						// so it is shown as FileSize.
+						// The size returned by the header request is shown as FileSize.
 						HTTP_DL_LIB.Get_File_Header_VIA_HTTP(BIOS_File_Url, out http_Code, out httpResponse);
 						Set_Bios_Item(Model_name, Version, Bios_ver_temp, BIOS_File_Url, http_Code, ref lstUpdateItems);
 					}

@@ -63,9 +63,9 @@ namespace HTTP_LIB
         }
 
         /// <summary>
-        /// Sends a HEAD request for url. HTTP_Code is the status code of a successful answer and
-        /// File_Header its header lines; when the file is missing or the server does not answer,
-        /// HTTP_Code is 0 and File_Header empty.
+        /// Sends a HEAD request for url. HTTP_Code is the file's size from the answer's Content-Length
+        /// (the callers show it as the file size and take 0 for a missing file) and File_Header its header
+        /// lines; when the file is missing or the server does not answer, HTTP_Code is 0 and File_Header empty.
         /// </summary>
         public static void Get_File_Header_VIA_HTTP(string url, out int HTTP_Code, out string File_Header)
         {
@@ -77,7 +77,7 @@ namespace HTTP_LIB
                 request.Method = "HEAD";
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 {
-                    HTTP_Code = (int)response.StatusCode;
+                    HTTP_Code = (int)Math.Max(response.ContentLength, 0);
                     File_Header = response.Headers.ToString();
                 }
             }

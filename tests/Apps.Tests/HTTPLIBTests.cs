@@ -90,10 +90,10 @@ namespace Apps.Tests
         }
 
         [Fact]
-        public void GetHeader_GivesTheStatusAndHeaders_AndZeroForAMissingFile()
+        public void GetHeader_GivesTheSizeAndHeaders_AndZeroForAMissingFile()
         {
             HTTP_DL_LIB.Get_File_Header_VIA_HTTP(m_server.Url + "LiveUpdate4/ver2.ini", out int code, out string header);
-            Assert.Equal(200, code);
+            Assert.Equal(21, code);
             Assert.Contains("Content-Length: 21", header);
 
             HTTP_DL_LIB.Get_File_Header_VIA_HTTP(m_server.Url + "LiveUpdate4/BIOS.F9", out code, out header);

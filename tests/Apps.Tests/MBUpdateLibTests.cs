@@ -140,7 +140,7 @@ namespace Apps.Tests
         }
 
         [Fact]
-        public void J3_UpdateList_OffersANewerDriverWithItsHeaderAnswer_NotAnUpToDateOrMissingOne()
+        public void J3_UpdateList_OffersANewerDriverWithItsServerSize_NotAnUpToDateOrMissingOne()
         {
             Driver_RAW_Table_Class table = Tables();
             List<PCI_Device_Info> devices = Devices();
@@ -151,7 +151,7 @@ namespace Apps.Tests
             Assert.Equal("1.0.0.0", item.Version);
             Assert.Equal("2.0.0.0", item.NewVersion);
             Assert.Equal(m_server.Url + "DriverUpd/DRV/LAN/101_2.0.0.0_SETUP.ZIP", item.Link);
-            Assert.Equal("200Byte", item.FileSize);
+            Assert.Equal("159Byte", item.FileSize);
             Assert.Equal(UpdateType.Driver, item.ItemType);
 
             // The up-to-date list holds every driver of the board: the SATA driver at its version, the
@@ -171,7 +171,7 @@ namespace Apps.Tests
             UpdateItemInfo item = Assert.Single(items);
             Assert.Equal(UpdateType.BIOS, item.ItemType);
             Assert.Equal("F12", item.NewVersion);
-            Assert.Equal("200Byte", item.FileSize);
+            Assert.Equal("16Byte", item.FileSize);
             Assert.Equal(m_server.Url + "DriverUpd/BIOS/MBZ790M1/MBZ790M1.F12", item.Link);
             Assert.True(item.RequireRestart);
 
