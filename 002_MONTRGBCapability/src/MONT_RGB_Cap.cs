@@ -36,9 +36,9 @@ namespace MONT_RGB_Capability
 
             Assembly executingAssembly = Assembly.GetExecutingAssembly();
             CurrentPath = executingAssembly.Location;
-            // Keeps the trailing backslash, so the file names below are appended directly to the
-            // folder.
-            int startIndex = CurrentPath.LastIndexOf('\\');
+            // Keeps the trailing separator (a backslash on Windows), so the file names below are
+            // appended directly to the folder.
+            int startIndex = CurrentPath.LastIndexOf(Path.DirectorySeparatorChar);
             CurrentPath = CurrentPath.Substring(0, startIndex + 1);
             MONT_RGB_Capability.LogFile.m_logfile = CurrentPath + "MONT_RGB_Capability_Log.txt";
             CfgXml = CurrentPath + "rgbcfg.xml";

@@ -73,13 +73,67 @@ int dllexp_ReadDataFromDevice(uint16_t vid, uint16_t pid, uint8_t dev_num, uint8
     return length;
 }
 
+void monitor_log_report(const controller *c, uint8_t dev_num, const uint8_t *data, int length);  /* 007 block */
+
 int dllexp_WriteDataToDevice(uint16_t vid, uint16_t pid, uint8_t dev_num, const uint8_t *data, uint8_t size)
 {
     controller *c = find(vid, pid, dev_num);
     int length = size < REPORT_LENGTH ? size : REPORT_LENGTH;
     if (!c || length < 2)
         return 0;
+    monitor_log_report(c, dev_num, data, length);
     memset(c->reports[data[1]], 0, REPORT_LENGTH);
     memcpy(c->reports[data[1]], data, length);
     return 1;
 }
+
+/* ---- 007 RgbMonitor / 002 MONT_RGB_Capability: the monitor's info report and the report log ----
+ * The monitor controller answers its info report (command 0x60, IT8297_Info of 007's
+ * Structs_Command.cs) from the start: firmware version, product string, chip id and the strip
+ * calibration CalStrip1 (bytes 48..50 = the array index of blue, green and red; a permutation of
+ * 0-2: the strip takes green, red, blue). A report written with 0x60 replaces it, as any other.
+ * Every report written to the monitor controller is logged as one line of hex bytes to the file
+ * named by GHIDAPI_LOG (appended), else to stderr.
+ */
+#include <stdio.h>
+#include <stdlib.h>
+
+#define INFO_COMMAND 0x60
+
+__attribute__((constructor)) static void monitor_info_report(void)
+{
+    static const char product[] = "IT8295";
+    controller *c = find(0x048D, 0x8295, 0);
+    uint8_t *info;
+    if (!c)
+        return;
+    info = c->reports[INFO_COMMAND];
+    info[0] = 0xCC;                            /* report id */
+    info[1] = INFO_COMMAND;
+    info[4] = 0x01;                            /* FW_Ver 1.0.0.1, most significant byte first */
+    info[7] = 0x01;
+    memcpy(info + 12, product, sizeof product - 1);   /* ProductString (28 bytes) */
+    info[48] = 2;                              /* CalStrip1: blue, green, red */
+    info[49] = 0;
+    info[50] = 1;
+    info[56] = 0x95;                           /* ChipId 0x8295 */
+    info[57] = 0x82;
+}
+
+void monitor_log_report(const controller *c, uint8_t dev_num, const uint8_t *data, int length)
+{
+    const char *path = getenv("GHIDAPI_LOG");
+    FILE *out;
+    if (c->device != MCU_MONITOR)
+        return;
+    out = path && *path ? fopen(path, "a") : stderr;
+    if (!out)
+        return;
+    fprintf(out, "GHidApi write %04X:%04X dev %d:", c->vid, c->pid, dev_num);
+    for (int i = 0; i < length; i++)
+        fprintf(out, " %02X", data[i]);
+    fputc('\n', out);
+    if (out != stderr)
+        fclose(out);
+}
+/* ---- end 007 RgbMonitor / 002 MONT_RGB_Capability ---- */

@@ -294,3 +294,58 @@ int UpdateLayeredWindow(void *hwnd, void *hdc_dst, point *destination, size *new
     pthread_mutex_unlock(&x_lock);
     return 1;
 }
+
+/* ---- 007 RgbMonitor (RGB_Monitor.GetDisplayName): EnumDisplayDevicesA ----
+ * One display adapter (\\.\DISPLAY1, attached to the desktop, primary) with one active monitor
+ * whose device ID names the monitor model "GBT3201" (MONITOR\<model>\<class>\<instance>), the model
+ * of the lighting controller the GHidApi stand-in reports. Device numbers past the last answer 0.
+ * The structure is DISPLAY_DEVICEA (424 bytes); cb is left as the caller set it.
+ */
+#define DISPLAY_DEVICE_ATTACHED_TO_DESKTOP 0x1
+#define DISPLAY_DEVICE_PRIMARY_DEVICE 0x4
+#define DISPLAY_DEVICE_ACTIVE 0x1
+#define DISPLAY_DEVICE_ATTACHED 0x2
+
+typedef struct {
+    unsigned int cb;
+    char DeviceName[32];
+    char DeviceString[128];
+    unsigned int StateFlags;
+    char DeviceID[128];
+    char DeviceKey[128];
+} DISPLAY_DEVICEA;
+
+static const char *display_adapter = "\\\\.\\DISPLAY1";
+
+static void display_device_fill(DISPLAY_DEVICEA *device, const char *name, const char *string, unsigned int flags,
+    const char *id, const char *key)
+{
+    unsigned int cb = device->cb;
+    memset(device, 0, sizeof *device);
+    device->cb = cb;
+    strncpy(device->DeviceName, name, sizeof device->DeviceName - 1);
+    strncpy(device->DeviceString, string, sizeof device->DeviceString - 1);
+    device->StateFlags = flags;
+    strncpy(device->DeviceID, id, sizeof device->DeviceID - 1);
+    strncpy(device->DeviceKey, key, sizeof device->DeviceKey - 1);
+}
+
+int EnumDisplayDevicesA(const char *lpDevice, unsigned int iDevNum, DISPLAY_DEVICEA *lpDisplayDevice, unsigned int dwFlags)
+{
+    (void)dwFlags;
+    if (!lpDisplayDevice || iDevNum != 0)
+        return 0;
+    if (!lpDevice)
+        display_device_fill(lpDisplayDevice, display_adapter, "Display adapter",
+            DISPLAY_DEVICE_ATTACHED_TO_DESKTOP | DISPLAY_DEVICE_PRIMARY_DEVICE, "PCI\\VEN_0000&DEV_0000",
+            "\\Registry\\Machine\\System\\CurrentControlSet\\Control\\Video\\{00000000-0000-0000-0000-000000000000}\\0000");
+    else if (strcmp(lpDevice, display_adapter) == 0)
+        display_device_fill(lpDisplayDevice, "\\\\.\\DISPLAY1\\Monitor0", "Generic PnP Monitor",
+            DISPLAY_DEVICE_ACTIVE | DISPLAY_DEVICE_ATTACHED,
+            "MONITOR\\GBT3201\\{4d36e96e-e325-11ce-bfc1-08002be10318}\\0001",
+            "\\Registry\\Machine\\System\\CurrentControlSet\\Control\\Class\\{4d36e96e-e325-11ce-bfc1-08002be10318}\\0001");
+    else
+        return 0;
+    return 1;
+}
+/* ---- end 007 RgbMonitor ---- */
