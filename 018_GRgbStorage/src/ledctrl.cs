@@ -431,6 +431,7 @@ class SmbSwitch
 		private byte pNull = 0x00;
 		private int iUseI2C = 0;
 		private bool bDFlash = false;
+		private int iSpLv = 7;		// speed level last sent, used when -1 keeps it
 		private clsDataFormat8232 cls8232 = new clsDataFormat8232(zone_sel0: 0x00000000,
 																	mode: (byte)IT8232_LedMode.Static,
 																	maxBri: (byte)80,
@@ -544,14 +545,17 @@ class SmbSwitch
 
 			#region -----LED speed setting-----
 
-			// Speed outside 0 to 9 falls back to level 7; -1 is left alone.
+			// Speed outside 0 to 9 falls back to level 7; -1 keeps the level last sent.
 			if (_sp_Lv != -1)	// not keep
 			{
 				if (_sp_Lv < 0 || _sp_Lv > 9)
 				{
 					_sp_Lv = 7;
 				}
+				iSpLv = _sp_Lv;
 			}
+			else
+				_sp_Lv = iSpLv;
 			#endregion
 
 			#region -----For different LED mode-----

@@ -3,9 +3,11 @@
  * board id (GetMBId) and one LED id (GetLEDId), and its I2C path is ready. The bus keeps every byte,
  * word and block written to an address and command and gives it back when the same address and
  * command is read; every transfer answers success (0). The PCI-path forms (*2) reach the same bus as
- * the plain ones, the Skx forms the CPU's two memory buses. rw 0 writes, rw 1 reads.
+ * the plain ones, the Skx forms the CPU's two memory buses. rw 0 writes, rw 1 reads. SMBCTRL_LED_ID
+ * (hex) names another LED id.
  */
 #include <stdint.h>
+#include <stdlib.h>
 #include <string.h>
 
 #define SMB_SUCCESS 0
@@ -57,7 +59,11 @@ static uint32_t block_rw(uint8_t addr, uint8_t cmd, uint8_t *length, uint8_t *da
 
 uint32_t dllexp_LibInitial(void) { return SMB_SUCCESS; }
 int32_t dllexp_GetMBId(void) { return BOARD_ID; }
-uint32_t dllexp_GetLEDId(void) { return LED_ID; }
+uint32_t dllexp_GetLEDId(void)
+{
+    const char *led_id = getenv("SMBCTRL_LED_ID");     /* another board's LED controller, e.g. 91A2 */
+    return led_id ? (uint32_t)strtoul(led_id, NULL, 16) : LED_ID;
+}
 int32_t dllexp_I2C_Ready(void) { return 1; }
 
 uint32_t dllexp_MCU_Rw(uint8_t addr, uint8_t cmd, uint8_t w_data, uint8_t *r_data, uint8_t rw, uint32_t delay)
@@ -105,4 +111,17 @@ uint32_t dllexp_Skx_SMB_ByteRW(uint8_t bus, uint8_t addr, uint8_t cmd, uint8_t w
 uint32_t dllexp_Skx_SMB_WordRW(uint8_t bus, uint8_t addr, uint8_t cmd, uint16_t w_data, uint16_t *r_data, uint8_t rw)
 {
     return word_rw(&buses[1 + (bus & 1)], addr, cmd, w_data, r_data, rw);
+}
+
+/* ---- 018 GRgbStorage: one RGB M.2 SSD's IT8232 controller at address 0xCA on the board's bus ----
+ * It answers its chip id (word register 0xED) and firmware version (0xEB); the configuration block
+ * (0x20) and apply byte (0x28) written to it are kept like every other transfer. */
+#define IT8232_ADDR 0xCA
+#define IT8232_CHIP_ID 0x3282
+#define IT8232_FW_VER 0x0102
+
+__attribute__((constructor)) static void it8232_present(void)
+{
+    buses[0].words[IT8232_ADDR][0xED] = IT8232_CHIP_ID;
+    buses[0].words[IT8232_ADDR][0xEB] = IT8232_FW_VER;
 }
