@@ -32,8 +32,8 @@ namespace MB_RGB_Capability {
 			Assembly currAssem = Assembly.GetExecutingAssembly();
 			CurrentPath = currAssem.Location;
 			// Strips the file name from the assembly location, keeping the folder without a
-			// trailing backslash.
-			int	ind = CurrentPath.LastIndexOf('\\');
+			// trailing separator (a backslash on Windows).
+			int	ind = CurrentPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 			CurrentPath = CurrentPath.Substring(0, ind);
 			LogFile.m_logfile = CurrentPath + @"\MB_RGB_Capability_Log.txt";
 

@@ -1,11 +1,14 @@
 /*
  * Stand-in for GHidApi.dll, the HID library of the lighting controllers (RgbCommon.InvkGHidApi).
- * One controller is connected: the monitor's RGB controller, vendor 0x048D product 0x8295, devNum 0,
- * feature reports of 64 bytes. A report starts with the report id and a command byte; the controller
- * keeps the last report written with each command and hands it back when that command is read.
+ * Two controllers are connected, each devNum 0 under its own ids: the monitor's RGB controller,
+ * vendor 0x048D product 0x8295, and the board's (0x8297, row below); feature reports of 64 bytes.
+ * A report starts with the report id and a command byte; the controller keeps the last report
+ * written with each command and hands it back when that command is read.
  * Writes answer success (1); other vendor and product ids find nothing.
  */
 #include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
 #include <string.h>
 
 #define REPORT_LENGTH 64
@@ -23,9 +26,33 @@ typedef struct {
 
 static controller controllers[] = {
     { 0x048D, 0x8295, MCU_MONITOR },
+    /* ---- 001 MB_RGB_Capability: the board's RGB controller (IT8297, 048D:8297). Its info report
+     * (command 0x60, layout of 007's IT8297_Info) names the product, firmware 1.0.0.5, a Gen2 ARGB
+     * strip of 30 LEDs on digital header 1 (StripDetect bit 0, Strip_Ctrl_Length0), both headers'
+     * colour order as plain R,G,B (CalStrip0/1 = channel indices 0,1,2) and the chip id. */
+    { 0x048D, 0x8297, MCU_MOTHERBOARD, { [0x60] = {
+        [0] = 0xCC, [1] = 0x60, [3] = 0x01, [4] = 0x01, 0x00, 0x00, 0x05, [8] = 30,
+        [12] = 'I', 'T', '8', '2', '9', '7', ' ', 'R', 'G', 'B', ' ', 'M', 'B',
+        [44] = 0x02, 0x01, 0x00, 0x00, [48] = 0x02, 0x01, 0x00, 0x00, [56] = 0x97, 0x82 } } },
 };
 
 #define CONTROLLER_COUNT ((int)(sizeof controllers / sizeof controllers[0]))
+
+/* ---- 001: GHIDAPI_LOG names a file (e.g. /dev/stderr) that gets one line per report written. */
+static void log_write(const controller *c, const uint8_t *data, int length)
+{
+    const char *path = getenv("GHIDAPI_LOG");
+    FILE *log = path ? fopen(path, "a") : NULL;
+    if (!log)
+        return;
+    fprintf(log, "GHidApi write %04X:%04X", c->vid, c->pid);
+    while (length > 2 && data[length - 1] == 0)     /* trailing zero bytes left out */
+        length--;
+    for (int i = 0; i < length; i++)
+        fprintf(log, " %02X", data[i]);
+    fprintf(log, "\n");
+    fclose(log);
+}
 
 /* The dev_num-th controller with this vendor and product id, or NULL. */
 static controller *find(uint16_t vid, uint16_t pid, int dev_num)
@@ -79,6 +106,7 @@ int dllexp_WriteDataToDevice(uint16_t vid, uint16_t pid, uint8_t dev_num, const 
     int length = size < REPORT_LENGTH ? size : REPORT_LENGTH;
     if (!c || length < 2)
         return 0;
+    log_write(c, data, length);
     memset(c->reports[data[1]], 0, REPORT_LENGTH);
     memcpy(c->reports[data[1]], data, length);
     return 1;
