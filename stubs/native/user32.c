@@ -71,3 +71,107 @@ unsigned int GetRawInputDeviceInfo(void *hDevice, unsigned int uiCommand, void *
     return size;
 }
 /* ---- end 017 BelveLio ---- */
+
+/* ---- 023 OSDSidekick (DDC.cs, SpecialITMSoft.cs): hotkeys and the display enumeration ----
+ * RegisterHotKey/UnregisterHotKey answer success. One display is present: adapter "\\.\DISPLAY1" with one
+ * attached monitor of another maker (device ID MONITOR\DEF0001\...), one mode 1920 x 1080, 32 bits, 60 Hz;
+ * EnumDisplayMonitors reports its one monitor handle, GetMonitorInfoA its area and device name. The ANSI
+ * (A) entry points are the ones Windows exports.
+ */
+typedef struct { int left, top, right, bottom; } RECT23;
+
+typedef struct {
+    unsigned int cbSize;
+    RECT23 rcMonitor, rcWork;
+    unsigned int dwFlags;
+    char szDevice[32];
+} MONITORINFOEXA23;
+
+typedef struct {
+    unsigned int cb;
+    char DeviceName[32];
+    char DeviceString[128];
+    unsigned int StateFlags;
+    char DeviceID[128];
+    char DeviceKey[128];
+} DISPLAY_DEVICEA23;
+
+typedef struct {
+    char dmDeviceName[32];
+    unsigned short dmSpecVersion, dmDriverVersion, dmSize, dmDriverExtra;
+    unsigned int dmFields;
+    int dmPositionX, dmPositionY;
+    unsigned int dmDisplayOrientation, dmDisplayFixedOutput;
+    short dmColor, dmDuplex, dmYResolution, dmTTOption, dmCollate;
+    char dmFormName[32];
+    unsigned short dmLogPixels;
+    unsigned int dmBitsPerPel, dmPelsWidth, dmPelsHeight, dmDisplayFlags, dmDisplayFrequency;
+} DEVMODEA23;
+
+#define DISPLAY23_ADAPTER "\\\\.\\DISPLAY1"
+#define DISPLAY23_MONITOR_HANDLE ((void *)0x10001)
+
+int RegisterHotKey(void *hWnd, int id, unsigned int fsModifiers, unsigned int vk)
+{
+    return 1;
+}
+
+int UnregisterHotKey(void *hWnd, int id)
+{
+    return 1;
+}
+
+typedef int (*MONITORENUMPROC23)(void *hMonitor, void *hdc, RECT23 *rect, void *data);
+
+int EnumDisplayMonitors(void *hdc, const RECT23 *clip, MONITORENUMPROC23 callback, void *data)
+{
+    RECT23 area = { 0, 0, 1920, 1080 };
+    callback(DISPLAY23_MONITOR_HANDLE, hdc, &area, data);
+    return 1;
+}
+
+int GetMonitorInfoA(void *hMonitor, MONITORINFOEXA23 *info)
+{
+    RECT23 area = { 0, 0, 1920, 1080 };
+    if (hMonitor != DISPLAY23_MONITOR_HANDLE)
+        return 0;
+    info->rcMonitor = area;
+    info->rcWork = area;
+    info->dwFlags = 1;
+    if (info->cbSize >= sizeof(MONITORINFOEXA23))
+        strcpy(info->szDevice, DISPLAY23_ADAPTER);
+    return 1;
+}
+
+int EnumDisplayDevicesA(const char *device, unsigned int index, DISPLAY_DEVICEA23 *dd, unsigned int flags)
+{
+    if (index != 0)
+        return 0;
+    memset(dd->DeviceName, 0, sizeof *dd - sizeof dd->cb);
+    if (!device) {
+        strcpy(dd->DeviceName, DISPLAY23_ADAPTER);
+        strcpy(dd->DeviceString, "Display adapter");
+        dd->StateFlags = 0x1 | 0x4;   /* attached to the desktop, primary */
+    } else if (strcmp(device, DISPLAY23_ADAPTER) == 0) {
+        strcpy(dd->DeviceName, DISPLAY23_ADAPTER "\\Monitor0");
+        strcpy(dd->DeviceString, "Generic PnP Monitor");
+        dd->StateFlags = 0x1 | 0x2;   /* active, attached */
+        strcpy(dd->DeviceID, "MONITOR\\DEF0001\\{4d36e96e-e325-11ce-bfc1-08002be10318}\\0000");
+    } else {
+        return 0;
+    }
+    return 1;
+}
+
+int EnumDisplaySettingsA(const char *device, unsigned int mode, DEVMODEA23 *dm)
+{
+    /* Mode 0 is the one mode; ENUM_CURRENT_SETTINGS (-1) asks for the current one. */
+    if (!device || strcmp(device, DISPLAY23_ADAPTER) != 0 || (mode != 0 && mode != (unsigned int)-1))
+        return 0;
+    dm->dmBitsPerPel = 32;
+    dm->dmPelsWidth = 1920;
+    dm->dmPelsHeight = 1080;
+    dm->dmDisplayFrequency = 60;
+    return 1;
+}
+/* ---- end 023 OSDSidekick ---- */
