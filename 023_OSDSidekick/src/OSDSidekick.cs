@@ -297,7 +297,7 @@ namespace OSDSidekick
                                             item_up.GroupName = UpdateGroup.MONITOR;
 
 
-                                            string webFWlUrl = ("http://updates.example/base3/GCCDB/monitor/"
+                                            string webFWlUrl = OSD_Interface.Get_FW_Server_Addr("http://updates.example/base3/GCCDB/monitor/"
                                                 + OSD_DDCCI.WebFW_Info[i].Model + "/" + OSD_DDCCI.WebFW_Info[i].Model
                                                 + "_F" + OSD_DDCCI.WebFW_Info[i].FW_Ver + ".exe");
 
@@ -343,21 +343,21 @@ namespace OSDSidekick
                                 if ((SelectUpItems.ItemType == UpdateType.MONITOR) &&
                                     (SelectUpItems.Product == Category_ID_Enum.MONITOR) &&
                                     (SelectUpItems.isSelected == true) &&
-                                    (OSD_DDCCI.MonitorDev[cmd.ItemValue].Soc_model == SelectUpItems.Name) &&
+                                    (OSD_DDCCI.MonitorDev[cmd.ItemValue].Soc_model == SelectUpItems.ItemDescription.Descriptions) &&
                                     (OSD_DDCCI.MonitorDev[cmd.ItemValue].update_flag == 1)
                                     ) //Let's Update Firmware               
                                 {
                                     for (int monitor_idx = 0; monitor_idx < OSD_DDCCI.MonitorDev.Count; monitor_idx++)
                                     {
-                                        if ((OSD_DDCCI.MonitorDev[monitor_idx].Soc_model == SelectUpItems.Name) &&
-                                           (OSD_DDCCI.MonitorDev[monitor_idx].fw_version == SelectUpItems.Version))
+                                        if ((OSD_DDCCI.MonitorDev[monitor_idx].Soc_model == SelectUpItems.ItemDescription.Descriptions) &&
+                                           (int.Parse(OSD_DDCCI.MonitorDev[monitor_idx].fw_version) == int.Parse(SelectUpItems.Version.Substring(1))))
                                         {
                                             for (int Web_id = 0; Web_id < OSD_DDCCI.WebFW_Info.Count; Web_id++)
                                             {
-                                                if ((OSD_DDCCI.WebFW_Info[Web_id].FW_Ver == SelectUpItems.NewVersion) &&
-                                                   (OSD_DDCCI.WebFW_Info[Web_id].Model == SelectUpItems.Name)) //Model Name Right OK
+                                                if ((OSD_DDCCI.WebFW_Info[Web_id].FW_Ver == SelectUpItems.ItemDescription.Version) &&
+                                                   (OSD_DDCCI.WebFW_Info[Web_id].Model == SelectUpItems.ItemDescription.Descriptions)) //Model Name Right OK
                                                 {
-                                                    string Webpath = "http://updates.example/base3/GCCDB/monitor";
+                                                    string Webpath = OSD_Interface.Get_FW_Server_Addr("http://updates.example/base3/GCCDB/monitor");
                                                     string filename = "model+ver+date";
                                                     filename = OSD_DDCCI.WebFW_Info[Web_id].Model + OSD_DDCCI.WebFW_Info[Web_id].FW_Ver + OSD_DDCCI.WebFW_Info[Web_id].Date + ".bin";
                                                     filename = filename.Replace(' ', '_');
@@ -372,7 +372,7 @@ namespace OSDSidekick
 
                                                         if (HTTP_DL_LIB.Get_File_By_HTTP_Request_2(download_url, filename) != 0)
                                                         {
-                                                            report_downloading_event(monitor_idx, Web_id, SetupStatus.DOWNLOAD_FAIL);
+                                                            report_downloading_event(monitor_idx, Web_id, SetupStatus.Started);
 
 
                                                             Update_args args;

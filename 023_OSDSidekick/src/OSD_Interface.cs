@@ -927,6 +927,7 @@ namespace OSDSidekick
                     {
                         DDC.SetDASHON(m_handle);
                         osd_value = 1;
+                        DashboardRunning = 1;
 
                         // The old timer is stopped before a new one is created, so only one timer
                         // drives Show_siv.
@@ -948,6 +949,7 @@ namespace OSDSidekick
                     {
                         DDC.SetDASHOFF(m_handle);
                         osd_value = 0;
+                        DashboardRunning = 0;
 
                         if (timer1 != null)
                         {
@@ -1051,6 +1053,7 @@ namespace OSDSidekick
             if (id == 132)
             {
                 current = DDC.GetRotate(m_handle);
+                item = list[74];
                 item.current = DDC.GetRotate(m_handle);
                 // Writes to a fixed index, so monitor_ddc must already hold at least 75 entries.
                 // Rotation is read from the monitor twice.
@@ -1367,7 +1370,7 @@ namespace OSDSidekick
 					SetCPU_Usage(m_handle, cmd_value_double);
 					break;
 				case 30:
-					SetCPU_Temp(m_handle, cmd_value_double);
+					SetGPU_Temp(m_handle, cmd_value_double);
 					break;
 				case 31:
 					SetGPU_Freq(m_handle, cmd_value_double);
@@ -5291,13 +5294,28 @@ namespace OSDSidekick
             int num = dir.LastIndexOf('\\');
             dir = dir.Substring(0, num + 1);
             WebFW_Info.Clear();
-            if (HTTP_LIB.HTTP_DL_LIB.Get_File_By_HTTP_Request_2("http://fwupdate.example/monitor/version.xml", dir + "version.xml") != 0L)
+            if (HTTP_LIB.HTTP_DL_LIB.Get_File_By_HTTP_Request_2(Get_FW_Server_Addr("http://fwupdate.example/monitor/version.xml"), dir + "version.xml") != 0L)
             {
                 XmlDocument xmlDocument = new XmlDocument();
-                xmlDocument.Load(Path.Combine(dir, "Version.xml"));
+                xmlDocument.Load(Path.Combine(dir, "version.xml"));
                 XmlNode documentElement = xmlDocument.DocumentElement;
                 DisplayWebFWNodes(documentElement);
             }
+        }
+
+        /// <summary>
+        /// The firmware servers' address: when the setting MONITOR_FW_SERVER_ADDR is given (start.sh and
+        /// the tests point it at a file server on 127.0.0.1), it takes the place of the server the
+        /// address names; the path stays.
+        /// </summary>
+        public static string Get_FW_Server_Addr(string url)
+        {
+            string addr = Environment.GetEnvironmentVariable("MONITOR_FW_SERVER_ADDR");
+            if (string.IsNullOrEmpty(addr))
+            {
+                return url;
+            }
+            return addr.TrimEnd('/') + new Uri(url).AbsolutePath;
         }
 
         public int Check_WEB_Exists(string URL, out string mFHeader)
