@@ -17,8 +17,9 @@ fi
 export LD_LIBRARY_PATH="$root/stubs/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 export MONO_IOMAP=all
 # The download servers the code names are stood in for by a static file server on 127.0.0.1 over
-# stubs/server/; HTTP_LIB's Download_Lib_Class reads its address from DL_SERVER_ADDR.
-if [ -d "$root/stubs/server" ] && [ -z "$DL_SERVER_ADDR" ]; then
+# stubs/server/; HTTP_LIB's Download_Lib_Class reads its address from DL_SERVER_ADDR, 023's monitor firmware
+# check from MONITOR_FW_SERVER_ADDR.
+if [ -d "$root/stubs/server" ] && { [ -z "$DL_SERVER_ADDR" ] || [ -z "$MONITOR_FW_SERVER_ADDR" ]; }; then
     port=$(python3 -c 'import socket; s = socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])')
     python3 -m http.server --bind 127.0.0.1 "$port" --directory "$root/stubs/server" >/dev/null 2>&1 &
     server=$!
@@ -27,7 +28,8 @@ if [ -d "$root/stubs/server" ] && [ -z "$DL_SERVER_ADDR" ]; then
         python3 -c "import socket; socket.create_connection(('127.0.0.1', $port))" 2>/dev/null && break
         sleep 0.1
     done
-    export DL_SERVER_ADDR="http://127.0.0.1:$port/LiveUpdate4/"
+    [ -n "$DL_SERVER_ADDR" ] || export DL_SERVER_ADDR="http://127.0.0.1:$port/LiveUpdate4/"
+    [ -n "$MONITOR_FW_SERVER_ADDR" ] || export MONITOR_FW_SERVER_ADDR="http://127.0.0.1:$port/"
 fi
 if grep -q "System.Windows.Forms" "$exe" && [ -z "$DISPLAY" ]; then
     xvfb-run -a mono "$exe" "$@"
