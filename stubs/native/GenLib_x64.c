@@ -1,7 +1,7 @@
 /*
  * Stand-in for GenLib_x64.dll, the vendor's library for monitors behind a Genesys USB hub (023 OSDSidekick,
  * Gen_Hub.cs; Mono loads it as libGenLib_x64.so). One monitor is present: Gen_init() finds 1, its model name is
- * "FI32Q" (or the environment setting GENLIB_MODEL) and every setting starts at 0. What a Set function writes is kept
+ * "FI32Q" and every setting starts at 0. What a Set function writes is kept
  * under the setting's name and read back by the matching Get function and by AssignValues/AssignValues5051
  * (the on/off, input, picture-mode and location calls store the choice they make). preview_crosshair keeps the
  * 24 rows of 27 bytes of each uploaded crosshair. Every other call answers success.
@@ -148,11 +148,7 @@ static void put(const char *key, int value)
         settings[i].value = value;
 }
 
-static const char *model(void)
-{
-    const char *name = getenv("GENLIB_MODEL");
-    return name && *name ? name : "FI32Q";
-}
+#define MODEL "FI32Q"
 
 /* Copies a NUL-terminated text into the caller's 50-byte buffer. */
 static void copy_text(unsigned char *buffer, const char *text)
@@ -210,7 +206,7 @@ int Gen_Close(void)
 
 void GetSocModel_Genesys(Monitor_Handle m_handle, unsigned char *ary)
 {
-    copy_text(ary, model());
+    copy_text(ary, MODEL);
 }
 
 unsigned short GetLocalDimming(Monitor_Handle m_handle)
@@ -1150,7 +1146,6 @@ void SetQuickSWLeft(Monitor_Handle m_handle, unsigned char x)
 
 void preview_crosshair(Monitor_Handle m_handle, unsigned char style_number, unsigned char y, void *little_pic, int color_index, int tm_i)
 {
-    hub_log("preview_crosshair", 0.0, 1);
     crosshair_row(style_number, y, little_pic);
 }
 
