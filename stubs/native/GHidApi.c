@@ -108,11 +108,10 @@ int dllexp_WriteDataToDevice(uint16_t vid, uint16_t pid, uint8_t dev_num, const 
     int length = size < REPORT_LENGTH ? size : REPORT_LENGTH;
     if (!c || length < 2)
         return 0;
-<<<<<<< HEAD
-    monitor_log_report(c, dev_num, data, length);
-=======
-    log_write(c, data, length);
->>>>>>> issue7
+if (c->device == MCU_MONITOR)
+        monitor_log_report(c, dev_num, data, length);
+    else
+        log_write(c, data, length);
     memset(c->reports[data[1]], 0, REPORT_LENGTH);
     memcpy(c->reports[data[1]], data, length);
     return 1;

@@ -75,7 +75,6 @@ unsigned int GetRawInputDeviceInfo(void *hDevice, unsigned int uiCommand, void *
 }
 /* ---- end 017 BelveLio ---- */
 
-<<<<<<< HEAD
 /* ---- Layered popup windows (024 OSDwindow): GetDC, ReleaseDC, ShowWindow, UpdateLayeredWindow ----
  * A window handle from Mono's System.Windows.Forms is an X11 window inside Mono's outer (top-level)
  * window. ShowWindow maps or unmaps the outer window. UpdateLayeredWindow puts the bitmap selected into
@@ -306,22 +305,6 @@ int UpdateLayeredWindow(void *hwnd, void *hdc_dst, point *destination, size *new
 #define DISPLAY_DEVICE_PRIMARY_DEVICE 0x4
 #define DISPLAY_DEVICE_ACTIVE 0x1
 #define DISPLAY_DEVICE_ATTACHED 0x2
-=======
-/* ---- 023 OSDSidekick (DDC.cs, SpecialITMSoft.cs): hotkeys and the display enumeration ----
- * RegisterHotKey/UnregisterHotKey answer success. One display is present: adapter "\\.\DISPLAY1" with one
- * attached monitor of another maker (device ID MONITOR\DEF0001\...), one mode 1920 x 1080, 32 bits, 60 Hz;
- * EnumDisplayMonitors reports its one monitor handle, GetMonitorInfoA its area and device name. The ANSI
- * (A) entry points are the ones Windows exports.
- */
-typedef struct { int left, top, right, bottom; } RECT23;
-
-typedef struct {
-    unsigned int cbSize;
-    RECT23 rcMonitor, rcWork;
-    unsigned int dwFlags;
-    char szDevice[32];
-} MONITORINFOEXA23;
->>>>>>> issue10
 
 typedef struct {
     unsigned int cb;
@@ -330,7 +313,6 @@ typedef struct {
     unsigned int StateFlags;
     char DeviceID[128];
     char DeviceKey[128];
-<<<<<<< HEAD
 } DISPLAY_DEVICEA;
 
 static const char *display_adapter = "\\\\.\\DISPLAY1";
@@ -367,7 +349,30 @@ int EnumDisplayDevicesA(const char *lpDevice, unsigned int iDevNum, DISPLAY_DEVI
     return 1;
 }
 /* ---- end 007 RgbMonitor ---- */
-=======
+
+
+/* ---- 023 OSDSidekick (DDC.cs, SpecialITMSoft.cs): hotkeys and the display enumeration ----
+ * RegisterHotKey/UnregisterHotKey answer success. One display is present: adapter "\\.\DISPLAY1" with one
+ * attached monitor (listed by the 007 block's EnumDisplayDevicesA), one mode 1920 x 1080, 32 bits, 60 Hz;
+ * EnumDisplayMonitors reports its one monitor handle, GetMonitorInfoA its area and device name. The ANSI
+ * (A) entry points are the ones Windows exports.
+ */
+typedef struct { int left, top, right, bottom; } RECT23;
+
+typedef struct {
+    unsigned int cbSize;
+    RECT23 rcMonitor, rcWork;
+    unsigned int dwFlags;
+    char szDevice[32];
+} MONITORINFOEXA23;
+
+typedef struct {
+    unsigned int cb;
+    char DeviceName[32];
+    char DeviceString[128];
+    unsigned int StateFlags;
+    char DeviceID[128];
+    char DeviceKey[128];
 } DISPLAY_DEVICEA23;
 
 typedef struct {
@@ -417,25 +422,7 @@ int GetMonitorInfoA(void *hMonitor, MONITORINFOEXA23 *info)
     return 1;
 }
 
-int EnumDisplayDevicesA(const char *device, unsigned int index, DISPLAY_DEVICEA23 *dd, unsigned int flags)
-{
-    if (index != 0)
-        return 0;
-    memset(dd->DeviceName, 0, sizeof *dd - sizeof dd->cb);
-    if (!device) {
-        strcpy(dd->DeviceName, DISPLAY23_ADAPTER);
-        strcpy(dd->DeviceString, "Display adapter");
-        dd->StateFlags = 0x1 | 0x4;   /* attached to the desktop, primary */
-    } else if (strcmp(device, DISPLAY23_ADAPTER) == 0) {
-        strcpy(dd->DeviceName, DISPLAY23_ADAPTER "\\Monitor0");
-        strcpy(dd->DeviceString, "Generic PnP Monitor");
-        dd->StateFlags = 0x1 | 0x2;   /* active, attached */
-        strcpy(dd->DeviceID, "MONITOR\\DEF0001\\{4d36e96e-e325-11ce-bfc1-08002be10318}\\0000");
-    } else {
-        return 0;
-    }
-    return 1;
-}
+/* EnumDisplayDevicesA: the 007 block above answers for the same adapter. */
 
 int EnumDisplaySettingsA(const char *device, unsigned int mode, DEVMODEA23 *dm)
 {
@@ -449,4 +436,3 @@ int EnumDisplaySettingsA(const char *device, unsigned int mode, DEVMODEA23 *dm)
     return 1;
 }
 /* ---- end 023 OSDSidekick ---- */
->>>>>>> issue10
