@@ -1,0 +1,68 @@
+using System;
+using System.Linq;
+using System.Diagnostics;
+using System.IO;
+
+namespace GBT_rgbMonitor_UC
+{
+    /// <summary>
+    /// Static logger shared by the plug-in; file output is written only when m_logfile names a file
+    /// that already exists, so it is never created here.
+    /// </summary>
+    public static class LogFile
+    {
+        public static string m_Name = "GBT_rgbMonitor_UC";
+        public static string m_logfile = "";
+        public static void wrLog(string log, bool bShowMsg = false)
+        {
+            if (bShowMsg)
+            {
+                string eventName = GBT_rgbMonitor_UC.LogFile.m_Name;
+                string sSource = "Application";
+                // Creating an event source needs rights the caller may lack; any exception here is
+                // not caught and reaches the caller of wrLog.
+                if (!EventLog.SourceExists(eventName))
+                {
+                    EventLog.CreateEventSource(eventName, sSource);
+                }
+                try
+                {
+                    EventLog.WriteEntry(eventName, log, EventLogEntryType.Information);
+                }
+                catch (Exception ee)
+                {
+                    // This retry uses the same source, so if the first write failed for that
+                    // reason it can throw out of wrLog.
+                    EventLog.WriteEntry(eventName, "Write eventlog fail - " + ee.Message, EventLogEntryType.Information);
+                }
+            }
+
+            // Logging to the file is opt-in: with an empty path or no file present the message is
+            // dropped silently.
+            if ((GBT_rgbMonitor_UC.LogFile.m_logfile != null) && (GBT_rgbMonitor_UC.LogFile.m_logfile != "")&& File.Exists(GBT_rgbMonitor_UC.LogFile.m_logfile))
+            {
+                try
+                {
+                    FileStream objFilestream = new FileStream(GBT_rgbMonitor_UC.LogFile.m_logfile, FileMode.Append, FileAccess.Write);
+                    StreamWriter objStreamWriter = new StreamWriter((Stream)objFilestream);
+
+                    DateTime dtNow = DateTime.Now;
+                    // Each line looks like "GBT_rgbMonitor_UC\t03/14/2024 09:05:07 - msg", in
+                    // local time.
+                    string writeText = string.Format("{0}\t{1:MM/dd/yyyy HH:mm:ss} - {2}", GBT_rgbMonitor_UC.LogFile.m_Name, dtNow, log);
+                    objStreamWriter.WriteLine(writeText);
+
+                    objStreamWriter.Close();
+                    objFilestream.Close();
+                }
+                catch (Exception e)
+                {
+                    // File logging failures are swallowed so a locked or read-only log never
+                    // breaks the caller.
+                    System.Diagnostics.Trace.WriteLine(e.Message);
+                }
+            }
+        }
+
+    }
+}
