@@ -86,7 +86,7 @@ namespace GBT_rgbMonitor_UC
             Assembly asm = Assembly.GetExecutingAssembly();
             // CurrentPath is cut back to the assembly's folder, and the log file is placed there.
             CurrentPath = asm.Location;
-            int nPos = CurrentPath.LastIndexOf('\\');
+            int nPos = CurrentPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             CurrentPath = CurrentPath.Substring(0, nPos);
             LogFile.m_logfile = CurrentPath + "\\GBT_rgbMonitor_UC_Log.txt";
             //
@@ -495,7 +495,7 @@ namespace GBT_rgbMonitor_UC
                     case "gbt2707":  //27"
                         szMonInfo = "FI27Q-P";
                         break;
-                    case "gbt270E":  //27"
+                    case "gbt270e":  //27"
                         szMonInfo = "FI27Q-X";
                         break;
                     case "gbt2400":  //24"
