@@ -7,7 +7,8 @@ using System.Windows.Shapes;
 namespace Color_Setting_Usercontrol
 {
     /// <summary>
-    /// The colour the user picked, as the word 0xAARRGGBB.
+    /// The colour the user picked, as the word 0x00RRGGBB (the pages' colour word; white is
+    /// 0x00FFFFFF, never the -1 that the monitor takes as "keep the mode's colour").
     /// </summary>
     public class ColorEvent : EventArgs
     {
@@ -17,13 +18,14 @@ namespace Color_Setting_Usercontrol
     public delegate void ColorChangeEventHandler(object sender, ColorEvent e);
 
     /// <summary>
-    /// Conversions between a colour and its word 0xAARRGGBB.
+    /// Conversions between a colour and its word: Color_To_Int gives 0xAARRGGBB; Int_To_Color
+    /// shows the low 24 bits as an opaque colour (the pages pass 0x00RRGGBB and 0xFFRRGGBB alike).
     /// </summary>
     public static class Color_Fun
     {
         public static Color Int_To_Color(uint argb)
         {
-            return Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb);
+            return Color.FromRgb((byte)(argb >> 16), (byte)(argb >> 8), (byte)argb);
         }
 
         public static uint Color_To_Int(Color color)
@@ -34,7 +36,7 @@ namespace Color_Setting_Usercontrol
 
     /// <summary>
     /// A colour picker: a preview and one slider per channel. Moving a slider raises
-    /// OnColorChange with the opaque colour; SetColor only shows a colour.
+    /// OnColorChange with the colour as 0x00RRGGBB; SetColor only shows a colour.
     /// </summary>
     public class ucColorPicker : UserControl
     {
@@ -81,7 +83,7 @@ namespace Color_Setting_Usercontrol
             }
             Color color = Color.FromRgb((byte)channels[0].Value, (byte)channels[1].Value, (byte)channels[2].Value);
             preview.Fill = new SolidColorBrush(color);
-            OnColorChange?.Invoke(this, new ColorEvent { Color_Value = Color_Fun.Color_To_Int(color) });
+            OnColorChange?.Invoke(this, new ColorEvent { Color_Value = Color_Fun.Color_To_Int(color) & 0x00FFFFFF });
         }
     }
 }
