@@ -11,7 +11,6 @@ using System.Drawing;
 using CorsairRGBDeviceType = Norrano.ULightingEffects.Devices.CorsairV4.Native.CorsairDeviceType;
 using Norrano.ULightingEffects.Metadata.SPD;
 using Norrano.ULightingEffects.Metadata;
-using Norrano.ULightingEffects.Interfaces.Native;
 using Norrano.ULightingEffects.Metadata.Disk;
 
 
@@ -1381,7 +1380,7 @@ namespace Norrano.ULightingEffects.Devices
             deviceVendor = UleMemDeviceVendor.Unknown;
             deviceCount = 0;
 
-            if (targetDeviceType == UleDeviceTypes.Unknown)
+            if (targetDeviceType == UleDeviceTypes.None)
                 return;
 
             corsairRGBDeviceMgrObj = CorsairV4DeviceProvider.Instance;
@@ -1411,7 +1410,7 @@ namespace Norrano.ULightingEffects.Devices
             deviceVendor = UleMemDeviceVendor.Unknown;
             manufacturer = string.Empty;
 
-            if (targetDeviceType == UleDeviceTypes.Unknown)
+            if (targetDeviceType == UleDeviceTypes.None)
                 return;
 
             // The parameterless ENE constructor is used here, unlike the SPD-based detection

@@ -53,6 +53,31 @@ namespace Norrano.ULightingEffects.Devices
         /// <summary>
         /// Defines the <see cref="EC_MousePad" />
         /// </summary>
-        EC_MousePad
+        EC_MousePad,
+
+        /// <summary>
+        /// A WD PCIe SSD; EneMiscDevice reports it as WD_D50.
+        /// </summary>
+        WD_PCIE_SSD,
+
+        /// <summary>
+        /// ENE controllers of graphics cards, twin and single lighting boards, the four VGA
+        /// channels and the Thunderbolt (JHL) chipset, driven by the same ENE calls as ENE.
+        /// </summary>
+        ENE_GPU,
+
+        ENE_Twins,
+
+        ENE_Single,
+
+        ENE_VGA1,
+
+        ENE_VGA2,
+
+        ENE_VGA3,
+
+        ENE_VGA4,
+
+        JHL_Chipset
     }
 }

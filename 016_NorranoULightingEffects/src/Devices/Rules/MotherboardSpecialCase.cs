@@ -30,10 +30,10 @@ namespace Norrano.ULightingEffects.Devices.Rules
 
             switch (cpuVendor)
             {
-                case Processor.ProcessorVendors.Amd:
+                case Processor.ProcessorVendors.AuthenticAMD:
                     rst = CheckSpecialCase4AMDPlatform(_cpuSignaature);
                     break;
-                case Processor.ProcessorVendors.Intel:
+                case Processor.ProcessorVendors.GenuineIntel:
                     rst = false;
                     break;
                 default:

@@ -1,6 +1,5 @@
 using Norrano.ULightingEffects.Drawing;
 using Norrano.ULightingEffects.Utilities;
-using GobyDefinition;
 using RGB.NET.Core;
 using RGB.NET.Devices.Corsair;
 using System;

@@ -1,9 +1,9 @@
 namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
 {
-    using Norrano.ULightingEffects.LED_V4;
-    using Norrano.ULightingEffects.Metadata;
-    using Norrano.ULightingEffects.Metadata.SPD;
-    using Norrano.ULightingEffects.Utilities;
+    using global::Norrano.ULightingEffects.LED_V4;
+    using global::Norrano.ULightingEffects.Metadata;
+    using global::Norrano.ULightingEffects.Metadata.SPD;
+    using global::Norrano.ULightingEffects.Utilities;
     using System;
     using System.Drawing;
     using System.Threading;

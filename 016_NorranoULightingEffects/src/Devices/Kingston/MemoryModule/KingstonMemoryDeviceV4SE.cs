@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
-using Norrano.ULightingEffects.Compatibilities.Devices;
 using Norrano.ULightingEffects.LED_V4;
 using Norrano.ULightingEffects.Metadata.SMBus;
 using Norrano.ULightingEffects.Metadata.SPD;
@@ -32,7 +31,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
 
             this.bIsSkxCpu = _bIsSkx;
             this.bIsFirstTime = true;
-            Norrano.ULightingEffects.LED_V4.InvkSMBCtrl.LibInitial();
+            global::Norrano.ULightingEffects.LED_V4.InvkSMBCtrl.LibInitial();
             this.mArrayMcuSAddressInfos = new List<KingstonMcuSAddrInfos>();
             // IsSupported is set from the SPD check, but InitGbtMode still runs either way. The
             // list is empty at this point, so InitGbtMode's first StartSetCmd triggers the SMBus
@@ -133,7 +132,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
 
             kingsMode = this.ConvertToKingston_LedMode(effectMode);
             uErrCode = StartSetCmd();
-            if (uErrCode != (UInt32)Norrano.ULightingEffects.Metadata.SMBus.ErrCode.SUCCESS)
+            if (uErrCode != (UInt32)global::Norrano.ULightingEffects.Metadata.SMBus.ErrCode.SUCCESS)
             {
                 return uErrCode;
             }
@@ -318,7 +317,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
             catch (Exception ex)
             {
                 ret = false;
-                Norrano.ULightingEffects.Utilities.LogFile.wrLog("Kingston.IsKingsLedRamModule get exception:" + ex.Message, true);
+                global::Norrano.ULightingEffects.Utilities.LogFile.wrLog("Kingston.IsKingsLedRamModule get exception:" + ex.Message, true);
             }
 
             return ret;
@@ -352,7 +351,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
             catch (Exception ex)
             {
                 ret = false;
-                Norrano.ULightingEffects.Utilities.LogFile.wrLog("Kingston.ChkSpdCondition get exception:" + ex.Message, true);
+                global::Norrano.ULightingEffects.Utilities.LogFile.wrLog("Kingston.ChkSpdCondition get exception:" + ex.Message, true);
             }
 
             return ret;

@@ -8,9 +8,9 @@ namespace Norrano.ULightingEffects.Devices.Norrano.Keyboard
     /// <summary>
     /// Norrano keyboard device
     /// </summary>
-    /// <seealso cref="Norrano.ULightingEffects.Devices.Norrano.GbtGenericPeripheralDevice" />
+    /// <seealso cref="Norrano.ULightingEffects.Devices.Norrano.IxtelioGenericPeripheralDevice" />
     /// <seealso cref="Norrano.ULightingEffects.Devices.IUleInputOutputDevice" />
-    public class GbtKeyboardDevice : GbtGenericPeripheralDevice, IUleInputOutputDevice
+    public class GbtKeyboardDevice : IxtelioGenericPeripheralDevice, IUleInputOutputDevice
     {
         /// <summary>
         /// Error code returned when the operation cannot be performed
@@ -33,14 +33,14 @@ namespace Norrano.ULightingEffects.Devices.Norrano.Keyboard
         {
             // Looks up supported keyboards through the HID interface first, then through the
             // generic driver. IsSupported and ID are set only when a K7 or K9 is found.
-            GbtPeripheralDeviceIds peripheralDeviceIds = GbtPeripheralDeviceIds.None;
-            List<GbtPeripheralDeviceIds> supportedIds = null;
+            IxtelioPeripheralDeviceIds peripheralDeviceIds = IxtelioPeripheralDeviceIds.None;
+            List<IxtelioPeripheralDeviceIds> supportedIds = null;
 
-            this.ID = GbtPeripheralDeviceIds.None;
+            this.ID = IxtelioPeripheralDeviceIds.None;
             this.IsSupported = false;
             this.Type = UleDeviceTypes.Keyboard;
 
-            supportedIds = new List<GbtPeripheralDeviceIds>();
+            supportedIds = new List<IxtelioPeripheralDeviceIds>();
 
             //Find device with HID
             if (0 != InitializeLib(false, ref supportedIds))
@@ -49,7 +49,7 @@ namespace Norrano.ULightingEffects.Devices.Norrano.Keyboard
             }
 
             peripheralDeviceIds = FindDevice(supportedIds);
-            if (GbtPeripheralDeviceIds.None != peripheralDeviceIds)
+            if (IxtelioPeripheralDeviceIds.None != peripheralDeviceIds)
             {
                 this.IsSupported = true;
                 this.ID = peripheralDeviceIds;
@@ -68,7 +68,7 @@ namespace Norrano.ULightingEffects.Devices.Norrano.Keyboard
             }
 
             peripheralDeviceIds = FindDevice(supportedIds);
-            if (GbtPeripheralDeviceIds.None != peripheralDeviceIds)
+            if (IxtelioPeripheralDeviceIds.None != peripheralDeviceIds)
             {
                 this.IsSupported = true;
                 this.ID = peripheralDeviceIds;
@@ -94,7 +94,7 @@ namespace Norrano.ULightingEffects.Devices.Norrano.Keyboard
                 return uRet;
             }
 
-            if (GbtPeripheralDeviceIds.None == this.ID)
+            if (IxtelioPeripheralDeviceIds.None == this.ID)
             {
                 return uRet;
             }
@@ -137,7 +137,7 @@ namespace Norrano.ULightingEffects.Devices.Norrano.Keyboard
             {
                 return uRet;
             }
-            if (GbtPeripheralDeviceIds.None == this.ID)
+            if (IxtelioPeripheralDeviceIds.None == this.ID)
             {
                 return uRet;
             }
@@ -159,26 +159,26 @@ namespace Norrano.ULightingEffects.Devices.Norrano.Keyboard
         /// </summary>
         /// <param name="sourceDeviceIds">The source device ids.</param>
         /// <returns></returns>
-        private GbtPeripheralDeviceIds FindDevice(List<GbtPeripheralDeviceIds> sourceDeviceIds)
+        private IxtelioPeripheralDeviceIds FindDevice(List<IxtelioPeripheralDeviceIds> sourceDeviceIds)
         {
-            GbtPeripheralDeviceIds retPeripheralDeviceIds = GbtPeripheralDeviceIds.None;
+            IxtelioPeripheralDeviceIds retPeripheralDeviceIds = IxtelioPeripheralDeviceIds.None;
             if (sourceDeviceIds.Count == 0)
             {
                 return retPeripheralDeviceIds;
             }
 
             // When both keyboards are present, the K7 takes priority over the K9.
-            if (0 <= sourceDeviceIds.IndexOf(GbtPeripheralDeviceIds.SELTEVIA_K7_Keyboard))
+            if (0 <= sourceDeviceIds.IndexOf(IxtelioPeripheralDeviceIds.SELTEVIA_K7_Keyboard))
             {
-                retPeripheralDeviceIds = GbtPeripheralDeviceIds.SELTEVIA_K7_Keyboard;
+                retPeripheralDeviceIds = IxtelioPeripheralDeviceIds.SELTEVIA_K7_Keyboard;
             }
-            else if (0 <= sourceDeviceIds.IndexOf(GbtPeripheralDeviceIds.SELTEVIA_K9_Keyboard))
+            else if (0 <= sourceDeviceIds.IndexOf(IxtelioPeripheralDeviceIds.SELTEVIA_K9_Keyboard))
             {
-                retPeripheralDeviceIds = GbtPeripheralDeviceIds.SELTEVIA_K9_Keyboard;
+                retPeripheralDeviceIds = IxtelioPeripheralDeviceIds.SELTEVIA_K9_Keyboard;
             }
             else
             {
-                retPeripheralDeviceIds = GbtPeripheralDeviceIds.None;
+                retPeripheralDeviceIds = IxtelioPeripheralDeviceIds.None;
             }
 
             return retPeripheralDeviceIds;

@@ -1182,7 +1182,7 @@ namespace Norrano.ULightingEffects.Devices.Norrano.MemoryModule
             PphData.wTime_base2 = 0;
             PphData.wTime_base3 = 0;
             PphData.CtrlVal0 = 0x7;  //Ctrl: Forward, Enable, Forward on power on
-            PphData.MaxBrightness = (ushort)(100);
+            PphData.MaxBrightness = (byte)(100);
             PphData.CtrlVal1 = 0;     //Join to Sync1
             PphData.CtrlOem0 = 0;    //Color cut off 0:off
             PphData.CtrlOem1 = 0;    //Increase 0:off
@@ -1319,7 +1319,7 @@ namespace Norrano.ULightingEffects.Devices.Norrano.MemoryModule
             PphData.wTime_base2 = 0;
             PphData.wTime_base3 = 0;
             PphData.CtrlVal0 = 0x7;  //Ctrl: Forward, Enable, Forward on power on
-            PphData.MaxBrightness = (ushort)(100);
+            PphData.MaxBrightness = (byte)(100);
             PphData.CtrlVal1 = 0;     //Join to Sync1
             PphData.CtrlOem0 = 0;    //Color cut off 0:off
             PphData.CtrlOem1 = 0;    //Increase 0:off

@@ -65,7 +65,7 @@ namespace Norrano.ULightingEffects.Devices.Patriot.MemoryModule
             {
                 OrgColor = Color.FromArgb(newColor);
             }
-            var newLedEffectConfig = new UleLedEffectConfig(0, OrgColor);
+            var newLedEffectConfig = new UleLedEffectConfig(0, OrgColor, 0);
 
             if (newSpeed != -1)
             {

@@ -70,7 +70,7 @@ namespace Norrano.ULightingEffects.Devices.Patriot.MemoryUHModule
                 OrgColor = Color.FromArgb(newColor);
             }
 
-            var effectCfg = new UleLedEffectConfig(0, OrgColor);
+            var effectCfg = new UleLedEffectConfig(0, OrgColor, 0);
             // A speed of -1 keeps the previous speed level, which the breath hold time and flash
             // tables read.
             if (newSpeed != -1)

@@ -230,9 +230,9 @@ namespace Norrano.ULightingEffects.Devices.Norrano.MemoryModule.UseIT8232
                 return ERROR_INVALID_OPERATION;
             }
 
-            // Changes brightness only. Mode None and -1 for colour and speed leave the other
+            // Changes brightness only. Mode KeepCurrentMode and -1 for colour and speed leave the other
             // settings as they are.
-            return pphIteObj.SetLedEffect(Peripheral_LedMode.None, -1, -1, -1, briLevel, -1, true);
+            return pphIteObj.SetLedEffect(Peripheral_LedMode.KeepCurrentMode, -1, -1, -1, briLevel, -1, true);
         }
 
         public uint DarkOff()

@@ -171,9 +171,9 @@ namespace Norrano.ULightingEffects.Devices.Norrano.MemoryModule.UseIT8295
                 return ERROR_INVALID_OPERATION;
             }
 
-            // Changes brightness only. Mode None and -1 for colour and speed keep the other
+            // Changes brightness only. Mode KeepCurrentMode and -1 for colour and speed keep the other
             // settings, and the change is applied immediately with sync on.
-            return pphIteObj.SetLedEffect(Peripheral_LedMode.None, -1, -1, -1, briLevel, -1, true);
+            return pphIteObj.SetLedEffect(Peripheral_LedMode.KeepCurrentMode, -1, -1, -1, briLevel, -1, true);
         }
        
         public uint DarkOff()
