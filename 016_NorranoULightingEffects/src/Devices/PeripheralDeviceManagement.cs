@@ -330,13 +330,12 @@ namespace Norrano.ULightingEffects.Devices
 
             // sDramType comes from the first SPD entry's type string split on spaces, so the
             // second word must be the generation numeral, e.g. "DDR IV" gives "IV" and "DDR V"
-            // gives "V". An empty SPD list leaves sDramType empty, so the split yields a single
-            // element and reading index 1 throws.
-            if (sDr[1].Equals("IV"))
+            // gives "V". An empty SPD list or a one-word type gives a single element: unsupported.
+            if (sDr.Length > 1 && sDr[1].Equals("IV"))
             {
                 IsSupported = RAM_MCU_LED_Object_DDR4(spdInfoParser, lstRamInfos, szMemVendor, mon, uMcuOnMBFwVer, mb_id, _bIsSkx);
             }
-            else if (sDr[1].Equals("V"))
+            else if (sDr.Length > 1 && sDr[1].Equals("V"))
             {
                 if (mb_id != UleMBIdentifyNumber.A_X399)
                     IsSupported = RAM_MCU_LED_Object_DDR5(spdInfoParser, lstRamInfos, szMemVendor, mon, uMcuOnMBFwVer, mb_id, _bIsSkx);
@@ -397,13 +396,13 @@ namespace Norrano.ULightingEffects.Devices
             string[] sDr = sDramType.Split(' ');
 
             // The generation is read from the second space-separated word of the first module's
-            // type, e.g. "DDR IV" gives "IV". With no SPD entries sDramType stays empty and index
-            // 1 is out of range.
-            if (sDr[1].Equals("IV"))
+            // type, e.g. "DDR IV" gives "IV". With no SPD entries or a one-word type there is no
+            // second word and the modules are unsupported.
+            if (sDr.Length > 1 && sDr[1].Equals("IV"))
             {
                 IsSupported = RAM_LED_Object_DDR4(spdInfoParser, lstRamInfos, szMemVendor, mon, uMcuOnMBFwVer, mb_id, _bIsSkx);
             }
-            else if (sDr[1].Equals("V"))
+            else if (sDr.Length > 1 && sDr[1].Equals("V"))
             {
                 if (mb_id != UleMBIdentifyNumber.A_X399)
                     IsSupported = RAM_LED_Object_DDR5(spdInfoParser, lstRamInfos, szMemVendor, mon, uMcuOnMBFwVer, mb_id, _bIsSkx);
@@ -727,10 +726,9 @@ namespace Norrano.ULightingEffects.Devices
             if (!IsSupported)
                 return ret;
 
-            // dimmIdx equal to MemENEDimmCount still passes this check, so it allows one index
-            // past the last zero-based DIMM. The count comes from the last MemENEGetLedCapability
-            // call and stays 0 until that call is made.
-            if (dimmIdx > MemENEDimmCount)
+            // DIMM indexes are zero-based, so the last one is MemENEDimmCount - 1. The count comes
+            // from the last MemENEGetLedCapability call and stays 0 until that call is made.
+            if (dimmIdx >= MemENEDimmCount)
                 return ret;
 
             if (Pattern == 4)
@@ -1362,11 +1360,10 @@ namespace Norrano.ULightingEffects.Devices
                 }
             }
 
-            // ServerHostVersion must be a parseable version string or the Version constructor
-            // throws. Only major version 4 or higher maps to CorsairV2, and anything lower leaves
-            // the vendor Unknown.
-            var srvHostVer = new Version(corsairRGBDeviceMgrObj.SessionDetails.ServerHostVersion);
-            if (srvHostVer.Major >= 4)
+            // An empty or unparseable ServerHostVersion (service not running) leaves the vendor
+            // Unknown. Only major version 4 or higher maps to CorsairV2.
+            Version srvHostVer;
+            if (Version.TryParse(corsairRGBDeviceMgrObj.SessionDetails.ServerHostVersion, out srvHostVer) && srvHostVer.Major >= 4)
             {
                 LogFile.wrLog("RetrieveCorsairLibVersion srvHostVer.Major >= 4.", true);
                 pDeviceVendor = UleMemDeviceVendor.CorsairV2;
@@ -1393,8 +1390,8 @@ namespace Norrano.ULightingEffects.Devices
                 }
             }
 
-            var srvHostVer = new Version(corsairRGBDeviceMgrObj.SessionDetails.ServerHostVersion);
-            if (srvHostVer.Major >= 4)
+            Version srvHostVer;
+            if (Version.TryParse(corsairRGBDeviceMgrObj.SessionDetails.ServerHostVersion, out srvHostVer) && srvHostVer.Major >= 4)
             {
                 LogFile.wrLog("RetrieveCorsairDeviceCount srvHostVer.Major >= 4.", true);
                 deviceVendor = UleMemDeviceVendor.CorsairV2;
@@ -1625,6 +1622,13 @@ namespace Norrano.ULightingEffects.Devices
                 case UleMiscDeviceVendor.ENE_VGA3:
                 case UleMiscDeviceVendor.ENE_VGA4:
                 case UleMiscDeviceVendor.JHL_Chipset:
+                case UleMiscDeviceVendor.WD_AN1500:
+                case UleMiscDeviceVendor.WD_D50:
+                case UleMiscDeviceVendor.JMICRON:
+                case UleMiscDeviceVendor.FLEXMIX:
+                case UleMiscDeviceVendor.DATABYTE:
+                case UleMiscDeviceVendor.SureFire:
+                case UleMiscDeviceVendor.EC_MousePad:
 
                     // Only one of pattern or colour is applied per call here. When both are given,
                     // nothing is sent to the device.
@@ -1757,6 +1761,13 @@ namespace Norrano.ULightingEffects.Devices
                 case UleMiscDeviceVendor.ENE_VGA3:
                 case UleMiscDeviceVendor.ENE_VGA4:
                 case UleMiscDeviceVendor.JHL_Chipset:
+                case UleMiscDeviceVendor.WD_AN1500:
+                case UleMiscDeviceVendor.WD_D50:
+                case UleMiscDeviceVendor.JMICRON:
+                case UleMiscDeviceVendor.FLEXMIX:
+                case UleMiscDeviceVendor.DATABYTE:
+                case UleMiscDeviceVendor.SureFire:
+                case UleMiscDeviceVendor.EC_MousePad:
                     eneMiscellaneousObj.SetLedEffect(new_Pattern, iColor, Brightness, Speed);
                     break;
                 default:
@@ -1892,6 +1903,13 @@ namespace Norrano.ULightingEffects.Devices
                 case UleMiscDeviceVendor.ENE_VGA3:
                 case UleMiscDeviceVendor.ENE_VGA4:
                 case UleMiscDeviceVendor.JHL_Chipset:
+                case UleMiscDeviceVendor.WD_AN1500:
+                case UleMiscDeviceVendor.WD_D50:
+                case UleMiscDeviceVendor.JMICRON:
+                case UleMiscDeviceVendor.FLEXMIX:
+                case UleMiscDeviceVendor.DATABYTE:
+                case UleMiscDeviceVendor.SureFire:
+                case UleMiscDeviceVendor.EC_MousePad:
                     ret = eneMiscellaneousObj.SetLedEffect(new_Pattern, iColor, 0x00, Speed);
                     break;
                 default:
@@ -2133,6 +2151,13 @@ namespace Norrano.ULightingEffects.Devices
                 case UleMiscDeviceVendor.ENE_VGA3:
                 case UleMiscDeviceVendor.ENE_VGA4:
                 case UleMiscDeviceVendor.JHL_Chipset:
+                case UleMiscDeviceVendor.WD_AN1500:
+                case UleMiscDeviceVendor.WD_D50:
+                case UleMiscDeviceVendor.JMICRON:
+                case UleMiscDeviceVendor.FLEXMIX:
+                case UleMiscDeviceVendor.DATABYTE:
+                case UleMiscDeviceVendor.SureFire:
+                case UleMiscDeviceVendor.EC_MousePad:
                     eneMiscellaneousObj.DarkOff();
                     break;
                 default:
