@@ -106,3 +106,20 @@ uint32_t dllexp_Skx_SMB_WordRW(uint8_t bus, uint8_t addr, uint8_t cmd, uint16_t 
 {
     return word_rw(&buses[1 + (bus & 1)], addr, cmd, w_data, r_data, rw);
 }
+
+/* ---- 016 memory lighting: the chip ids the memory paths probe ----------------------------------
+ * The memory modules' lighting controller answers at the DDR address 0xCE (Peripheral_Device.DDR)
+ * on the board's bus: its chip id word (command 0xED) is the IT8295's 0x9582 and its firmware word
+ * (command 0xEB) is 0x0001 (1.0). Corsair and Kingston modules are found by a transfer that
+ * answers success, which every address does. Writes to these commands replace the values as for
+ * any other. */
+#define DDR_LED_ADDRESS 0xCE
+#define DDR_LED_CHIP_ID_COMMAND 0xED
+#define DDR_LED_FW_COMMAND 0xEB
+
+__attribute__((constructor)) static void ddr_led_controller_present(void)
+{
+    buses[0].words[DDR_LED_ADDRESS][DDR_LED_CHIP_ID_COMMAND] = 0x9582;
+    buses[0].words[DDR_LED_ADDRESS][DDR_LED_FW_COMMAND] = 0x0001;
+}
+/* ---- end of the 016 block ---- */
