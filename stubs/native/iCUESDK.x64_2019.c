@@ -3,9 +3,11 @@
  * CUENativeX64Methods; iCUESDK_2019.c builds the same for CUENativeX86Methods). One device is
  * present: a memory module kit with 10 LEDs and no channels. CorsairConnect reports the session
  * states Connecting and Connected to the callback at once; the session has client 4.0.48, server
- * 4.0.1 and host 5.0.0. The LED colours set with CorsairSetLedColors are kept by LED id and read
- * back by CorsairGetLedColors; each set is logged (device, count, first colour) to the file named by
- * ULE_STUB_LOG, else to stderr. Everything else answers CE_Success (0).
+ * 4.0.1 and host 5.0.0; with ICUESDK_SERVICE=stopped the service is not running (the session stays
+ * Connecting, and session details and devices answer CE_NotConnected). The LED colours set with
+ * CorsairSetLedColors are kept by LED id and read back by CorsairGetLedColors; connect, disconnect
+ * and each set (device, count, first colour) are logged to the file named by ULE_STUB_LOG, else to
+ * stderr. Everything else answers CE_Success (0).
  */
 #include <stdarg.h>
 #include <stdio.h>
@@ -72,8 +74,12 @@ int CorsairConnect(CorsairSessionStateChangedHandler onStateChanged, void *conte
     CorsairSessionStateChanged change = { CSS_Connecting, session };
     for (int i = 0; i < LED_COUNT; i++)
         colors[i].id = led_id(i);
+    const char *service = getenv("ICUESDK_SERVICE");
+    log_call("CorsairConnect");
     if (onStateChanged)
         onStateChanged(context, &change);
+    if (service && strcmp(service, "stopped") == 0)
+        return CE_Success;
     connected = 1;
     change.state = CSS_Connected;
     if (onStateChanged)
@@ -91,6 +97,7 @@ int CorsairGetSessionDetails(CorsairSessionDetails *details)
 
 int CorsairDisconnect(void)
 {
+    log_call("CorsairDisconnect");
     connected = 0;
     return CE_Success;
 }
