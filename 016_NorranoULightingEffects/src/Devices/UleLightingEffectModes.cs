@@ -83,6 +83,25 @@ namespace Norrano.ULightingEffects.Devices
         /// <summary>
         /// Defines the SELTEVIA_Cold_Rainbow
         /// </summary>
-        SELTEVIA_Cold_Rainbow = 14		
+        SELTEVIA_Cold_Rainbow = 14,
+
+        // The names 006's panels use (its PatternConverter), on the same numbers where the mode is
+        // the same (as 003's ICLightingEffectModes does); the DDR and fusion modes of the panels
+        // get numbers of their own after the device modes.
+        LightingMode_Off = Off,
+        LightingMode_Still = Still,
+        LightingMode_Breathe = Breath,
+        LightingMode_Flash = Flash,
+        LightingMode_Dynamic = DFlash,
+        LightingMode_Auto = Cycle,
+        LightingMode_Wave = Rainbow,
+        LightingMode_DDp = 15,
+        LightingMode_Ddr1 = 16,
+        LightingMode_Ddr2 = 17,
+        LightingMode_Ddr3 = 18,
+        LightingMode_Ddr4 = 19,
+        LightingMode_Ddr5 = 20,
+        LightingMode_Ddr6 = 21,
+        LightingMode_RgbFusion = 22
     }
 }
