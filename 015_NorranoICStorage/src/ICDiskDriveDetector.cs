@@ -5,9 +5,7 @@ using Norrano.ComputerSystemHardware.Storage;
 using Norrano.ComputerSystemHardware.Storage.Win32.FileSystem;
 using Norrano.IC.Data;
 using Norrano.IC.Data.Storage;
-#if ULIGHTINGEFFECTS
 using Norrano.ULightingEffects.Metadata.Disk;
-#endif
 
 namespace Norrano.IC.Storage
 {
@@ -71,9 +69,6 @@ namespace Norrano.IC.Storage
         /// </summary>
         public static ICDiskDriveDetector Instance => m_instance ?? (m_instance = new ICDiskDriveDetector());
 
-        // DiskDriveFinder and DiskDriveInfo are 016's (Norrano.ULightingEffects); this method is built
-        // once that project is in the tree (Norrano.IC.Storage.csproj then references it).
-#if ULIGHTINGEFFECTS
         /// <summary>
         /// Checks about the NORRANO DiskDrive product is installed on device.
         /// </summary>
@@ -109,7 +104,6 @@ namespace Norrano.IC.Storage
 
             return isExist;
         }
-#endif
 
         /// <summary>
         /// observer, this event will trigger when work is done.
