@@ -446,13 +446,15 @@ namespace Apps.Tests
             Assert.Empty(new MemorySPDDumpFile(Path.Combine(beside, "missing.xml")).SPDInfos);
 
             // The shipped sp.xml holds the built-in tables; another file changes them until the
-            // shipped one is loaded again.
+            // shipped one is loaded again. (007 ships an sp.xml of its own into this test folder, so
+            // 016's is read from the part.)
+            string shipped = Path.GetFullPath(Path.Combine(beside, "..", "..", "..", "..", "016_NorranoULightingEffects", "data", "sp.xml"));
             int[,] pulse = (int[,])LEDTiming.DDR_PluseTiming.Clone();
             string changed = Path.GetTempFileName();
-            File.WriteAllText(changed, File.ReadAllText(Path.Combine(beside, "sp.xml")).Replace("wtBase0=\"1600\" wtBase1=\"1600\"", "wtBase0=\"1700\" wtBase1=\"1500\""));
+            File.WriteAllText(changed, File.ReadAllText(shipped).Replace("wtBase0=\"1600\" wtBase1=\"1600\"", "wtBase0=\"1700\" wtBase1=\"1500\""));
             try
             {
-                LEDTiming.SetSpXmlPath(Path.Combine(beside, "sp.xml"));
+                LEDTiming.SetSpXmlPath(shipped);
                 Assert.Equal(0u, LEDTiming.LoadSpeedValFromXml("IT8295", true));
                 Assert.Equal(pulse, LEDTiming.DDR_PluseTiming);
 
@@ -465,7 +467,7 @@ namespace Apps.Tests
             }
             finally
             {
-                LEDTiming.SetSpXmlPath(Path.Combine(beside, "sp.xml"));
+                LEDTiming.SetSpXmlPath(shipped);
                 LEDTiming.LoadSpeedValFromXml("IT8295", true);
                 File.Delete(changed);
             }
