@@ -13,20 +13,12 @@ using System.Windows.Media.Effects;
 using System.Windows.Media.Animation;
 using System.Windows.Markup;
 using System.Windows.Threading;
-using WindowsFormsPlay;
 
 using Norrano.ULightingEffects;
-using Norrano.ULightingEffects.Data;
-using Norrano.ULightingEffects.Data.AERO15;
-using Norrano.ULightingEffects.Data.KB;
-using Norrano.ULightingEffects.Data.KB.v1_1;
-using Norrano.ULightingEffects.Data.MB;
 using Norrano.ULightingEffects.Devices;
 
 using Color_Setting_Usercontrol;
 using GBT_Comm_Fun;
-using GBT_RGB_Utility;
-using GBT_RGB_Fusion_GUI;
 using MB.CPNT.Internal.Languages;
 
 using Norrano.IC.Data.LED;
@@ -244,7 +236,7 @@ namespace MB.CPNT.Internal.LED.DorteRo
                 case ICLightingEffectModes.Mode_Spectrum:
                     // For colour-shift and spectrum, a rainbow brush is looked up by key. If the
                     // brush is missing, the rectangle keeps its previous fill.
-                    rainbowBrush = this.FindResource("Gbt.CPNT.Brushes.Rainbow") as LinearGradientBrush;
+                    rainbowBrush = this.TryFindResource("Gbt.CPNT.Brushes.Rainbow") as LinearGradientBrush;
                     if (rainbowBrush != null)
                     {
                         this.ColorAreaRectangle.Fill = rainbowBrush;
@@ -282,7 +274,7 @@ namespace MB.CPNT.Internal.LED.DorteRo
             EnableEventHandler4BrightnessAndSpeed(bEnableEventHandler);
 
             //update Pattern Mode
-            patternshow = PatternConverter.ToGenUiPattern(args.EffectMode);
+            patternshow = PatternConverter.ToGenUiPattern((UleLightingEffectModes)args.EffectMode);
             Pattern_Obj.Set_But_Selected((int)patternshow);
             //update arg values
             B_Args.Value = args.BrightnessLv;
@@ -427,7 +419,7 @@ namespace MB.CPNT.Internal.LED.DorteRo
             {
                 return;
             }
-            newLibLedMode = PatternConverter.ToLibLedMode(newPatternType);
+            newLibLedMode = (ICLightingEffectModes)PatternConverter.ToLibLedMode(newPatternType);
             EnableUI4ColorPicker(newLibLedMode);
             EnableUI4BrightnessAndSpeed(newLibLedMode);
             // EffectMode is changed on the live object, not by assigning Configuration, so the
@@ -1142,6 +1134,7 @@ namespace MB.CPNT.Internal.LED.DorteRo
             newRgbCap = this.lstEventArgs;
             GenerateRgbAddonCard(ref newRgbCap);
             this.Loaded += this.AddonCardPanel_Loaded;
+            this.Unloaded += this.AddonCardPanel_Unloaded;
         }
         #endregion
 

@@ -84,6 +84,7 @@ namespace MB.CPNT.Internal.LED.DorteRo
             GenerateRgbVideoCapture(ref newDeviceCapabilityDesps);
 
             Loaded += new RoutedEventHandler(VideoCapturePanel_Loaded);
+            Unloaded += new RoutedEventHandler(VideoCpaturePanel_Unloaded);
         }
 
         private ICLedConfig Configuration
@@ -201,7 +202,7 @@ namespace MB.CPNT.Internal.LED.DorteRo
             {
                 m_culturesHelper = new CulturesHelper();
             }
-            m_culturesHelper.ToFileName(CurrentUICulture, ref currentLanguage, ref currentLanguageFileName);
+            m_culturesHelper.ToFileName(CurrentUICulture, out currentLanguage, out currentLanguageFileName);
             // Nothing is reloaded when the resolved language matches the current locale. The
             // comparison is case-sensitive and uses en-US rules.
             if (string.Compare(currentLanguage, LocaleName, false, defaultCultureInfo) == 0) return;
@@ -421,32 +422,32 @@ namespace MB.CPNT.Internal.LED.DorteRo
 
             Pattern_Info sb = new Pattern_Info();
 
-            sb.PatternType = (int)LightingEffectModes.LELPC_EFAPP_STATIC;
+            sb.PatternType = (int)UiPatterns.Type_Static;
             sb.PatternName = "STATIC";
             Sync_But.Add(sb);
 
             sb = new Pattern_Info();
-            sb.PatternType = (int)LightingEffectModes.LELPC_EFAPP_BREATHING;
+            sb.PatternType = (int)UiPatterns.Type_Breath;
             sb.PatternName = "PULSE";
             Sync_But.Add(sb);
 
             sb = new Pattern_Info();
-            sb.PatternType = (int)LightingEffectModes.LELPC_EFAPP_STROBING;
+            sb.PatternType = (int)UiPatterns.Type_SinglePress;
             sb.PatternName = "FLASH";
             Sync_But.Add(sb);
 
             sb = new Pattern_Info();
-            sb.PatternType = (int)LightingEffectModes.LELPC_EFAPP_TWOCOLOR;
+            sb.PatternType = (int)UiPatterns.Type_Lightning;
             sb.PatternName = "CYCLE";
             Sync_But.Add(sb);
 
             sb = new Pattern_Info();
-            sb.PatternType = (int)LightingEffectModes.LELPC_EFAPP_RAINBOW;
+            sb.PatternType = (int)UiPatterns.Type_Wave;
             sb.PatternName = "WAVE";
             Sync_But.Add(sb);
 
             sb = new Pattern_Info();
-            sb.PatternType = (int)LightingEffectModes.LELPC_EFAPP_COLOROFF;
+            sb.PatternType = (int)UiPatterns.Type_LightsOff;
             sb.PatternName = "OFF";
             Sync_But.Add(sb);
 
@@ -462,7 +463,7 @@ namespace MB.CPNT.Internal.LED.DorteRo
             {
                 case ICLightingEffectModes.LELPC_EFAPP_RAINBOW:
                 case ICLightingEffectModes.LELPC_EFAPP_ESPORTS:
-                    newLinearGradientBrush = this.FindResource("Gbt.CPNT.Brushes.Rainbow") as LinearGradientBrush;
+                    newLinearGradientBrush = this.TryFindResource("Gbt.CPNT.Brushes.Rainbow") as LinearGradientBrush;
                     if (newLinearGradientBrush != null)
                     {
                         ColorAreaRectangle.Fill = newLinearGradientBrush;
@@ -497,7 +498,7 @@ namespace MB.CPNT.Internal.LED.DorteRo
             EnableEventHandler4Pattern_ButUserControl(bEnableEventHandler);
             EnableEventHandler4BrightnessAndSpeed(bEnableEventHandler);
 
-            uiPattern = PatternConverter.ToGenUiPattern(args.EffectMode);
+            uiPattern = PatternConverter.ToGenUiPattern((UleLightingEffectModes)args.EffectMode);
             Pattern_Obj.Set_But_Selected((int)uiPattern);
             B_Args.Value = args.BrightnessLv;
             S_Args.Value = args.SpeedLv;
@@ -646,7 +647,7 @@ namespace MB.CPNT.Internal.LED.DorteRo
 
             if (Configuration == null) return;
 
-            newMode = PatternConverter.ToLibLedMode(uiPatternType);
+            newMode = (ICLightingEffectModes)PatternConverter.ToLibLedMode(uiPatternType);
             // The enabled state of the picker and sliders follows the new mode before it is
             // stored. The picker is enabled only for STATIC, BREATHING, STROBING and TWOCOLOR.
             EnableUI4ColorPicker(newMode);
