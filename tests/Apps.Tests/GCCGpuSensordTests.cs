@@ -24,40 +24,18 @@ namespace Apps.Tests
     /// </summary>
     public class GCCGpuSensordTests : IDisposable
     {
-        private readonly string m_folder = ICFilePath.ToDirectoryPath(ICAPPTypes.CS_EnvironmentControlSvc, false);
-        private readonly string m_saved;
-        private readonly string m_created;
+        private readonly ProfileFolderAside m_profiles = new ProfileFolderAside(ICAPPTypes.CS_EnvironmentControlSvc);
         private readonly byte m_savedExternalTemperature;
 
         public GCCGpuSensordTests()
         {
-            for (string folder = m_folder; !Directory.Exists(folder); folder = Path.GetDirectoryName(folder))
-            {
-                m_created = folder;
-            }
-            if (Directory.Exists(m_folder))
-            {
-                m_saved = m_folder + ".saved-" + Guid.NewGuid().ToString("N");
-                Directory.Move(m_folder, m_saved);
-            }
             m_savedExternalTemperature = EcRam(MotherboardTemperatureTransmitter.ExternalTemperatureAddress, null);
         }
 
         public void Dispose()
         {
             EcRam(MotherboardTemperatureTransmitter.ExternalTemperatureAddress, m_savedExternalTemperature);
-            if (Directory.Exists(m_folder))
-            {
-                Directory.Delete(m_folder, true);
-            }
-            if (m_saved != null)
-            {
-                Directory.Move(m_saved, m_folder);
-            }
-            if (m_created != null && Directory.Exists(m_created))
-            {
-                Directory.Delete(m_created, true);
-            }
+            m_profiles.Dispose();
         }
 
         /// <summary>

@@ -14,37 +14,11 @@ namespace Apps.Tests
     /// </summary>
     public class NorranoICProfileTests : IDisposable
     {
-        private readonly string m_folder = ICFilePath.ToDirectoryPath(ICAPPTypes.UC_RGB_Monitor, false);
-        private readonly string m_saved;
-        private readonly string m_created;
-
-        public NorranoICProfileTests()
-        {
-            for (string folder = m_folder; !Directory.Exists(folder); folder = Path.GetDirectoryName(folder))
-            {
-                m_created = folder;
-            }
-            if (Directory.Exists(m_folder))
-            {
-                m_saved = m_folder + ".saved-" + Guid.NewGuid().ToString("N");
-                Directory.Move(m_folder, m_saved);
-            }
-        }
+        private readonly ProfileFolderAside m_profiles = new ProfileFolderAside(ICAPPTypes.UC_RGB_Monitor);
 
         public void Dispose()
         {
-            if (Directory.Exists(m_folder))
-            {
-                Directory.Delete(m_folder, true);
-            }
-            if (m_saved != null)
-            {
-                Directory.Move(m_saved, m_folder);
-            }
-            if (m_created != null && Directory.Exists(m_created))
-            {
-                Directory.Delete(m_created, true);
-            }
+            m_profiles.Dispose();
         }
 
         private static ICFileInfoIndex Group(int key, string description, bool selected)
@@ -75,8 +49,8 @@ namespace Apps.Tests
             Assert.Empty(ReadGroups(manager));
 
             Assert.True(manager.Add(Group(0, "Profile 1", true), Zones(1)));
-            Assert.True(File.Exists(Path.Combine(m_folder, "index.xml")));
-            Assert.True(File.Exists(Path.Combine(m_folder, "Profile-0.xml")));
+            Assert.True(File.Exists(Path.Combine(m_profiles.Folder, "index.xml")));
+            Assert.True(File.Exists(Path.Combine(m_profiles.Folder, "Profile-0.xml")));
             var stored = new List<ProfileFormat>();
             Assert.True(new ICFunctionPreference<ProfileFormat>(ICAPPTypes.UC_RGB_Monitor).ReadProfile(Group(0, null, false), ref stored));
             Assert.Equal(new[] { 1, 2 }, stored.Select(z => z.ledMode));
@@ -101,7 +75,7 @@ namespace Apps.Tests
             Assert.Equal(1, groups.Count(g => g.IsSelected));
 
             Assert.True(manager.RemoveGroup(Group(0, "Evening", false)));
-            Assert.False(File.Exists(Path.Combine(m_folder, "Profile-0.xml")));
+            Assert.False(File.Exists(Path.Combine(m_profiles.Folder, "Profile-0.xml")));
             groups = ReadGroups(manager);
             Assert.Equal(1, groups.Single().KeyIndex);
             Assert.Equal(0, ICFileInfoIndex.IndexOfPrimaryKey(groups, Group(1, null, false)));
