@@ -53,7 +53,7 @@ namespace Norrano.ULightingEffects.Devices.ENE.DiskModule
         public uint SetLedEffect(UleLightingEffectModes effectMode, int newColor, int newBrightness, int newSpeed)
         {
             Color ledColor = Color.FromArgb(newColor);
-            EneLedMode ledMode = ConvertToEne_LedMode(effectMode);
+            EneLedMode ledMode = ENE.MiscModule.EneMiscDevice.ConvertToEne_LedMode(effectMode);
 
             if (!IsSupported)
                 return 4317;
@@ -80,21 +80,6 @@ namespace Norrano.ULightingEffects.Devices.ENE.DiskModule
 
             EneNativeMethods.AAC_SSD_SetMode(1, 0, 0, 0, 0, 0);
             return 0;
-        }
-
-        private EneLedMode ConvertToEne_LedMode(UleLightingEffectModes iPattern)
-        {
-            switch (iPattern)
-            {
-                case UleLightingEffectModes.Off: return EneLedMode.OFF;
-                case UleLightingEffectModes.Still: return EneLedMode.Still;
-                case UleLightingEffectModes.Breath: return EneLedMode.Breath;
-                case UleLightingEffectModes.Flash: return EneLedMode.Flash;
-                case UleLightingEffectModes.DFlash: return EneLedMode.DoubleFlash;
-                case UleLightingEffectModes.Cycle: return EneLedMode.Auto;
-                case UleLightingEffectModes.Rainbow: return EneLedMode.Wave;
-                default: return EneLedMode.Still;
-            }
         }
     }
 }

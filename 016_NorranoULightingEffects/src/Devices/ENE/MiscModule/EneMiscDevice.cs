@@ -535,7 +535,7 @@ namespace Norrano.ULightingEffects.Devices.ENE.MiscModule
         /// <summary>
         /// Any effect without its own mapping falls back to Still.
         /// </summary>
-        private EneLedMode ConvertToEne_LedMode(UleLightingEffectModes iPattern)
+        internal static EneLedMode ConvertToEne_LedMode(UleLightingEffectModes iPattern)
         {
             switch (iPattern)
             {
