@@ -165,9 +165,16 @@ namespace CoreFrame
 		{
 			foreach (Process process in Process.GetProcesses())
 			{
-				if (process.ProcessName == name)
+				try
 				{
-					process.Kill();
+					if (process.ProcessName == name)
+					{
+						process.Kill();
+					}
+				}
+				catch (InvalidOperationException)
+				{
+					// the process ended while it was looked at
 				}
 			}
 		}
