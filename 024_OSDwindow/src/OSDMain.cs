@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ComData = ComHeader.ComData;
 using MANUFACTURE = ComHeader.MANUFACTURE;
@@ -7,9 +8,10 @@ namespace OSDwindow
 {
     /// <summary>
     /// The program's hidden main form: it owns the popup (_osd), gives the popup its display strings, and
-    /// starts the watcher of the BIOS's WMI events that fits the machine; the watchers call back on its thread.
+    /// starts the watcher of the BIOS's WMI events that fits the machine; the watchers call back on its thread. It
+    /// also registers itself for the default render endpoint's volume notifications (OnNotify).
     /// </summary>
-    public class OSDMain : Form
+    public class OSDMain : Form, IAudioEndpointVolumeCallback
     {
         public FloatingOSDWindow _osd;
         /// <summary>
@@ -21,6 +23,8 @@ namespace OSDwindow
 
         private EventWatcherAsync _eventWatcher;
         private SabreWatcherAsync _sabreWatcher;
+        // Held so the registration lives as long as the form.
+        private IAudioEndpointVolume _endpointVolume;
 
         public OSDMain()
         {
@@ -38,6 +42,32 @@ namespace OSDwindow
                 _sabreWatcher = new SabreWatcherAsync(_osd, this);
             else
                 _eventWatcher = new EventWatcherAsync(_osd, this);
+
+            try
+            {
+                // eRender (0), eMultimedia (1); CLSCTX_ALL (23).
+                IMMDevice device = ((IMMDeviceEnumerator)new MMDeviceEnumerator()).GetDefaultAudioEndpoint(0, 1);
+                Guid iid = typeof(IAudioEndpointVolume).GUID;
+                _endpointVolume = (IAudioEndpointVolume)device.Activate(ref iid, 23, IntPtr.Zero);
+                _endpointVolume.RegisterControlChangeNotify(this);
+            }
+            catch (Exception er)
+            {
+                Console.WriteLine(
+                "Exception {0} Trace {1}", er.Message, er.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Core Audio calls this on its own thread for each volume or mute change; the popup is drawn on this
+        /// form's thread.
+        /// </summary>
+        public int OnNotify(IntPtr pNotify)
+        {
+            var data = (FloatingOSDWindow.AUDIO_VOLUME_NOTIFICATION_DATA)Marshal.PtrToStructure(pNotify,
+                typeof(FloatingOSDWindow.AUDIO_VOLUME_NOTIFICATION_DATA));
+            Invoke(new Action(() => _osd.VolChange(data.bMuted, (int)Math.Round(data.fMasterVolume * 100), this)));
+            return 0;
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using OSDwindow;
 using OSDwindow.Models;
@@ -134,18 +135,40 @@ namespace Apps.Tests
             Assert.NotEqual(Blank.ToArgb(), At(new Point(popup.Left + 1, popup.Top + 1)).ToArgb());
         }
 
-        [Fact]
-        public void VolChange_Muted_ShowsTheVolumePopupWithLevelAndNoBar()
+        /// <summary>Hands the popup a volume notification as Core Audio does, through OSDMain's callback.</summary>
+        private void Notify(bool muted, float volume)
         {
-            Assert.True(main._osd.VolChange(true, 40, main));
+            var data = new FloatingOSDWindow.AUDIO_VOLUME_NOTIFICATION_DATA { bMuted = muted, fMasterVolume = volume, nChannels = 1, afChannelVolumes = volume };
+            IntPtr pNotify = Marshal.AllocHGlobal(Marshal.SizeOf(data));
+            Marshal.StructureToPtr(data, pNotify, false);
+            Assert.Equal(0, ((IAudioEndpointVolumeCallback)main).OnNotify(pNotify));
+            Marshal.FreeHGlobal(pNotify);
+        }
+
+        [Fact]
+        public void VolumeNotification_UnmutedDrawsTheBar_MutedDrawsTheMutedLayout()
+        {
             Rectangle popup = Popup(168);
+            int line1 = popup.Height * 31 / 168, line2 = popup.Height * 64 / 168, x = popup.Width * 231 / 730;
+            // The bar's top row, 115/168 down: 73 % of 454 pixels at the 3836-wide reference.
+            var barRow = new Rectangle(x, popup.Height * 115 / 168, popup.Width - x, 1);
+            int length = Screen.PrimaryScreen.WorkingArea.Width * 73 * 454 / (100 * 3836);
+
+            Notify(false, 0.73f);
+            AssertShowsImageAndLabel(popup, lines: 1);
+            using (Bitmap shot = Capture(popup))
+            {
+                Assert.True(Count(shot, Rectangle.FromLTRB(popup.Width * 661 / 730, line1, popup.Width, line2), Orange) > 5, "no level");
+                Assert.Equal(length, Count(shot, barRow, Orange));
+                Assert.Equal(0, Count(shot, Rectangle.FromLTRB(popup.Width * 226 / 730, line2, popup.Width, barRow.Top), Light));
+            }
+
+            Notify(true, 0.4f);
             AssertShowsImageAndLabel(popup);
             using (Bitmap shot = Capture(popup))
             {
-                int line1 = popup.Height * 31 / 168, line2 = popup.Height * 64 / 168;
                 Assert.True(Count(shot, Rectangle.FromLTRB(popup.Width * 661 / 730, line1, popup.Width, line2), Orange) > 5, "no level");
-                Assert.Equal(0, Count(shot, Rectangle.FromLTRB(popup.Width * 231 / 730, popup.Height * 115 / 168,
-                    popup.Width * 600 / 730, popup.Height * 121 / 168 + 1), Orange));
+                Assert.Equal(0, Count(shot, barRow, Orange));
             }
         }
 
