@@ -317,9 +317,9 @@ namespace OSDSidekick
                 try
                 {
                     string exePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
-                    // This keeps the folder of the executing assembly with its trailing backslash,
-                    // e.g. "C:\App\Tool.exe" becomes "C:\App\".
-                    int index = exePath.LastIndexOf('\\');
+                    // This keeps the folder of the executing assembly with its trailing separator
+                    // (a backslash on Windows), e.g. "C:\App\Tool.exe" becomes "C:\App\".
+                    int index = exePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                     exePath = exePath.Substring(0, index + 1);
 
                     int i = 0;
