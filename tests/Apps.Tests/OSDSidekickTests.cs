@@ -291,15 +291,33 @@ namespace Apps.Tests
             // Item 30 is the GPU temperature.
             Assert.Equal(new[] { "GenLib_x64 SetGPU_Temp 55" }, Logged(() => Wpf(Set(30, 55))));
 
-            List<string> sent = Logged(() =>
+            // The readings come from the dumps msiv.exe writes beside the assembly; these hold the test's own values.
+            string folder = Path.GetDirectoryName(typeof(OSD).Assembly.Location);
+            Directory.CreateDirectory(Path.Combine(folder, "GPU"));
+            File.WriteAllText(Path.Combine(folder, "GPU", "CPU_Dump.XML"), "<CPU><Freq>4700</Freq></CPU>");
+            File.WriteAllText(Path.Combine(folder, "all_hwm.xml"), "<HWM><Item><Title>CPU Temperature</Title><Value>41</Value></Item>"
+                + "<Item><Title>GPU Temperature</Title><Value>63</Value></Item><Item><Title>GPU Clock</Title><Value>2100</Value><Unit>MHz</Unit></Item></HWM>");
+            List<string> sent;
+            try
             {
-                Wpf(Set(24, 1));
-                Pump(2.5);
-            });
+                sent = Logged(() =>
+                {
+                    Wpf(Set(24, 1));
+                    Pump(2.5);
+                });
+            }
+            finally
+            {
+                Directory.Delete(Path.Combine(folder, "GPU"), true);
+                File.Delete(Path.Combine(folder, "all_hwm.xml"));
+            }
             Assert.Contains("GenLib_x64 SetDASHON", sent);
-            Assert.Contains(sent, l => l.StartsWith("GenLib_x64 SetCPU_Temp"));
+            Assert.Contains("GenLib_x64 SetCPU_Temp 41", sent);
+            Assert.Contains("GenLib_x64 SetCPU_Freq 4700", sent);
+            Assert.Contains("GenLib_x64 SetGPU_Temp 63", sent);
+            Assert.Contains("GenLib_x64 SetGPU_Freq 2100", sent);
             Assert.Contains(sent, l => l.StartsWith("GenLib_x64 SetGPU_Usage"));
-            Assert.Contains(sent, l => l.StartsWith("GenLib_x64 SetMouse_DPI"));
+            Assert.Contains("GenLib_x64 SetMouse_DPI 800", sent);
             Wpf(Set(24, 0));
             Assert.DoesNotContain(Logged(() => Pump(1.5)), l => l.Contains("SetCPU_Temp"));
             Assert.Equal(0, DDC.GetDASHOn(Genesys));
