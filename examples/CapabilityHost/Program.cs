@@ -28,13 +28,20 @@ namespace CapabilityHost
                 return 2;
             }
             string path = FindPlugIn(args[0]);
-            if (path == null)
+            Assembly assembly = null;
+            try
+            {
+                assembly = path == null ? null : Assembly.LoadFrom(path);
+            }
+            catch (BadImageFormatException)
+            {
+            }
+            if (assembly == null)
             {
                 Console.Error.WriteLine("no plug-in assembly " + args[0] + " (build it first, or give its path)");
                 return 2;
             }
 
-            Assembly assembly = Assembly.LoadFrom(path);
             Type type = LoadableTypes(assembly).FirstOrDefault(t =>
                 t.IsClass && !t.IsAbstract && typeof(IGBT_UWP_Capability_interface).IsAssignableFrom(t));
             if (type == null)
@@ -143,7 +150,9 @@ namespace CapabilityHost
             {
                 return null;
             }
-            return Directory.GetDirectories(root)
+            // Ordinal order, so that the part that builds a plug-in (the lower number) wins over a part that
+            // only carries a copy of it in its bin/Debug.
+            return Directory.GetDirectories(root).OrderBy(folder => folder, StringComparer.Ordinal)
                 .Select(folder => Path.Combine(folder, "bin", "Debug", fileName))
                 .FirstOrDefault(File.Exists);
         }
