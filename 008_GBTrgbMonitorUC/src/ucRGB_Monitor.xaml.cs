@@ -1097,7 +1097,7 @@ namespace GBT_rgbMonitor_UC
                 tmpPattern = (PatternType)(lstMoniInfo[mIndex].zone_0.ledMode);
                 tmpColor = (uint)lstMoniInfo[mIndex].zone_0.ledColor0;
                 nSp = lstMoniInfo[mIndex].zone_0.spLv;
-                nBri = lstMoniInfo[mIndex].zone_0.briLv;
+                nBri = (lstMoniInfo[mIndex].zone_0.briLv + 1) / 2;
                 switch (tmpPattern)
                 {
                     case PatternType.OFF:
@@ -1156,7 +1156,7 @@ namespace GBT_rgbMonitor_UC
                 tmpPattern = (PatternType)(lstMoniInfo[mIndex].zone_1.ledMode);
                 tmpColor = (uint)lstMoniInfo[mIndex].zone_1.ledColor0;
                 nSp = lstMoniInfo[mIndex].zone_1.spLv;
-                nBri = lstMoniInfo[mIndex].zone_1.briLv;
+                nBri = (lstMoniInfo[mIndex].zone_1.briLv + 1) / 2;
                 switch (tmpPattern)
                 {
                     case PatternType.OFF:
