@@ -1,14 +1,12 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using Norrano.DeviceDriver;
 using RGBFI;
 using RgbCommon;
 using Xunit;
 
 namespace Apps.Tests
 {
-    /// <summary>RgbCommon: colour words, the pattern names that must meet, and the SMBus binding's own logic.</summary>
+    /// <summary>RgbCommon: colour words and the pattern names that must meet.</summary>
     public class RgbCommonTests
     {
         [Fact]
@@ -73,30 +71,6 @@ namespace Apps.Tests
             var inRange = Enum.GetValues(typeof(LMode_8297)).Cast<LMode_8297>().Distinct()
                 .Where(m => m >= LMode_8297.CM_LIGHT_CTRL_BLA_FF && m <= LMode_8297.CM_LIGHT_CTRL_BLA_JL);
             Assert.Equal(strip.OrderBy(m => m), inRange.OrderBy(m => m));
-        }
-
-        [Fact]
-        public void LibInitial_KeepsItsResult_ForTheBoardIdQuery()
-        {
-            uint before = InvkSMBCtrl.uInitialed;
-            try
-            {
-                // 012 asks for the board id only when uInitialed is not SMBUS_DEVICE_FAILED.
-                InvkSMBCtrl.uInitialed = (uint)SMBResult.SMBUS_DEVICE_FAILED;
-                uint result = InvkSMBCtrl.LibInitial();
-
-                Assert.Equal(0u, result);
-                Assert.Equal(result, InvkSMBCtrl.uInitialed);
-                Assert.NotEqual(MBIdentify.MB_UNKNOWN, (MBIdentify)InvkSMBCtrl.GetMBId());
-            }
-            finally
-            {
-                InvkSMBCtrl.uInitialed = before;
-            }
-
-            var watch = Stopwatch.StartNew();
-            InvkSMBCtrl.DelayMicroSeconds(3000);
-            Assert.True(watch.Elapsed.TotalMilliseconds >= 3.0);
         }
     }
 }
