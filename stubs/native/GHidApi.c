@@ -108,7 +108,7 @@ int dllexp_WriteDataToDevice(uint16_t vid, uint16_t pid, uint8_t dev_num, const 
     int length = size < REPORT_LENGTH ? size : REPORT_LENGTH;
     if (!c || length < 2)
         return 0;
-if (c->device == MCU_MONITOR)
+    if (c->device == MCU_MONITOR)
         monitor_log_report(c, dev_num, data, length);
     else
         log_write(c, data, length);
@@ -125,8 +125,6 @@ if (c->device == MCU_MONITOR)
  * Every report written to the monitor controller is logged as one line of hex bytes to the file
  * named by GHIDAPI_LOG (appended), else to stderr.
  */
-#include <stdio.h>
-#include <stdlib.h>
 
 #define INFO_COMMAND 0x60
 
