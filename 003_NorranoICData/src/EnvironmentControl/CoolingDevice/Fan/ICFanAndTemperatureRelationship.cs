@@ -71,6 +71,8 @@ namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
 				return result;
 			}
 
+			result = true;
+
 			//// Compare FanControlIndexTable
 			for (int i = 0; i < this.FanControlIndexTable.Count; ++i)
 			{
