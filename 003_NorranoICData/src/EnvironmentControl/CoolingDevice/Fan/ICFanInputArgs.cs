@@ -52,8 +52,8 @@ namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
 		public bool Equals(ICFanInputArgs other)
 		{
 			bool result = false;
-			// Equality rests entirely on the data point set's own Equals.
-			if (!this.DataPointSet.Equals(other.DataPointSet))
+			// Equality rests on the data point set's own Equals; two null sets are equal.
+			if (this.DataPointSet == null ? other.DataPointSet != null : !this.DataPointSet.Equals(other.DataPointSet))
 			{
 				return result;
 			}
