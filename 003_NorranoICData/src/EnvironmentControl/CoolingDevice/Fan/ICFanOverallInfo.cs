@@ -2,6 +2,7 @@ namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Linq;
 	using Norrano.IC.Data.Configuration;
 	using Mainboard;
 	using Mainboard.GroupNumber;
@@ -111,7 +112,7 @@ namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
 				return result;
 			}
 
-			if (!this.UserConfigurations.Equals(other.UserConfigurations))
+			if (!this.UserConfigurations.SequenceEqual(other.UserConfigurations))
 			{
 				return result;
 			}
