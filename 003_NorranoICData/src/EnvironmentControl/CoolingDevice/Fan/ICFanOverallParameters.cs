@@ -82,6 +82,7 @@ namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
 			}
 
 			// Level is not compared; the details are compared pairwise, in order.
+			result = true;
 			count = this.Details.Count;
 			for (int i = 0; i < count; ++i)
 			{
