@@ -88,7 +88,7 @@ namespace Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan
 				return result;
 			}
 
-			if (!this.DataPointSet.Equals(other.DataPointSet))
+			if (this.DataPointSet == null ? other.DataPointSet != null : !this.DataPointSet.Equals(other.DataPointSet))
 			{
 				return result;
 			}
