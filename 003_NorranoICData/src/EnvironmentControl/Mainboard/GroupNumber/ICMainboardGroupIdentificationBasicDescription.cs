@@ -148,9 +148,8 @@ namespace Norrano.IC.Data.EnvironmentControl.Mainboard.GroupNumber
         /// <param name="newGroupNumber"></param>
         private void UpdateMemberVariableByGroupNumber(UInt64 newGroupNumber)
         {
-            // Convert.ToUInt32 checks overflow, so a group number above uint.MaxValue throws
-            // OverflowException rather than dropping the high 32 bits.
-            var _GroupNumberLow32 = Convert.ToUInt32(newGroupNumber);
+            // Only the low 32 bits of the group number are decoded; the high 32 bits are dropped.
+            var _GroupNumberLow32 = unchecked((UInt32)newGroupNumber);
             UInt32 _Buffer = 0;
 
             /*
