@@ -132,6 +132,13 @@ namespace Norrano.IC.Data.LED
             if (this.GetType() != other.GetType())
                 return isEqual;
 
+            isEqual = this.m_effectMode == other.m_effectMode
+                && this.m_ledColor0 == other.m_ledColor0
+                && this.m_ledColor1 == other.m_ledColor1
+                && this.m_ledColor2 == other.m_ledColor2
+                && this.m_speedLv == other.m_speedLv
+                && this.m_brightnessLv == other.m_brightnessLv;
+
             return isEqual;
         }
 
@@ -239,6 +246,11 @@ namespace Norrano.IC.Data.LED
             // Type checking.
             if (this.GetType() != other.GetType())
                 return isEqual;
+
+            isEqual = string.Equals(this.m_deviceName, other.m_deviceName)
+                && (this.m_ledConfigs is null
+                    ? other.m_ledConfigs is null
+                    : this.m_ledConfigs.Equals(other.m_ledConfigs));
 
             return isEqual;
         }
