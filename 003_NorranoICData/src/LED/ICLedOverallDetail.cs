@@ -101,7 +101,7 @@ namespace Norrano.IC.Data.LED
         {
             return new ICLedMemoryInfo
             {
-                LedCount = this.LedCount
+                LedCount = this.LedCount == null ? null : new List<int>(this.LedCount)
             };
         }
 
