@@ -140,6 +140,7 @@ namespace Norrano.IC.Data.Overclock
         /// <summary>
         /// Event will be notified if property content is changed (Implement from INotifyPropertyChanged)
         /// </summary>
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
