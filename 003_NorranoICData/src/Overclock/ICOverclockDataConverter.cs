@@ -1167,9 +1167,9 @@ namespace Norrano.IC.Data.Overclock
                 {
                     oldValue = ICEasyUnsignedValueConvert.ToSingle(itemValueRanges.BaseValue);
                     float maxV = ICEasyUnsignedValueConvert.ToSingle(itemValueRanges.MaximumValue);
-                    // This loop stops before MaximumValue with "<", while the other range loops
-                    // include it, so formula items never list their top step.
-                    for (float i = oldValue; i < maxV; i += itemValueRanges.Increment)
+                    // Like the other range loops, this loop includes MaximumValue, so formula
+                    // items list their top step.
+                    for (float i = oldValue; i <= maxV; i += itemValueRanges.Increment)
                     {
                         newValue = 0;
                         if (i != 0)
@@ -1501,6 +1501,8 @@ namespace Norrano.IC.Data.Overclock
             pCurrentValue = 0;
             foreach (var itemSource in dataSource.ValueRanges)
             {
+                if (itemSource.BaseValue == itemSource.MaximumValue && itemSource.BaseValue == 0) { continue; }
+
                 // A single-value range counts as one option, matching the display side, which adds
                 // one entry for it.
                 if (itemSource.Increment == 0 || itemSource.BaseValue == itemSource.MaximumValue)
@@ -1603,15 +1605,19 @@ namespace Norrano.IC.Data.Overclock
             {
                 if (itemSource.MaximumValue != 0)
                 {
-                    // With Increment 0 and MaximumValue at or above BaseValue this loop never
-                    // ends; only a MaximumValue of 0 skips the range.
+                    if (itemSource.Increment == 0)
+                    {
+                        if (listTemp.IndexOf(itemSource.BaseValue) == -1) { listTemp.Add(itemSource.BaseValue); }
+                        continue;
+                    }
+                    // A range with Increment 0 adds only its BaseValue; only a MaximumValue of 0
+                    // skips the range.
                     for (UInt32 i = itemSource.BaseValue; i <= itemSource.MaximumValue; i += itemSource.Increment)
                     {
                         if (bSpecialIndexBase33MHZ == true)
                         {
                             //bclk index 2/9 means 32.67 MHZ / 32.99 MHZ
                             if (i % 10 == 2 || 
-                                i % 10 == 6 ||
                                 i % 10 == 9) 
                             {
                                 i++;
