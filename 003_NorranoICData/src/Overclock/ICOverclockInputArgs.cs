@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Norrano.IC.Data.Overclock
 {
@@ -54,13 +55,13 @@ namespace Norrano.IC.Data.Overclock
             //
             //  compare Configs.
             //
-            if (false == this.Configs.Equals(other.Configs))
+            if (false == this.Configs.SequenceEqual(other.Configs))
                 return isEqual;
 
             //
             //  compare PowerProtectedConfigs.
             //
-            if (false == this.PowerProtectedConfigs.Equals(other.PowerProtectedConfigs))
+            if (false == this.PowerProtectedConfigs.SequenceEqual(other.PowerProtectedConfigs))
                 return isEqual;
 
             //
