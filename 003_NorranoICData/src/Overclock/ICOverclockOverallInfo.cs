@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Norrano.IC.Data.Configuration;
 using Norrano.IC.Data.EnvironmentControl.Mainboard;
 
@@ -88,7 +89,7 @@ namespace Norrano.IC.Data.Overclock
             //
             //  compare user configurations.
             //
-            if (false == this.UserConfigurations.Equals(other.UserConfigurations))
+            if (false == this.UserConfigurations.SequenceEqual(other.UserConfigurations))
                 return isEqual;
 
             //
