@@ -125,7 +125,7 @@ namespace Norrano.IC.Data.Overclock
                 ApplicationId4Relative = this.ApplicationId4Relative,
                 Type = this.Type,
 
-                ValueRanges = this.ValueRanges,
+                ValueRanges = this.ValueRanges == null ? null : this.ValueRanges.Select(r => r == null ? null : (ICTuningValueRange)r.Clone()).ToList(),
 
                 CurrentValue = this.CurrentValue,
 
@@ -170,7 +170,7 @@ namespace Norrano.IC.Data.Overclock
             if (this.Type != other.Type)
                 return isEqual;
 
-            if (this.ValueRanges != other.ValueRanges)
+            if (this.ValueRanges != other.ValueRanges && (this.ValueRanges == null || other.ValueRanges == null || !this.ValueRanges.SequenceEqual(other.ValueRanges)))
                 return isEqual;
 
             if (this.CurrentValue != other.CurrentValue)
