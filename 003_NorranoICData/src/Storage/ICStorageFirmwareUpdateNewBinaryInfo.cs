@@ -54,7 +54,8 @@ namespace Norrano.IC.Data.Storage
 			{
 				NewVersion = this.NewVersion,
 				RelativePath = this.RelativePath,
-				ReleaseDate = this.ReleaseDate
+				ReleaseDate = this.ReleaseDate,
+				Length = this.Length
 			};
 		}
 		#endregion
