@@ -50,8 +50,14 @@ namespace Norrano.IC.Data.Storage
 		{
 			bool blResult = false;
 
-			if (this.Infos.Equals(other.Infos) == false)
+			if (this.Infos.Count != other.Infos.Count)
 				return blResult;
+
+			for (int i = 0; i < this.Infos.Count; i++)
+			{
+				if (this.Infos[i] == null ? other.Infos[i] != null : this.Infos[i].Equals(other.Infos[i]) == false)
+					return blResult;
+			}
 
 			blResult = true;
 
