@@ -136,6 +136,7 @@ namespace Norrano.IC.Data.Storage
 
 			smartAttribute.DecodeValue = this.DecodeValue;
 			smartAttribute.Unit = this.Unit;
+			smartAttribute.DataType = this.DataType;
 
 			return smartAttribute;
 		}
