@@ -207,7 +207,7 @@ namespace RgbMonitor
             double li = 0;
 
             // With the blue option, lightness rises by step2 each call for hues 220 to 240 and
-            // falls again for 241 to 260; light2 carries over between calls.
+            // falls again for 241 to 260; light2 carries over between calls in that band.
             if (bPatchBlue && Hue > 219 && Hue < 241)
             {
                 li = (light2 += step2);
@@ -219,6 +219,7 @@ namespace RgbMonitor
             else
             {
                 li = Lightness;
+                light2 = 0.5;
             }
 
             System.Drawing.Color rgb = ColorUtil.HSL2RGB(Hue, 1, li);
