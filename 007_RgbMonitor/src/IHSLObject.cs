@@ -77,11 +77,15 @@ namespace RgbMonitor
             {
 				Array.Copy(lstWavColor[i].GetColorArray(), 0, ary, (i*3), 3);
             }
-			// Reversing the whole byte array also flips each colour's own three bytes, so R,G,B
-			// triplets come out as B,G,R.
+			// Reversing the whole byte array also flips each colour's own three bytes, so each
+			// triplet is turned back to R,G,B afterwards.
 			if(iDirect!=0)
             {
 				Array.Reverse(ary);
+				for(int i=0;i<12;i++)
+                {
+					Array.Reverse(ary, i*3, 3);
+                }
             }
 			return ary;
 		}
