@@ -748,6 +748,7 @@ namespace RgbMonitor
             if(bSetDigitalMode_0)
             {
                 //incase light is suspend by event of os.
+                StopFrameThread(paramStrip0.ledstrip);
                 Start_DLED_Effect(paramStrip0.ledstrip,paramStrip0.mode, paramStrip0.speed);
             }
 
@@ -1521,6 +1522,9 @@ namespace RgbMonitor
                     if (_strip == LED_Strip.Strip_0)
                     {
                         RGBCalibration rgbCal = new RGBCalibration(myColorObj_Old.R_Cal, myColorObj_Old.G_Cal, myColorObj_Old.B_Cal);
+                        strip0_display_buff = new byte[STRIP0_MAX_DATA_BYTES];
+                        times1 = STRIP0_MAX_DATA_BYTES / 57;
+                        iLed2 = STRIP0_MAX_DATA_BYTES % 57;
                         this.DStrip0_WavObj.Init_Data(0, _Brightness,0, rgbCal);
                         CopyWaveData(0);
                     }
