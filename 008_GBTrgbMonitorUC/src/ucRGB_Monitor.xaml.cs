@@ -394,13 +394,13 @@ namespace GBT_rgbMonitor_UC
                             LogFile.wrLog("[msg_910]: Resume from Suspend\n");
                             // Recover to SetLedEffect() from low power.
 
-                            this.Dispatcher.BeginInvoke(new Action(() => {
+                            this.Dispatcher.BeginInvoke(new Action(async () => {
 
                                 // Wait the resume process
                                 do
                                 {
                                     Initial();
-                                    System.Threading.Thread.Sleep(1000);
+                                    await System.Threading.Tasks.Task.Delay(1000);
                                 } while (!bSupport && ++nCnt < 100);
 
                                 // With no sync devices, the monitor's own stored effect is resent.
