@@ -190,14 +190,28 @@ namespace Norrano.ULightingEffects.Devices.Corsair.MemoryModule
             return ret;
         }
         /// <summary>
-        /// Each module is reset one at a time, with a 150 ms pause after each one. This always uses
-        /// the non-Skx command, even when bSkxCpu is set.
+        /// Each module is reset one at a time, with a 150 ms pause after each one. On Skx, the
+        /// same controller split as the other commands is used.
         /// </summary>
         public void Reset()
         {
             foreach (byte i in this.DDR_ADDR)
             {
-                Set_Reset_Mcu( i);
+                if (bSkxCpu)
+                {
+                    if (i < 0xB8)
+                    {
+                        Set_Reset_Mcu_SKY(0, i);
+                    }
+                    else
+                    {
+                        Set_Reset_Mcu_SKY(1, i);
+                    }
+                }
+                else
+                {
+                    Set_Reset_Mcu( i);
+                }
                 Thread.Sleep(150);
             }
         }
@@ -253,9 +267,9 @@ namespace Norrano.ULightingEffects.Devices.Corsair.MemoryModule
                     //Skx platform need m distincguish to central 1 or central 0.
                     if (bSkxCpu)
                     {
-                        // During detection, addresses below 0xB6 are probed on controller 0 and
-                        // the rest on controller 1. The command paths further down split at 0xB8.
-                        if (b < 0xB6)
+                        // During detection, addresses below 0xB8 are probed on controller 0 and
+                        // the rest on controller 1, the same split as the command paths further down.
+                        if (b < 0xB8)
                         {
                             // A module counts as present only if the read succeeds and returns 1,
                             // 2 or 3.
@@ -474,7 +488,7 @@ namespace Norrano.ULightingEffects.Devices.Corsair.MemoryModule
 
         #region Skx SMBus Slave Address method
         /// <summary>
-        /// This is the Skx form of the reset write to register 0x23. Reset does not call it.
+        /// This is the Skx form of the reset write to register 0x23. Reset calls it on Skx.
         /// </summary>
         private uint Set_Reset_Mcu_SKY(byte Sel_Control, byte Mcu_Addr)
         {
