@@ -166,6 +166,7 @@ namespace Norrano.ULightingEffects.Devices.Corsair.MemoryModule
         {
             int result = 0x0;
 
+            StopLedEffectThread();
             CorsairMemorySetColor(new RGB.NET.Core.Color(0, 0, 0));
 
             return (uint)result;
@@ -294,9 +295,9 @@ namespace Norrano.ULightingEffects.Devices.Corsair.MemoryModule
             // example, a Speed of 2000 gives a sleep of 1000 / 25 = 40 ms per step.
             sleepTime = (newLedEffectConfig.Speed / 2) / loop;
             // The pause at each end is half the period minus the value for the current speed
-            // level, so spLevel must stay within 0..5 or the lookup throws. With a Speed of 2000
+            // level; levels above the table use its last entry. With a Speed of 2000
             // the pause is 1000 - 300 = 700 ms, and it is skipped when it is zero or less.
-            restTime = (newLedEffectConfig.Speed / 2) - spLevelRestTimeArray[ThreadEffectConfig.spLevel];
+            restTime = (newLedEffectConfig.Speed / 2) - spLevelRestTimeArray[Math.Min(ThreadEffectConfig.spLevel, spLevelRestTimeArray.Length - 1)];
 
             /* Init */
             CorsairMemorySetColor(new RGB.NET.Core.Color(newRgbColor.R, newRgbColor.G, newRgbColor.B));
