@@ -151,6 +151,10 @@ namespace Norrano.ULightingEffects.Devices.CorsairV4
             try
             {
                 InitializeSDK();
+                if (CUESDK.SesionState != CorsairSessionState.Connected)
+                {
+                    return false;
+                }
                 // ToList runs LoadDevices right here, so its SDK calls and errors fall inside this
                 // try. The result is wrapped as read-only.
                 this.Devices = new ReadOnlyCollection<ICorsairV4RGBDevice>(LoadDevices(deviceTypeMask).ToList());
