@@ -116,7 +116,7 @@ namespace Norrano.ULightingEffects.Devices.CorsairV4
             // bounds.
             if (newSpeed != -1)
             {
-                ThreadEffectConfig.spLevel = newSpeed;
+                ThreadEffectConfig.spLevel = (newSpeed < 0) ? 0 : ((newSpeed <= 9) ? newSpeed : 9);
             }
 
             // Stop all effect threads.
@@ -233,6 +233,7 @@ namespace Norrano.ULightingEffects.Devices.CorsairV4
         {
             // Always returns 0, because failures inside the color call are only logged.
             int lResult = 0;
+            this.StopLedEffectThread();
             CorsairMemorySetColor(Color.Black);
             return (uint)lResult;
         }
@@ -342,8 +343,8 @@ namespace Norrano.ULightingEffects.Devices.CorsairV4
             // example, Speed 3000 gives 60 ms per step.
             iSleepTimeMs = (int)(newLedEffectConfig.Speed / 2 / iSubdivision);
             // The hold at each end is half the period minus 300 ms; for example, 3000 gives 1200
-            // ms. spLevel indexes a six-entry array here, so it must be 0..5.
-            iUserDelayTimeMs = (int)(newLedEffectConfig.Speed / 2 - m_privTiming[ThreadEffectConfig.spLevel]);
+            // ms. spLevel indexes a six-entry array here, so it is capped at the last entry.
+            iUserDelayTimeMs = (int)(newLedEffectConfig.Speed / 2 - m_privTiming[Math.Min(ThreadEffectConfig.spLevel, m_privTiming.Length - 1)]);
             CorsairMemorySetColor(currentColor);
             if (iUserDelayTimeMs > 0)
             {
