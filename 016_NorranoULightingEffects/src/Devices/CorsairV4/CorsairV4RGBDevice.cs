@@ -234,9 +234,9 @@ namespace Norrano.ULightingEffects.Devices.CorsairV4
 			if (deviceLedPositionCount == 0)
 				return;
 
-			// LedCount above the position count is rejected, but offset plus count is not checked
-			// against it here.
-			if (deviceInfo == null || deviceInfo.LedCount == 0 || deviceInfo.LedCount > deviceLedPositionCount || deviceInfo.LedOffset >= deviceLedPositionCount)
+			// LedCount above the position count is rejected, and so is a slice whose offset plus
+			// count runs past it.
+			if (deviceInfo == null || deviceInfo.LedCount == 0 || deviceInfo.LedCount > deviceLedPositionCount || deviceInfo.LedOffset >= deviceLedPositionCount || deviceInfo.LedCount > deviceLedPositionCount - deviceInfo.LedOffset)
 				return;
 
 			startIndex = deviceInfo.LedOffset;
