@@ -719,6 +719,10 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
             {
                 tmp_sp_level = 5;
             }
+            else if (sp_level < 0)
+            {
+                tmp_sp_level = 0;
+            }
             // This is the pause at each end of the ramp. Every entry is 300, so Speed 2000 gives
             // 1000 - 300 = 700 ms. A result of zero or less skips the pause.
             NoNAC2_sleep = (newLedEffectConfig.Speed / 2) - sp_DDR[tmp_sp_level];
