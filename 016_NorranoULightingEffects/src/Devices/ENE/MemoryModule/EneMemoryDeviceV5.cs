@@ -651,18 +651,19 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
             if (IsDoubleFlash == false)
             {
                 numerator = 1;
-                // sp_level indexes the timing row directly, so it must be a valid row of the
-                // table.
-                on_period = LEDTiming.DDR_FlashTiming[this.sp_level, 0];
-                off_period = LEDTiming.DDR_FlashTiming[this.sp_level, 1];
-                soft_off_period = LEDTiming.DDR_FlashTiming[this.sp_level, 2];
+                // sp_level picks the timing row, held within the rows of the table.
+                int row = Math.Max(0, Math.Min(this.sp_level, LEDTiming.DDR_FlashTiming.GetLength(0) - 1));
+                on_period = LEDTiming.DDR_FlashTiming[row, 0];
+                off_period = LEDTiming.DDR_FlashTiming[row, 1];
+                soft_off_period = LEDTiming.DDR_FlashTiming[row, 2];
             }
             else
             {
                 numerator = 2;
-                on_period = LEDTiming.DDR_DFlashTiming[this.sp_level, 0];
-                off_period = LEDTiming.DDR_DFlashTiming[this.sp_level, 1];
-                soft_off_period = LEDTiming.DDR_DFlashTiming[this.sp_level, 2];
+                int row = Math.Max(0, Math.Min(this.sp_level, LEDTiming.DDR_DFlashTiming.GetLength(0) - 1));
+                on_period = LEDTiming.DDR_DFlashTiming[row, 0];
+                off_period = LEDTiming.DDR_DFlashTiming[row, 1];
+                soft_off_period = LEDTiming.DDR_DFlashTiming[row, 2];
             }
 
             // The gap between on and off entries is the dark time after each pulse. For example,
