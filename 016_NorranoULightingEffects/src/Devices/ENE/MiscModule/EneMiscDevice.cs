@@ -328,7 +328,7 @@ namespace Norrano.ULightingEffects.Devices.ENE.MiscModule
             switch (_LedMode)
             {
                 case (EneLedMode.OFF):
-                    EneNativeMethods.AAC_PCIeSSD_SetMode(0, 0, 0, 0, 0, (newBrightness));
+                    EneNativeMethods.AAC_PCIeSSD_SetDeviceMode(activedeviceindex, 0, 0, 0, 0, 0, (newBrightness));
                     break;
                 case (EneLedMode.Still):
                     {
@@ -439,6 +439,8 @@ namespace Norrano.ULightingEffects.Devices.ENE.MiscModule
                         break;
                 }
             }
+
+            StopLedEffectThread();
 
             _LedMode = ConvertToEne_LedMode(effectMode);
             switch (_LedMode)
@@ -570,13 +572,12 @@ namespace Norrano.ULightingEffects.Devices.ENE.MiscModule
             _newColor = Color.FromArgb((int)Convert.ToUInt32(newLedEffectConfig.LedColor));
             ColorUtil.RGB2HSL(_newColor, out H, out S, out L);
 
-            // One hold offset per speed level. sp_level must be 0..5 or this index throws inside
-            // the thread.
+            // One hold offset per speed level. sp_level is clamped to 0..5 for this index.
             ushort[] t = new ushort[] { 300, 300, 300, 300, 300, 300 };
             // Speed is a full period in ms, split across the 25 steps of each half. Example: Speed
             // 3000 gives 3000/2/25 = 60 ms per step and a hold of 1500-300 = 1200 ms.
             nFlickerInterval = newLedEffectConfig.Speed / 2 / nFlickerTimes;
-            nInterval = (newLedEffectConfig.Speed / 2) - t[sp_level];
+            nInterval = (newLedEffectConfig.Speed / 2) - t[Math.Min(Math.Max(sp_level, 0), t.Length - 1)];
 
 
             // Shows the unchanged color first, so the ramp starts from the full chosen color.
@@ -803,11 +804,11 @@ namespace Norrano.ULightingEffects.Devices.ENE.MiscModule
             _newColor = Color.FromArgb((int)Convert.ToUInt32(newLedEffectConfig.LedColor));
             ColorUtil.RGB2HSL(_newColor, out H, out S, out L);
 
-            // sp_level must be 0..5. Example: Speed 2000 gives 40 ms per step and a hold of
+            // sp_level is clamped to 0..5. Example: Speed 2000 gives 40 ms per step and a hold of
             // 1000-300 = 700 ms.
             ushort[] t = new ushort[] { 300, 300, 300, 300, 300, 300 };
             nFlickerInterval = newLedEffectConfig.Speed / 2 / nFlickerTimes;
-            nInterval = (newLedEffectConfig.Speed / 2) - t[sp_level];
+            nInterval = (newLedEffectConfig.Speed / 2) - t[Math.Min(Math.Max(sp_level, 0), t.Length - 1)];
 
 
             EneNativeMethods.AAC_PCIeSSD_SetMode(1, _newColor.R, _newColor.G, _newColor.B, 0, newLedEffectConfig.Brightness);
