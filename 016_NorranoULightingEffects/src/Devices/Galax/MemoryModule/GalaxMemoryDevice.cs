@@ -191,9 +191,8 @@ namespace Norrano.ULightingEffects.Devices.Galax.MemoryModule
             // Example: Speed 1500 gives 750 ms per half cycle, split into 25 steps of 30 ms.
             // delay_time is then 750 − 300 = 450 ms of hold at each end.
             mode_timeslice_num = ((newLedEffectConfig.Speed / 2) / 25);
-            // sp_level indexes a six-entry array, so a value outside 0..5 throws
-            // IndexOutOfRangeException on this worker thread.
-            delay_time = ((newLedEffectConfig.Speed / 2) - speed_timing_arr[sp_level]);
+            // sp_level indexes a six-entry array and is held within 0..5 for the lookup.
+            delay_time = ((newLedEffectConfig.Speed / 2) - speed_timing_arr[Math.Min(Math.Max(sp_level, 0), speed_timing_arr.Length - 1)]);
 
             //====================================================================
             GalaxNativeMethods.SetGalaxEffect((byte)GalaxLedMode.Static, 0, 0, led_color);
@@ -271,18 +270,20 @@ namespace Norrano.ULightingEffects.Devices.Galax.MemoryModule
             if (IsDoubleFlash == false)
             {
                 timeslice_num = 1;
-                // These table lookups are indexed by sp_level, the raw caller speed, and not by
-                // the clamped Speed in the config.
-                timing_On = LEDTiming.FlashTiming[sp_level, 0];
-                timing_Off = LEDTiming.FlashTiming[sp_level, 1];
-                timing_Base = LEDTiming.FlashTiming[sp_level, 2];
+                // These table lookups are indexed by sp_level, the raw caller speed held within
+                // the table's rows, and not by the clamped Speed in the config.
+                int row = Math.Min(Math.Max(sp_level, 0), LEDTiming.FlashTiming.GetLength(0) - 1);
+                timing_On = LEDTiming.FlashTiming[row, 0];
+                timing_Off = LEDTiming.FlashTiming[row, 1];
+                timing_Base = LEDTiming.FlashTiming[row, 2];
             }
             else
             {
                 timeslice_num = 2;
-                timing_On = LEDTiming.DFlashTiming[sp_level, 0];
-                timing_Off = LEDTiming.DFlashTiming[sp_level, 1];
-                timing_Base = LEDTiming.DFlashTiming[sp_level, 2];
+                int row = Math.Min(Math.Max(sp_level, 0), LEDTiming.DFlashTiming.GetLength(0) - 1);
+                timing_On = LEDTiming.DFlashTiming[row, 0];
+                timing_Off = LEDTiming.DFlashTiming[row, 1];
+                timing_Base = LEDTiming.DFlashTiming[row, 2];
             }
             // After a pulse has been on for timing_On, the off time timing_Other makes on + off
             // add up to timing_Off. Any negative sleep value other than −1 throws.
