@@ -44,8 +44,8 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
 
                 if (IsDDR5 == true)
                 {
-                    // For DDR5 only V5 is built, so obj_KsV4 stays null and the V4 branches below
-                    // must not be reached on DDR5 boards.
+                    // For DDR5 only V5 is built, so obj_KsV4 and obj_KsV4SE stay null; the V4
+                    // branches below check for null before they are used.
                     obj_KsV5 = new KingstonMemoryDeviceV5(spdDumpInfos, mom, uMcuOnMBFwVer, _bIsSkx);
 
                     if (obj_KsV5.IsSupported)
@@ -112,12 +112,12 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 obj_KsV5.SetLedEffect(effectMode, newColor, newBrightness, newSpeed);
                 return uResult;
             }
-            else if (obj_KsV4.IsSupported)
+            else if (obj_KsV4 != null && obj_KsV4.IsSupported)
             {
                 obj_KsV4.SetLedEffect(effectMode, newColor, newBrightness, newSpeed);
                 return uResult;
             }
-            else if (obj_KsV4SE.IsSupported)
+            else if (obj_KsV4SE != null && obj_KsV4SE.IsSupported)
             {
                 obj_KsV4SE.SetLedEffect(effectMode, newColor, newBrightness, newSpeed);
                 return uResult;
@@ -141,12 +141,12 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 obj_KsV5.DarkOff();
                 return uResult;
             }
-            else if (obj_KsV4.IsSupported)
+            else if (obj_KsV4 != null && obj_KsV4.IsSupported)
             {
                 obj_KsV4.DarkOff();
                 return uResult;
             }
-            else if (obj_KsV4SE.IsSupported)
+            else if (obj_KsV4SE != null && obj_KsV4SE.IsSupported)
             {
                 obj_KsV4SE.DarkOff();
                 return uResult;
