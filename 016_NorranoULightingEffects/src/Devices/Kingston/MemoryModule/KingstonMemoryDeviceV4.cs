@@ -786,6 +786,10 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                     this.PollingLedEffect(false, this.ksColor);
                     Thread.Sleep(num7);
                     this.PollingLedEffect(false, 0);
+                    if ((num2 - num7) > 0)
+                    {
+                        Thread.Sleep(num2 - num7);
+                    }
                 }
                 if (num6 > 0)
                 {
