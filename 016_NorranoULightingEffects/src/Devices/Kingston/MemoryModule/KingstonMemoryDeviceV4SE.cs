@@ -33,11 +33,14 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
             this.bIsFirstTime = true;
             global::Norrano.ULightingEffects.LED_V4.InvkSMBCtrl.LibInitial();
             this.mArrayMcuSAddressInfos = new List<KingstonMcuSAddrInfos>();
-            // IsSupported is set from the SPD check, but InitGbtMode still runs either way. The
+            // IsSupported is set from the SPD check, and InitGbtMode only runs when it passes. The
             // list is empty at this point, so InitGbtMode's first StartSetCmd triggers the SMBus
             // scan that fills mArrayMcuSAddressInfos.
             this.IsSupported = this.IsKingsLedRamModule(spdDumpInfos);
-            uErrCode = this.InitGbtMode();
+            if (this.IsSupported)
+            {
+                uErrCode = this.InitGbtMode();
+            }
             if (IsSupported && uErrCode == (UInt32)ErrCode.SUCCESS)
             {
                 this.Vendor = UleMemDeviceVendor.Kingston_D5;
@@ -419,10 +422,14 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 return uErrCode;
             }
 
-            this.StartSetCmd();
+            uErrCode = this.StartSetCmd();
+            if (uErrCode != (UInt32)ErrCode.SUCCESS)
+            {
+                return uErrCode;
+            }
             // The list was filled by the scan inside StartSetCmd, so Count is the number of
-            // controllers found. With zero found, Count - 1 wraps to 0xFF when cast to byte. With
-            // four found, register 0x0b gets 3 on the first controller.
+            // controllers found. With zero found the scan failed and returned above. With four
+            // found, register 0x0b gets 3 on the first controller.
             bVal = (Byte)((mArrayMcuSAddressInfos.Count) - 1);
             bRegOffset = 0x0b;
             uErrCode = this.SMbusCommand(bRegOffset, bVal);
@@ -469,8 +476,8 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
         /// <summary>
         /// This probes each of the four candidate slave addresses by writing 'S' to register 0x08,
         /// and it appends every address that accepts the write. On the Skx path the write goes to
-        /// channel 0 and then channel 1, and the first failure aborts the scan, which leaves only
-        /// the addresses already added. On the other path a failed address is just skipped. Once at
+        /// channel 0 and then channel 1, and an address is skipped if either write fails. On the
+        /// other path a failed address is just skipped. Once at
         /// least one controller is found, success is returned even if a later probe failed.
         /// </summary>
         private UInt32 DetectSMbusDevice(List<KingstonMcuSAddrInfos> kingstonMcuSAddrInfos)
@@ -488,14 +495,16 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                     uErrCode = InvkSMBCtrl.Skx_SMB_ByteRW(0, sAddr, bRegOffset, bVal, ref pNull, 0x00);
                     if (uErrCode != (UInt32)ErrCode.SUCCESS)
                     {
-                        return uErrCode;
+                        Thread.Sleep(2);
+                        continue;
                     }
 
                     Thread.Sleep(2);
                     uErrCode = InvkSMBCtrl.Skx_SMB_ByteRW(1, sAddr, bRegOffset, bVal, ref pNull, 0x00);
                     if (uErrCode != (UInt32)ErrCode.SUCCESS)
                     {
-                        return uErrCode;
+                        Thread.Sleep(2);
+                        continue;
                     }
 
                     Thread.Sleep(2);
