@@ -45,9 +45,9 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
             // the device unsupported.
             IsSupported = IsKingsLedRamModule(spdDumpInfos);
 
-            // Init runs even when the SPD check failed, so the bus is probed regardless of the
-            // module match.
-            uiRet = InitIxtelioMode();
+            // Init runs only when the SPD check passed, so the bus is probed only for a module
+            // match.
+            if (IsSupported) uiRet = InitIxtelioMode();
             if (IsSupported && uiRet == SystemStatusCode.IXTELIO_SUCCESS)
             {
                 Vendor = UleMemDeviceVendor.Kingston_D5;
