@@ -140,8 +140,7 @@ namespace Norrano.ULightingEffects.Devices
         };
 
         /// <summary>
-        /// Read from the Cycle section of both the chosen MCU type and IT8295, so the IT8295 values
-        /// are the ones left in place.
+        /// Read from the Cycle section of the chosen MCU type.
         /// </summary>
         public static int[] CycleTiming = new int[]
         {
@@ -803,8 +802,7 @@ namespace Norrano.ULightingEffects.Devices
                     }
                 }
 
-                // This writes the shared CycleTiming again and replaces whatever the szMcuType
-                // Cycle section loaded above.
+                // The IT8295 Cycle section fills DDR_CycleTiming.
                 var xmlNode8IT8295 = xmlDoc.SelectNodes("html/IT8295/Cycle/sp");
                 iIndex = 0;
 
@@ -814,7 +812,7 @@ namespace Norrano.ULightingEffects.Devices
                     string szBase0 = xNode.Attributes["wtBase0"].Value;
                     if (int.TryParse(szBase0, out i0))
                     {
-                        CycleTiming[iIndex] = i0;
+                        DDR_CycleTiming[iIndex] = i0;
                         iIndex++;
                     }
                 }
