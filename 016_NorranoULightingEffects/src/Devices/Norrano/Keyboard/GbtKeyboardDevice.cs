@@ -120,8 +120,8 @@ namespace Norrano.ULightingEffects.Devices.Norrano.Keyboard
         {
 
             // Each inner list is the colour data for the row or zone at index i, and is sent in
-            // order. Per-row results are ignored, so on a supported device with a non-empty list
-            // this always returns ERROR_INVALID_FUNCTION, even after sending the colours.
+            // order. Every row is sent; the result of the first row that fails is returned, or 0
+            // when all succeed.
             uint uRet = 0;
             int deviceId = 0;
             uRet = ERROR_INVALID_FUNCTION;
@@ -143,12 +143,17 @@ namespace Norrano.ULightingEffects.Devices.Norrano.Keyboard
             }
 
             deviceId = (int)this.ID;
+            uRet = 0;
 
 
             for (int i = 0; i < newKeyboardColorArray.Count; i++)
             {
                 uint[] newRGBColor = newKeyboardColorArray[i].ToArray();
-                InvkGvLedApi.GvKKBRealTimeLedMapping(deviceId, i, newRGBColor);
+                uint rowRet = InvkGvLedApi.GvKKBRealTimeLedMapping(deviceId, i, newRGBColor);
+                if (0 == uRet)
+                {
+                    uRet = rowRet;
+                }
             }
 
             return uRet;
