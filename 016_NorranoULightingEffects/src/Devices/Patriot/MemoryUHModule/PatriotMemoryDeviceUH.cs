@@ -100,11 +100,13 @@ namespace Norrano.ULightingEffects.Devices.Patriot.MemoryUHModule
                     gModeLedEffThd.IsBackground = true;
                     gModeLedEffThd.Start();
                     break;
+                case PatriotLedModeUH.OFF:
+                    // Off shows black as a still colour with brightness 0, as DarkOff does.
+                    PatriotNativeMethodsUH.SetGAEffect(0, (byte)PatriotLedModeUH.Static, 0, 0, 0u, 0, 0, 0, 0, 0);
+                    break;
                 case PatriotLedModeUH.Static:
-                    // Static writes newColor as given, not OrgColor, so a call with -1 sends that
-                    // value straight to the hardware; Off also ends up here because OFF has no
-                    // case of its own.
-                    PatriotNativeMethodsUH.SetGAEffect(0, (byte)patriotLedModeUH, (byte)newBrightness, (byte)newBrightness, (uint)newColor, 0, 0, 0, 0, 0);
+                    // Static writes OrgColor, so a call with -1 keeps the last colour.
+                    PatriotNativeMethodsUH.SetGAEffect(0, (byte)patriotLedModeUH, (byte)newBrightness, (byte)newBrightness, (uint)OrgColor.ToArgb(), 0, 0, 0, 0, 0);
                     break;
                 case PatriotLedModeUH.Flash:
                 case PatriotLedModeUH.DFlash:
