@@ -317,13 +317,13 @@ namespace Norrano.ULightingEffects.Devices.Phison.DiskModule
             refColor = Color.FromArgb((int)Convert.ToUInt32(newLedEffectConfig.LedColor));
             ColorUtil.RGB2HSL(refColor, out h, out s, out l);
 
-            // Indexed by sp_level, so only levels 0 to 5 are valid here.
+            // Indexed by sp_level; levels above 5 use the last entry.
             ushort[] brTiming_table = { 300, 300, 300, 300, 300, 300 };
 
             // calc the sleep time for Brightness control per steps
             sleepInterval = newLedEffectConfig.Speed / 2 / nBrightnessSteps;
             // With Speed 800 or below this is zero or negative, and the pause is skipped.
-            nStepInterval = (newLedEffectConfig.Speed / 2) - brTiming_table[this.sp_level];
+            nStepInterval = (newLedEffectConfig.Speed / 2) - brTiming_table[Math.Min(this.sp_level, brTiming_table.Length - 1)];
 
             // reset the led to 1st status.
             led_rgb.ledR = refColor.R;
