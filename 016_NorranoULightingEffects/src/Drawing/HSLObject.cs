@@ -124,7 +124,7 @@ namespace Norrano.ULightingEffects.Drawing
 
             Hue += iStep;
 
-            if (Hue == 360)
+            if (Hue >= 360)
             {
                 Hue = 0;
             }
@@ -144,7 +144,7 @@ namespace Norrano.ULightingEffects.Drawing
 
                 Hue += iStep;
 
-                if (Hue == 360)
+                if (Hue >= 360)
                 {
                     Hue = 0;
                 }
