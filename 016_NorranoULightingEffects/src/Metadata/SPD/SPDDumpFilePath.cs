@@ -32,9 +32,9 @@ namespace Norrano.ULightingEffects.Metadata.SPD
                 }
 
                 // Step 1 get from Registry
-                software = hklm.OpenSubKey(@"SOFTWARE\NORRANO\AppCenter\ApInfo\EasyTuneEngineService", true);
-                // The key is opened for writing, which requests write access. An exception here
-                // goes straight to the catch, so the later folders are never tried.
+                software = hklm.OpenSubKey(@"SOFTWARE\NORRANO\AppCenter\ApInfo\EasyTuneEngineService", false);
+                // The key is opened read-only, since it is only read, so a process without
+                // administrator rights can open it.
                 if (software != null) {
                     String szKeyValue = software.GetValue("Path", "").ToString();
                     // Only the part up to the last backslash is kept, so "dir\app.exe" gives
