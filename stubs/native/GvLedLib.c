@@ -15,7 +15,7 @@
 #define MAX_INDEX 8
 
 typedef struct { int v[3]; unsigned int t[3]; int minBright, maxBright; unsigned int color; int angle, on, sync; } GVLED_CFG_V1;
-typedef struct { int v[7]; int on; int count; unsigned char colors[10]; } GVLED_KCFG;
+typedef struct { int v[7]; int on; int count; unsigned int colors[10]; } GVLED_KCFG;
 
 static GVLED_CFG_V1 configs[MAX_INDEX];
 static int real_time;

@@ -22,7 +22,7 @@ namespace Norrano.ULightingEffects.Win32
         /// </summary>
         public bool bOn;                        //是否打开
         public int nCount;                      //颜色个数
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10, ArraySubType = UnmanagedType.U4)]
         public UInt32[] clrList;               //颜色值
 
         public GVLED_KCFG(int mode) {
