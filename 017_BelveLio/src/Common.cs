@@ -113,7 +113,7 @@ namespace BelveLio
             string[] szReturn = new string[nCount];
             for (int i = 0; i < nCount; i++)
             {
-                szReturn[i] = getString(szData, 64, i);
+                szReturn[i] = getString(szData, nLength, i);
             }
             return szReturn;
         }
