@@ -44,8 +44,8 @@ namespace BelveLio
             this.Speed = cfg.Speed;
             this.GlobalClr = cfg.GlobalClr;
             this.On = cfg.On;
-            // Taken by reference. A null array makes ToCfg throw.
-            this.EachKeyArr = cfg.EachKeyArr;
+            // Taken by reference. A null array is replaced by a zeroed one.
+            this.EachKeyArr = cfg.EachKeyArr ?? new int[23];
         }
         public GVLED_M5CFG ToCfg()
         {
