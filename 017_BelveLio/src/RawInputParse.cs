@@ -34,10 +34,12 @@ namespace BelveLio
             RID_DEVICE_INFO info = new RID_DEVICE_INFO();
             info.cbSize = (int)uiSize;
             DeviceName = Marshal.AllocHGlobal((int)uiSize);
+            Marshal.StructureToPtr(info, DeviceName, false);
             nRet = GetRawInputDeviceInfo(deviceHandle, RawInputDeviceInformationCommand.RIDI_DEVICEINFO, DeviceName, ref uiSize);
-            // The result is read back from native memory, so the cbSize set on the local struct
-            // before the call does not reach the API.
-            info = (RID_DEVICE_INFO)Marshal.PtrToStructure(DeviceName, typeof(RID_DEVICE_INFO));
+            // The local struct, with its cbSize, is copied to native memory before the call and the
+            // result is read back from there when the call succeeds.
+            if (nRet != uint.MaxValue)
+                info = (RID_DEVICE_INFO)Marshal.PtrToStructure(DeviceName, typeof(RID_DEVICE_INFO));
             Marshal.FreeHGlobal(DeviceName);
 
             return info;
