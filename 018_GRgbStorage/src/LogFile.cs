@@ -17,16 +17,22 @@ namespace GRgbStorage
         {
             if (bShowMsg)
             {
-                if (!EventLog.SourceExists(m_Name))
-                    EventLog.CreateEventSource(m_Name, "Application");
-
                 try
                 {
+                    if (!EventLog.SourceExists(m_Name))
+                        EventLog.CreateEventSource(m_Name, "Application");
+
                     EventLog.WriteEntry(m_Name, log, EventLogEntryType.Information);
                 }
                 catch (Exception ex)
                 {
-                    EventLog.WriteEntry(m_Name, "Write eventlog fail - " + ex.Message, EventLogEntryType.Information);
+                    try
+                    {
+                        EventLog.WriteEntry(m_Name, "Write eventlog fail - " + ex.Message, EventLogEntryType.Information);
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }
 
             }
