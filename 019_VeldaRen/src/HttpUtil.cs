@@ -184,9 +184,9 @@ namespace VeldaRen
             }
             req.ContentType = "application/json;charset=" + sCharset;
 
-            byte[] postData = Encoding.UTF8.GetBytes(sRaw);
             try
             {
+                byte[] postData = Encoding.GetEncoding(sCharset).GetBytes(sRaw);
                 Stream reqStream = req.GetRequestStream();
                 reqStream.Write(postData, 0, postData.Length);
                 reqStream.Close();
@@ -215,7 +215,7 @@ namespace VeldaRen
                 {
                     if (_bIgnoreSSLCheck)
                     {
-                        ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                        ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                         ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
                         ServicePointManager.CheckCertificateRevocationList = false;
                         ServicePointManager.DefaultConnectionLimit = 512;
