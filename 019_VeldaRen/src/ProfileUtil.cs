@@ -156,9 +156,11 @@ namespace VeldaRen
                     return null;
                 }
 
-                if (oList.Profiles.Contains(sFileName))
+                var nRemoved = oList.Profiles.IndexOf(sFileName);
+                if (nRemoved >= 0)
                 {
-                    oList.Profiles.Remove(sFileName);
+                    oList.Profiles.RemoveAt(nRemoved);
+                    if (nRemoved < oList.Select) oList.Select--;
                 }
 
                 // Keeps Select inside the list. For example, Select 2 with three profiles becomes
