@@ -91,9 +91,9 @@ namespace VeldaRen
             public static String IdentificationCard = @"\d{15}|\d{18}";
 
             /// <summary>
-            /// URL: ^http://([w-]+.)+[w-]+(/[w-./?%&=]*)?$
+            /// URL: ^http://([\w-]+\.)+[\w-]+(/[\w-./?%&=]*)?$
             /// </summary>
-            public static String URL = @"^http://([w-]+.)+[w-]+(/[w-./?%&=]*)?$";
+            public static String URL = @"^http://([\w-]+\.)+[\w-]+(/[\w-./?%&=]*)?$";
 
             /// <summary>
             /// 手机号码正则表达式: ^(13[0-9]|14[5|7]|15[0|1|2|3|5|6|7|8|9]|18[0|1|2|3|5|6|7|8|9])\d{8}$
@@ -121,9 +121,9 @@ namespace VeldaRen
             public static String Number = @"^[0-9\-]+$";
 
             /// <summary>
-            /// 纯数据和字母: ^[0-9\-\-]+$
+            /// 纯数据和字母: ^[0-9a-zA-Z\-]+$
             /// </summary>
-            public static String NumberABC = @"^[0-9\-\-]+$";
+            public static String NumberABC = @"^[0-9a-zA-Z\-]+$";
 
             /// <summary>
             /// 纯小数据: ^[0-9\-\.]+$
