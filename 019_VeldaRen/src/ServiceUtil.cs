@@ -44,9 +44,18 @@ namespace VeldaRen
             {
                 var oController = new ServiceController(sServiceName);
                 // Start throws if the service is already running; that error is only logged.
-                // WaitForStatus has no timeout and blocks until Running is reached.
+                // Waits until the service is Running, or until it falls back to Stopped during startup.
                 oController.Start();
-                oController.WaitForStatus(ServiceControllerStatus.Running);//等待中...
+                oController.Refresh();
+                while (oController.Status != ServiceControllerStatus.Running && oController.Status != ServiceControllerStatus.Stopped)
+                {
+                    System.Threading.Thread.Sleep(250);//等待中...
+                    oController.Refresh();
+                }
+                if (oController.Status == ServiceControllerStatus.Stopped)
+                {
+                    LogUtil.Error("ServiceUtil", "Run fail: service stopped during startup");
+                }
             }
             catch (Exception ex)
             {
