@@ -473,9 +473,14 @@ namespace VeldaRen
                 startinfo.WorkingDirectory = Path.GetDirectoryName(sRARFile);
                 Process1.StartInfo = startinfo;
                 Process1.Start();
-                // The tool's exit code is not read, so true means only that the process started
-                // and ended.
+                // The tool's exit code is read: 0 is success and 1 a warning, so true means the
+                // tool ended without an error.
                 Process1.WaitForExit();
+                if (Process1.ExitCode > 1)
+                {
+                    sLastError = "壓縮程序退出碼：" + Process1.ExitCode;
+                    return false;
+                }
             }
             catch (Exception ex)
             {
@@ -518,6 +523,11 @@ namespace VeldaRen
                 Process1.StartInfo = startinfo;
                 Process1.Start();
                 Process1.WaitForExit();
+                if (Process1.ExitCode > 1)
+                {
+                    sLastError = "壓縮程序退出碼：" + Process1.ExitCode;
+                    return false;
+                }
             }
             catch (Exception ex)
             {
@@ -561,6 +571,11 @@ namespace VeldaRen
                 Process1.StartInfo = startinfo;
                 Process1.Start();
                 Process1.WaitForExit();
+                if (Process1.ExitCode > 1)
+                {
+                    sLastError = "解壓程序退出碼：" + Process1.ExitCode;
+                    return false;
+                }
             }
             catch (Exception ex)
             {
@@ -618,6 +633,11 @@ namespace VeldaRen
                 Process1.StartInfo = startinfo;
                 Process1.Start();
                 Process1.WaitForExit();
+                if (Process1.ExitCode > 1)
+                {
+                    sLastError = "壓縮程序退出碼：" + Process1.ExitCode;
+                    return false;
+                }
                 // Close is called again in finally, so a second call must stay harmless.
                 Process1.Close();
             }
@@ -657,6 +677,11 @@ namespace VeldaRen
                 Process1.StartInfo = startinfo;
                 Process1.Start();
                 Process1.WaitForExit();
+                if (Process1.ExitCode > 1)
+                {
+                    sLastError = "壓縮程序退出碼：" + Process1.ExitCode;
+                    return false;
+                }
                 Process1.Close();
             }
             catch (Exception ex)
@@ -690,6 +715,11 @@ namespace VeldaRen
                 Process1.StartInfo = startinfo;
                 Process1.Start();
                 Process1.WaitForExit();
+                if (Process1.ExitCode > 1)
+                {
+                    sLastError = "解壓程序退出碼：" + Process1.ExitCode;
+                    return false;
+                }
                 Process1.Close();
             }
             catch (Exception ex)
