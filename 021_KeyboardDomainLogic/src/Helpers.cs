@@ -3179,9 +3179,9 @@ namespace KeyboardDomainLogic
                     }
                 }
 
-                // The matrix list is sorted, and an ID picked, only when it has more than one
-                // profile. With a single profile, "1" is returned.
-                if (FusionController._ProfilesMatrixSelected.Count > 1)
+                // The matrix list is sorted, and an ID picked, only when it has at least one
+                // profile. With no profiles, "1" is returned.
+                if (FusionController._ProfilesMatrixSelected.Count > 0)
                 {
                     FusionController._ProfilesMatrix2 = FusionController._ProfilesMatrixSelected;
 
