@@ -43,7 +43,7 @@ namespace MB_Update_Lib
 		public UpdateItemInfo Get_Update_Special_List(int iSpecialDriverId, bool isGetFakeInfoFlag = false)
 		{
 			int iDriverIndex = 0;
-			UpdateItemInfo item = new UpdateItemInfo();
+			UpdateItemInfo item = null;
 			string[] Desps = null;
 			string cVer =  string.Empty;
 			string I_Ver = string.Empty;
@@ -330,9 +330,9 @@ namespace MB_Update_Lib
        
             try
 			{
-				// Both loops start at 1: row 0 of PCITable_RAW is a header, and entry 0 of
-				// HW_Devices is never checked here.
-				for (hw = 1; hw < HW_Devices.Count; hw++) 
+				// The PCITable loop starts at 1 because row 0 of PCITable_RAW is a header; every
+				// entry of HW_Devices is checked.
+				for (hw = 0; hw < HW_Devices.Count; hw++) 
 				{
 					for (pci = 1; pci < PCITable_RAW.Count; pci++) 
 					{
@@ -345,9 +345,9 @@ namespace MB_Update_Lib
 								if (tb != -1) 
 								{
 									string cVer = string.Empty;
-									// If no package has this driver ID, the package left from the
-									// previous match is reused, because the variable is not reset
-									// for each driver.
+									// If no package has this driver ID, an empty package is used,
+									// because the variable is reset for each driver.
+									package = new PackageInfo();
 									for (int i = 0; i < packageInfos.Count; i++)
 									{
 										PackageInfo driver = (PackageInfo)packageInfos[i];
