@@ -225,15 +225,14 @@ namespace OSDSidekick
 			//M27F4种值，0，1，2,3
 			else if(OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model == "M27F")
 			{
-				// M27F lists an "Auto" option with Id 3, but the clamp below only allows 0..2. A
-				// reading of 3 is therefore shown as 0.
+				// M27F lists an "Auto" option with Id 3, so the clamp below allows 0..3.
 				temp.Add(new GBT_Item_Name(){Name = "Auto",   Id = 3});
 				temp.Add(new GBT_Item_Name(){Name = LangArray[35],   Id = 0});
 			    temp.Add( new GBT_Item_Name(){Name = LangArray[36],   Id = 1});
 			    temp.Add( new GBT_Item_Name(){Name = LangArray[37],   Id = 2});
 				//初始数据可能会存在较大的范围值，因此做一个判断
 				int temp11 = 0;
-				if(OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[10].current > 2 || OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[10].current < 0)
+				if(OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[10].current > 3 || OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[10].current < 0)
 					temp11 = 0;
 				else
 					temp11 = OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[10].current;
@@ -401,8 +400,8 @@ namespace OSDSidekick
 			  && OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model != "M27Q" && OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model != "G27Q" && OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model != "G24F 2"
 			      && OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model != "G24F 2_1" && OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model != "G27F")
 			{
-				// The odd items 0x73, 0x75, 0x77, 0x79, 0x7B and 0x7D refill temp with 0..100. The
-				// even items that follow serialize temp without refilling it.
+				// The odd items 0x73, 0x75, 0x77, 0x79, 0x7B and 0x7D refill temp with 0..100. Apart
+				// from 0x76, the even items that follow serialize temp without refilling it.
 				temp.Clear();
 				   temp.Add( new GBT_Item_Name(){Name = "Low",   Id = 0});
 			    temp.Add( new GBT_Item_Name(){Name = "High",   Id = 100});			
@@ -446,8 +445,11 @@ namespace OSDSidekick
 			   && OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model != "M27Q" && OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model != "G27Q" && OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model != "G24F 2"
 			     && OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model != "G24F 2_1" && OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model != "G27F")
 			{
-				// For FI27Q-P, 0x75 is skipped but this block runs. temp then still holds the
-				// options from item 0x15 (LangArray[12] to LangArray[15]), not 0..100.
+				// For FI27Q-P, 0x75 is skipped but this block runs, so temp is refilled with
+				// 0..100 here.
+				temp.Clear();
+				temp.Add( new GBT_Item_Name(){Name = "Low",   Id = 0});
+				temp.Add( new GBT_Item_Name(){Name = "High",   Id = 100});
 				MonitorItem temp23 = new MonitorItem(){ItemID =  0x76, ItemValue = OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[65].current, ItemDateOrTemplate = JsonFunc.Serialize(temp), ItemEnabled = event_sw.init_en};
 			    allItem.Add(temp23);
 			}
