@@ -570,9 +570,8 @@ namespace OSDSidekick
                 Picture_List.Add(new HotKeyItem() { Name = LangArray[29], Id = 7, Combo1Select = 1, Combo2Select = -1 });
                 Picture_List.Add(new HotKeyItem() { Name = LangArray[30], Id = 8, Combo1Select = 0, Combo2Select = -1 });
                 Picture_List.Add(new HotKeyItem() { Name = LangArray[82], Id = 9, Combo1Select = -1, Combo2Select = -1 });
-                // This list runs to id 9 but the reset already starts above 8, so a reading of 9
-                // is also rewritten to 0.
-                if (OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[55].current > 8)
+                // This list runs to id 9, so the reset starts above 9.
+                if (OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[55].current > 9)
                 {
                     Thread.Sleep(300);
                     OSD_DDCCI.SetMonitorFunc(44, 0);
