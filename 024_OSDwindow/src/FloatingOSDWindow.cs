@@ -731,9 +731,22 @@ namespace OSDwindow
         /// </summary>
         public void goTimer(Object sender, EventArgs e)
         {
-            timer.Stop();
-            timer.Dispose();
-            timer = null;
+            // Only the live timer may tear the popup down; a callback from a replaced timer that
+            // was already queued just releases that timer. A direct call (no timer as sender)
+            // tears down with the live timer, if any.
+            System.Timers.Timer fired = sender as System.Timers.Timer;
+            if (fired != null && System.Threading.Interlocked.CompareExchange(ref timer, null, fired) != fired)
+            {
+                fired.Dispose();
+                return;
+            }
+            if (fired == null)
+                fired = System.Threading.Interlocked.Exchange(ref timer, null);
+            if (fired != null)
+            {
+                fired.Stop();
+                fired.Dispose();
+            }
 
             // count is cleared after the handle is gone, so a handler that sees zero takes the
             // create path.
