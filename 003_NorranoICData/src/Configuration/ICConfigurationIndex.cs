@@ -6,7 +6,7 @@ namespace Norrano.IC.Data.Configuration
     /// One entry of a user's saved configurations.
     /// </summary>
     [Serializable]
-    public class ICConfigurationIndex
+    public class ICConfigurationIndex : IEquatable<ICConfigurationIndex>
     {
         public ICConfigurationIndex()
         {
@@ -18,6 +18,15 @@ namespace Norrano.IC.Data.Configuration
         public virtual object Clone()
         {
             return new ICConfigurationIndex();
+        }
+
+        /// <summary>
+        /// An entry holds no data, so entries of the same type are equal, as a clone is to its
+        /// source.
+        /// </summary>
+        public bool Equals(ICConfigurationIndex other)
+        {
+            return other != null && this.GetType() == other.GetType();
         }
     }
 }
