@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Norrano.IC.Data.LED
 {
@@ -69,6 +70,9 @@ namespace Norrano.IC.Data.LED
             if (this.GetType() != other.GetType())
                 return isEqual;
 
+            isEqual = this.FunctionSelection == other.FunctionSelection
+                && this.Parameters.SequenceEqual(other.Parameters);
+
             return isEqual;
         }
 
@@ -117,6 +121,8 @@ namespace Norrano.IC.Data.LED
 
             List<int> _this_ = this.LedCount;
             List<int> _other_ = other.LedCount;
+
+            isEqual = _this_ == null ? _other_ == null : _other_ != null && _this_.SequenceEqual(_other_);
 
             return isEqual;
         }
