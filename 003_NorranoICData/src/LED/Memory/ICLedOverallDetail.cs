@@ -70,6 +70,7 @@ namespace Norrano.IC.Data.LED.Memory
 
         #region [ Event Definition ]
 
+        [field: NonSerialized]
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         #endregion [ Event Definition ]
@@ -126,6 +127,12 @@ namespace Norrano.IC.Data.LED.Memory
 
             count1 = this.MemoryInfo.LedCount.Count;
             count2 = other.MemoryInfo.LedCount.Count;
+
+            isEqual = this.Vendor == other.Vendor
+                && this.DeviceType == other.DeviceType
+                && this.m_supportMode == other.m_supportMode
+                && count1 == count2
+                && this.MemoryInfo.Equals(other.MemoryInfo);
 
             return isEqual;
         }
