@@ -81,6 +81,7 @@ namespace Norrano.IC.Data.LED
 
         #region [ Event Definition ]
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         #endregion [ Event Definition ]
