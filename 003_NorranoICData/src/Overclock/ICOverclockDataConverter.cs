@@ -1558,6 +1558,8 @@ namespace Norrano.IC.Data.Overclock
 
             foreach (var itemSource in dataSource.ValueRanges)
             {
+                if (itemSource.BaseValue == itemSource.MaximumValue && itemSource.BaseValue == 0) { continue; }
+
                 if (itemSource.Increment == 0 || itemSource.BaseValue == itemSource.MaximumValue)
                 {
                     if (originalIndex == currentValueIndex)
