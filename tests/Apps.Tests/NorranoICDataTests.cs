@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Norrano.IC.Data;
+using Norrano.IC.Data.Configuration;
 using Norrano.IC.Data.EnvironmentControl.CoolingDevice.Fan;
 using Norrano.IC.Data.EnvironmentControl.HardwareMonitor;
 using Norrano.IC.Data.EnvironmentControl.Mainboard;
 using Norrano.IC.Data.EnvironmentControl.Mainboard.GroupNumber;
 using Norrano.IC.Data.Globalization;
+using Norrano.IC.Data.Overclock;
 using Norrano.IC.Data.Storage;
 using Xunit;
 
@@ -110,7 +113,124 @@ namespace Apps.Tests
             board.GroupNumber = 0x0F07_0C05;
             Assert.Equal(new[] { 0, 0, 0, 0, 0 }, new[] { board.PlatformNumber, board.SpecialCaseNumber, board.FanControlCount, board.TemperatureInputCount, board.VoltageInputCount });
 
-            Assert.Throws<OverflowException>(() => new ICMainboardGroupIdentificationBasicDescription(0x1_0000_0000));
+            // Only the low 32 bits are decoded; the high bits stay in GroupNumber.
+            board = new ICMainboardGroupIdentificationBasicDescription(0x1_2307_0C05);
+            Assert.Equal(0x1_2307_0C05UL, board.GroupNumber);
+            Assert.Equal(new[] { 2, 3, 7, 12, 5 }, new[] { board.PlatformNumber, board.SpecialCaseNumber, board.FanControlCount, board.TemperatureInputCount, board.VoltageInputCount });
+        }
+
+        [Fact]
+        public void FanEquals_WithoutADataPointSetOrWithEmptyTables()
+        {
+            Assert.True(new ICFanInputArgs().Equals(new ICFanInputArgs()));
+            var withSet = new ICSmartFanDetail { DataPointSet = new ICSmartFanDataPointSet() };
+            Assert.True(new ICSmartFanDetail().Equals((ICSmartFanDetail)new ICSmartFanDetail().Clone()));
+            Assert.False(new ICSmartFanDetail().Equals(withSet));
+            Assert.False(withSet.Equals(new ICSmartFanDetail()));
+
+            Assert.True(new ICFanAndTemperatureRelationship().Equals(new ICFanAndTemperatureRelationship()));
+            Assert.True(new ICFanOverallParameters().Equals(new ICFanOverallParameters()));
+        }
+
+        [Fact]
+        public void OverallInfos_EqualTheirClones()
+        {
+            var fan = new ICFanOverallInfo(0x2307_0C05);
+            fan.AllConfig.Details.Add(new ICSmartFanDetail { Index = 0, Title = "CPU", TemperatureInIndex = 1 });
+            fan.UserConfigurations.Add(new ICConfigurationIndex());
+            Assert.True(fan.Equals((ICFanOverallInfo)fan.Clone()));
+
+            var overclock = new ICOverclockOverallInfo();
+            overclock.UserConfigurations.Add(new ICConfigurationIndex());
+            var copy = (ICOverclockOverallInfo)overclock.Clone();
+            Assert.True(overclock.Equals(copy));
+            copy.UserConfigurations.Clear();
+            Assert.False(overclock.Equals(copy));
+        }
+
+        [Fact]
+        public void OverclockOptions_SaveTheValueThePageShows()
+        {
+            var tuning = new List<ICTuningConfigData>
+            {
+                // A formula item: its top steps 120 and 300 are options too.
+                new ICTuningConfigData
+                {
+                    ApplicationId = 1, Type = ICTuningConfigDataType.OC_Voltage, Unit = "mV", IsUsingFormula = true,
+                    ValueRanges =
+                    {
+                        new ICTuningValueRange { Precision = 1, BaseValue = 100, Increment = 10, MaximumValue = 120 },
+                        new ICTuningValueRange { Precision = 1, BaseValue = 200, Increment = 100, MaximumValue = 300 },
+                    },
+                    DefaultValue = 100, ActiveValue = 100, CurrentValue = 200,
+                },
+                // A zero placeholder range before the real one adds no option.
+                new ICTuningConfigData
+                {
+                    ApplicationId = 2, Type = ICTuningConfigDataType.OC_Voltage, Unit = "x",
+                    ValueRanges =
+                    {
+                        new ICTuningValueRange(),
+                        new ICTuningValueRange { Precision = 1, BaseValue = 10, Increment = 1, MaximumValue = 12 },
+                    },
+                    DefaultValue = 10, ActiveValue = 10, CurrentValue = 12,
+                },
+                // A 33 MHz bclk item: raw values ending in 2 or 9 are skipped, 1006 shows as 100.6 MHz.
+                new ICTuningConfigData
+                {
+                    ApplicationId = 3, Type = ICTuningConfigDataType.OC_Frequency, Unit = "MHz", IsSpecialIndexBase33MHZ = true,
+                    ValueRanges = { new ICTuningValueRange { Precision = 10, BaseValue = 1000, Increment = 3, MaximumValue = 1020 } },
+                    DefaultValue = 1000, ActiveValue = 1000, CurrentValue = 1006,
+                },
+                // A voltage offset from its default (DVID), also after a placeholder range.
+                new ICTuningConfigData
+                {
+                    ApplicationId = 4, Type = ICTuningConfigDataType.OC_Voltage, Unit = "V", IsDVIDBaseValueExists = true,
+                    ValueRanges =
+                    {
+                        new ICTuningValueRange(),
+                        new ICTuningValueRange { Precision = 1000, BaseValue = 1000, Increment = 25, MaximumValue = 1100 },
+                    },
+                    DefaultValue = 1000, ActiveValue = 1000, CurrentValue = 1050,
+                },
+            };
+            var controls = new List<ICControlConfigData>();
+            ICOverclockDataConverter.Instance.ToControlConfigData(ref tuning, ref controls);
+            Assert.Equal(new[] { "100 mV", "110 mV", "120 mV", "200 mV", "300 mV" }, controls[0].Parameters);
+            Assert.Equal(3, controls[0].CurrentIndex);
+            Assert.Equal(new[] { "10 x", "11 x", "12 x" }, controls[1].Parameters);
+            Assert.Equal(7, controls[2].Parameters.Count);
+
+            var saved = new List<ICSaveTunningConfigData>();
+            ICOverclockDataConverter.Instance.ToSaveTunningConfigData(ref tuning, ref controls, ref saved);
+
+            Assert.Equal(new uint[] { 200, 12, 1006, 1050 }, saved.ConvertAll(s => s.CurrentValue));
+        }
+
+        [Fact]
+        public void OverclockOptions_SaveAFrequencyWithASingleValueRange()
+        {
+            var tuning = new List<ICTuningConfigData>
+            {
+                new ICTuningConfigData
+                {
+                    ApplicationId = 1, Type = ICTuningConfigDataType.OC_Frequency, Unit = "x",
+                    ValueRanges =
+                    {
+                        new ICTuningValueRange { Precision = 1, BaseValue = 50, Increment = 0, MaximumValue = 50 },
+                        new ICTuningValueRange { Precision = 1, BaseValue = 60, Increment = 5, MaximumValue = 70 },
+                    },
+                    DefaultValue = 50, ActiveValue = 50, CurrentValue = 65,
+                },
+            };
+            var controls = new List<ICControlConfigData>();
+            ICOverclockDataConverter.Instance.ToControlConfigData(ref tuning, ref controls);
+            Assert.Equal(new[] { "50 x", "60 x", "65 x", "70 x" }, controls[0].Parameters);
+
+            var saved = new List<ICSaveTunningConfigData>();
+            Task save = Task.Run(() => ICOverclockDataConverter.Instance.ToSaveTunningConfigData(ref tuning, ref controls, ref saved));
+            Assert.True(save.Wait(TimeSpan.FromSeconds(10)), "the save does not end");
+            Assert.Equal(65u, Assert.Single(saved).CurrentValue);
         }
 
         [Fact]
