@@ -192,9 +192,8 @@ namespace RgbMonitor
             System.Drawing.Color rgb = ColorUtil.HSL2RGB(Hue, 1, li);
 
             Hue += iStep;
-            // The reset only happens when the hue lands exactly on 360, so a step that does not
-            // divide 360 lets the hue keep growing.
-            if (Hue == 360)
+            // Wraps to 0 and drops the overshoot: Step 7 at hue 357 goes to 364, then 0.
+            if (Hue >= 360)
             {
                 Hue = 0;
             }
@@ -225,7 +224,7 @@ namespace RgbMonitor
             System.Drawing.Color rgb = ColorUtil.HSL2RGB(Hue, 1, li);
 
             Hue += iStep;
-            if (Hue == 360)
+            if (Hue >= 360)
             {
                 Hue = 0;
             }
@@ -247,7 +246,7 @@ namespace RgbMonitor
                 rgb = cobj.GetArray();
 
                 Hue += iStep;
-                if (Hue == 360)
+                if (Hue >= 360)
                 {
                     Hue = 0;
                 }
