@@ -104,8 +104,9 @@ namespace Norrano.ULightingEffects.Drawing
         {
             double _lum = 0;
 
-            // light2 persists across calls. It rises by step2 per call for hues above 219 and
-            // below 241, and falls for hues above 240 and below 261.
+            // light2 persists across calls while the hue stays in the band below; outside it, it
+            // starts again at 0.5. It rises by step2 per call for hues above 219 and below 241,
+            // and falls for hues above 240 and below 261.
             if (bPatchBlue && (Hue > 219) && (Hue < 241))
             {
                 _lum = light2 +=  step2; // Up
@@ -117,6 +118,7 @@ namespace Norrano.ULightingEffects.Drawing
             else
             {
                 _lum = Lightness;
+                light2 = 0.5;
             }
 
 
