@@ -102,7 +102,7 @@ namespace Norrano.ULightingEffects {
 		/// <summary>
 		/// The same 36-byte buffer (12 colours × 3 bytes) is returned on every call, so a caller's
 		/// copy is overwritten by the next call. Reversing the whole buffer also reverses the three
-		/// bytes inside each colour.
+		/// bytes inside each colour, so each colour is turned back afterwards.
 		/// </summary>
 		public byte[] GetWaveData() {
 			for (int i = 0; i < 12; i++) {
@@ -110,6 +110,9 @@ namespace Norrano.ULightingEffects {
 			}
 			if (iDirect != 0) {
 				Array.Reverse(ary);
+				for (int i = 0; i < 12; i++) {
+					Array.Reverse(ary, i * 3, 3);
+				}
 			}
 			return ary;
 		}
