@@ -20,24 +20,29 @@ namespace BelteFen
         //---------------------------------------------------------------
         public static void wrLog(string log, bool bShowMsg = false)
         {
-            // Registering a new event source needs administrative rights; this call is outside the
-            // try block, so a failure here reaches the caller.
+            // Registering a new event source needs administrative rights; this call is inside the
+            // try block, so a failure here does not reach the caller.
             if (bShowMsg)
             {
                 string eventSource = m_Name;
                 string eventLog = "Application";
-                if (!EventLog.SourceExists(eventSource))
-                {
-                    EventLog.CreateEventSource(eventSource, eventLog);
-                }
                 try
                 {
+                    if (!EventLog.SourceExists(eventSource))
+                    {
+                        EventLog.CreateEventSource(eventSource, eventLog);
+                    }
                     EventLog.WriteEntry(eventSource, log, EventLogEntryType.Information);
                 }
                 catch (System.Exception ex)
                 {
-                    // This fallback write can throw too, and that exception is not caught.
-                    EventLog.WriteEntry(eventSource, "Write eventlog fail - " + ex.Message, EventLogEntryType.Information);
+                    // This fallback write can throw too; that exception is swallowed.
+                    try
+                    {
+                        EventLog.WriteEntry(eventSource, "Write eventlog fail - " + ex.Message, EventLogEntryType.Information);
+                    }
+                    catch (System.Exception)
+                    { }
                 }
             }
 
