@@ -19,21 +19,26 @@ namespace MONT_RGB_Capability
             {
                 string eventName = MONT_RGB_Capability.LogFile.m_Name;
                 string sSource = "Application";
-                // Creating an event source needs rights the caller may lack; any exception here is
-                // not caught and reaches the caller of wrLog.
-                if (!EventLog.SourceExists(eventName))
-                {
-                    EventLog.CreateEventSource(eventName, sSource);
-                }
+                // Creating an event source needs rights the caller may lack; it is inside the try,
+                // so a failure there does not reach the caller of wrLog.
                 try
                 {
+                    if (!EventLog.SourceExists(eventName))
+                    {
+                        EventLog.CreateEventSource(eventName, sSource);
+                    }
                     EventLog.WriteEntry(eventName, log, EventLogEntryType.Information);
                 }
                 catch (Exception ee)
                 {
-                    // This retry uses the same source, so if the first write failed for that
-                    // reason it can throw out of wrLog.
-                    EventLog.WriteEntry(eventName, "Write eventlog fail - " + ee.Message, EventLogEntryType.Information);
+                    // This retry uses the same source and can fail the same way; that exception is
+                    // swallowed.
+                    try
+                    {
+                        EventLog.WriteEntry(eventName, "Write eventlog fail - " + ee.Message, EventLogEntryType.Information);
+                    }
+                    catch (Exception)
+                    { }
                 }
             }
 
