@@ -13,14 +13,17 @@ namespace MB_RGB_Capability {
 		public static void wrLog(string log, bool bShowMsg = true) {
 			if (bShowMsg) {
 				string		SourceName = m_Name, LogName = "Application";
-				if (!EventLog.SourceExists(SourceName))
-					EventLog.CreateEventSource(SourceName, LogName);
-
 				try {
+					if (!EventLog.SourceExists(SourceName))
+						EventLog.CreateEventSource(SourceName, LogName);
+
 					EventLog.WriteEntry(SourceName, log, EventLogEntryType.Information);
 				}
 				catch (Exception e) {
-					EventLog.WriteEntry(SourceName, "Write eventlog fail - " + e.Message, EventLogEntryType.Information);
+					try {
+						EventLog.WriteEntry(SourceName, "Write eventlog fail - " + e.Message, EventLogEntryType.Information);
+					}
+					catch (Exception) { }
 				}
 			}
 
