@@ -21,20 +21,24 @@ namespace Norrano.ULightingEffects.Utilities
 
 		public static void wrLog(string log, bool bShowMsg = true) {
 
-			// Exceptions from SourceExists or CreateEventSource are outside the try and reach the
-			// caller.
+			// Exceptions from SourceExists or CreateEventSource are inside the try and do not reach
+			// the caller.
 			if (bShowMsg) {
 				String msgtype = (String)m_Name;
 				String SdkName = "Application";
-				if (EventLog.SourceExists(msgtype) == false) {
-					EventLog.CreateEventSource(msgtype, SdkName);
-				}
 				try {
+					if (EventLog.SourceExists(msgtype) == false) {
+						EventLog.CreateEventSource(msgtype, SdkName);
+					}
 					EventLog.WriteEntry(msgtype, log, System.Diagnostics.EventLogEntryType.Information);
 				}
 				catch (Exception e) {
-					// If this second write also fails, its exception reaches the caller.
-					EventLog.WriteEntry(msgtype, "Write eventlog fail - " + e.Message, System.Diagnostics.EventLogEntryType.Information);
+					// If this second write also fails, its exception is swallowed.
+					try {
+						EventLog.WriteEntry(msgtype, "Write eventlog fail - " + e.Message, System.Diagnostics.EventLogEntryType.Information);
+					}
+					catch (Exception) {
+					}
 				}
 			}
 
