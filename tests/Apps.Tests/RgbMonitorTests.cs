@@ -268,6 +268,50 @@ namespace Apps.Tests
         }
 
         [Fact]
+        public void StripModes_CommittedAgain_StreamFromOnePairOfThreads()
+        {
+            RGB_Monitor monitor = NewMonitor();
+
+            // Each commit while star slide streams restarts the stream, so frames still come one a
+            // show period (50 ms), plus one at each restart; threads left running would add their own.
+            List<byte[]> frames = MonitorReports.StripFrames(
+                () =>
+                {
+                    monitor.SetLedEffect(LMode_8297.CM_LIGHT_CTRL_BLA_FN, 0xFF0000, 0, 9, 1);
+                    for (int i = 0; i < 5; i++)
+                    {
+                        monitor.inner_Apply(4);
+                    }
+                },
+                500,
+                () => monitor.SetLedEffect(LMode_8297.CM_LIGHT_CTRL_STATIC, 0, 0, 9, -1, true));
+
+            Assert.InRange(frames.Count, 1, 25);
+        }
+
+        [Fact]
+        public void BluePatch_LightnessStartsAgainOnEveryHueCycle()
+        {
+            // Hue step 1 at full brightness: lightness rises 0.01 a call from hue 220 to 240 and
+            // falls from 241 to 260, so each cycle shows the same colour at hue 230.
+            var hsl = new HSLObject();
+            hsl.Init_Obj(0, 9, 1);
+            var atHue230 = new List<int>();
+            for (int cycle = 0; cycle < 40; cycle++)
+            {
+                for (int hue = 0; hue < 360; hue++)
+                {
+                    System.Drawing.Color colour = hsl.GetColor(true);
+                    if (hue == 230)
+                    {
+                        atHue230.Add(colour.ToArgb());
+                    }
+                }
+            }
+            Assert.All(atHue230, argb => Assert.Equal(atHue230[0], argb));
+        }
+
+        [Fact]
         public void InfoReportCalibration_OrdersTheStripChannels()
         {
             byte[] info = MonitorReports.Read(0x60);
