@@ -67,7 +67,7 @@ namespace Norrano.ULightingEffects.Devices.Corsair.MemoryModule
             // A speed of -1 keeps the current speed level. Any other value is stored as spLevel,
             // which the breath and flash threads use as an array index.
             if (newSpeed != -1)
-                ThreadEffectConfig.spLevel = newSpeed;
+                ThreadEffectConfig.spLevel = (newSpeed < 0) ? 0 : ((newSpeed <= 9) ? newSpeed : 9);
 
             // Any running effect thread is stopped before a new one starts, so only one thread
             // ever writes colours to the modules.
