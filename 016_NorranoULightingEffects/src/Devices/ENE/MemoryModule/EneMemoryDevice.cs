@@ -787,17 +787,19 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
             if (!IsDoubleFlash)
             {
                 DoubleSleep = 1;
-                // sp_level indexes the timing tables directly, so it must be a valid row.
-                sleep1 = LEDTiming.DDR_FlashTiming[sp_level, 0];
-                sleep2 = LEDTiming.DDR_FlashTiming[sp_level, 1];
-                sleep3 = LEDTiming.DDR_FlashTiming[sp_level, 2];
+                // sp_level picks the timing row, held within the rows of the table.
+                int row = Math.Max(0, Math.Min(sp_level, LEDTiming.DDR_FlashTiming.GetLength(0) - 1));
+                sleep1 = LEDTiming.DDR_FlashTiming[row, 0];
+                sleep2 = LEDTiming.DDR_FlashTiming[row, 1];
+                sleep3 = LEDTiming.DDR_FlashTiming[row, 2];
             }
             else
             {
                 DoubleSleep = 2;
-                sleep1 = LEDTiming.DDR_DFlashTiming[sp_level, 0];
-                sleep2 = LEDTiming.DDR_DFlashTiming[sp_level, 1];
-                sleep3 = LEDTiming.DDR_DFlashTiming[sp_level, 2];
+                int row = Math.Max(0, Math.Min(sp_level, LEDTiming.DDR_DFlashTiming.GetLength(0) - 1));
+                sleep1 = LEDTiming.DDR_DFlashTiming[row, 0];
+                sleep2 = LEDTiming.DDR_DFlashTiming[row, 1];
+                sleep3 = LEDTiming.DDR_DFlashTiming[row, 2];
             }
             // sleep4 is the off time within one flash, and sleep5 is what remains of the period
             // sleep3 after DoubleSleep on/off pairs. For example, single flash with 100, 300 and
@@ -1053,16 +1055,18 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
             if (!IsDoubleFlash)
             {
                 DoubleSleep = 1;
-                sleep1 = LEDTiming.DDR_FlashTiming[sp_level, 0];
-                sleep2 = LEDTiming.DDR_FlashTiming[sp_level, 1];
-                sleep3 = LEDTiming.DDR_FlashTiming[sp_level, 2];
+                int row = Math.Max(0, Math.Min(sp_level, LEDTiming.DDR_FlashTiming.GetLength(0) - 1));
+                sleep1 = LEDTiming.DDR_FlashTiming[row, 0];
+                sleep2 = LEDTiming.DDR_FlashTiming[row, 1];
+                sleep3 = LEDTiming.DDR_FlashTiming[row, 2];
             }
             else
             {
                 DoubleSleep = 2;
-                sleep1 = LEDTiming.DDR_DFlashTiming[sp_level, 0];
-                sleep2 = LEDTiming.DDR_DFlashTiming[sp_level, 1];
-                sleep3 = LEDTiming.DDR_DFlashTiming[sp_level, 2];
+                int row = Math.Max(0, Math.Min(sp_level, LEDTiming.DDR_DFlashTiming.GetLength(0) - 1));
+                sleep1 = LEDTiming.DDR_DFlashTiming[row, 0];
+                sleep2 = LEDTiming.DDR_DFlashTiming[row, 1];
+                sleep3 = LEDTiming.DDR_DFlashTiming[row, 2];
             }
             sleep4 = sleep2 - sleep1;
             sleep5 = sleep3 - (sleep2 * DoubleSleep);
