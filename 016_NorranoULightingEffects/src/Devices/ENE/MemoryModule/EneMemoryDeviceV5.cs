@@ -582,6 +582,10 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
             {
                 gSpeedLv = 5; //for safety
             }
+            else if (gSpeedLv < 0)
+            {
+                gSpeedLv = 0;
+            }
 
             // This is the pause at each end of the sweep. For example, 1000 - 300 = 700 ms. A half
             // period of 300 ms or less gives no pause.
