@@ -639,16 +639,18 @@ namespace Norrano.ULightingEffects.Devices.ENE.MiscModule
             if (IsDoubleFlash == false)
             {
                 nFlickerTimes = 1;
-                nFlickerIntervalOn = LEDTiming.SSD_FlashTiming[sp_level, 0];
-                nFlickerIntervalOff = LEDTiming.SSD_FlashTiming[sp_level, 1];
-                nInterval = LEDTiming.SSD_FlashTiming[sp_level, 2];
+                int row = Math.Max(0, Math.Min(sp_level, LEDTiming.SSD_FlashTiming.GetLength(0) - 1));
+                nFlickerIntervalOn = LEDTiming.SSD_FlashTiming[row, 0];
+                nFlickerIntervalOff = LEDTiming.SSD_FlashTiming[row, 1];
+                nInterval = LEDTiming.SSD_FlashTiming[row, 2];
             }
             else
             {
                 nFlickerTimes = 2;
-                nFlickerIntervalOn = LEDTiming.DDR_DFlashTiming[sp_level, 0];
-                nFlickerIntervalOff = LEDTiming.DDR_DFlashTiming[sp_level, 1];
-                nInterval = LEDTiming.DDR_DFlashTiming[sp_level, 2];
+                int row = Math.Max(0, Math.Min(sp_level, LEDTiming.DDR_DFlashTiming.GetLength(0) - 1));
+                nFlickerIntervalOn = LEDTiming.DDR_DFlashTiming[row, 0];
+                nFlickerIntervalOff = LEDTiming.DDR_DFlashTiming[row, 1];
+                nInterval = LEDTiming.DDR_DFlashTiming[row, 2];
             }
 
             // The table's off value is measured from the start of the flash, so the dark gap is
@@ -870,16 +872,18 @@ namespace Norrano.ULightingEffects.Devices.ENE.MiscModule
             if (IsDoubleFlash == false)
             {
                 nFlickerTimes = 1;
-                nFlickerIntervalOn = LEDTiming.SSD_FlashTiming[sp_level, 0];
-                nFlickerIntervalOff = LEDTiming.SSD_FlashTiming[sp_level, 1];
-                nInterval = LEDTiming.SSD_FlashTiming[sp_level, 2];
+                int row = Math.Max(0, Math.Min(sp_level, LEDTiming.SSD_FlashTiming.GetLength(0) - 1));
+                nFlickerIntervalOn = LEDTiming.SSD_FlashTiming[row, 0];
+                nFlickerIntervalOff = LEDTiming.SSD_FlashTiming[row, 1];
+                nInterval = LEDTiming.SSD_FlashTiming[row, 2];
             }
             else
             {
                 nFlickerTimes = 2;
-                nFlickerIntervalOn = LEDTiming.DDR_DFlashTiming[sp_level, 0];
-                nFlickerIntervalOff = LEDTiming.DDR_DFlashTiming[sp_level, 1];
-                nInterval = LEDTiming.DDR_DFlashTiming[sp_level, 2];
+                int row = Math.Max(0, Math.Min(sp_level, LEDTiming.DDR_DFlashTiming.GetLength(0) - 1));
+                nFlickerIntervalOn = LEDTiming.DDR_DFlashTiming[row, 0];
+                nFlickerIntervalOff = LEDTiming.DDR_DFlashTiming[row, 1];
+                nInterval = LEDTiming.DDR_DFlashTiming[row, 2];
             }
 
             nFlickerInterval = nFlickerIntervalOff - nFlickerIntervalOn;
