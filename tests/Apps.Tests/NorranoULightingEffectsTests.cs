@@ -473,5 +473,103 @@ namespace Apps.Tests
             }
             Assert.Equal(pulse, LEDTiming.DDR_PluseTiming);
         }
+
+        [Fact]
+        public void GalaxMemory_BreathAtTheStartingLevel_AndFlashWithANegativeSpeed_RunOnTheirThreads()
+        {
+            string folder = SpdFolder(Enumerable.Repeat(Dimm("Galaxy Microsystems", "GALAX-8G", "DDR IV", ("X140", 0x88), ("X141", 0x92), ("X161", 0x4D), ("X162", 0x49), ("X168", 0x45)), 2).ToArray());
+            try
+            {
+                var galax = new Norrano.ULightingEffects.Devices.Galax.MemoryModule.GalaxMemoryDevice(new MemorySPDDumpFile(Path.Combine(folder, "SPD_Dump.XML")));
+                Assert.True(galax.IsSupported);
+                foreach (var (mode, speed) in new[] { (UleLightingEffectModes.Breath, -1), (UleLightingEffectModes.Flash, -3) })
+                {
+                    string[] log = Logged(() =>
+                    {
+                        Assert.Equal(0u, galax.SetLedEffect(mode, 0x00FF80, 9, speed));
+                        System.Threading.Thread.Sleep(300);
+                        galax.DarkOff();
+                    });
+                    Assert.True(log.Length >= 2, mode.ToString());
+                    Assert.StartsWith("MsIo32_Galax SetGalaxEffect", log[0]);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void CorsairSdkMemory_BreathAndFlashAtHighSpeeds_Run_AndTurningOffStopsTheEffect()
+        {
+            try
+            {
+                PeripheralDeviceManagement devices = PeripheralDeviceManagement.CreateInstance(UleMemDeviceVendor.CorsairV2, "");
+                Assert.True(devices.IsSupported);
+                string[] log = Logged(() =>
+                {
+                    Assert.Equal(0u, devices.SetLEDEffect2((int)UleLightingEffectModes.Breath, 0x204060, 7, 100, false));
+                    System.Threading.Thread.Sleep(300);
+                    Assert.Equal(0u, devices.SetLEDEffect2((int)UleLightingEffectModes.Flash, 0x204060, 12, 100, false));
+                    System.Threading.Thread.Sleep(300);
+                    devices.TurnOffRamLed();
+                    System.Threading.Thread.Sleep(100);
+                });
+                Assert.Contains(log, l => l.StartsWith("iCUESDK CorsairSetLedColors") && l.EndsWith("rgb=32,64,96"));
+                Assert.EndsWith("rgb=0,0,0", log.Last());
+
+                Assert.Empty(Logged(() => System.Threading.Thread.Sleep(600)));
+            }
+            finally
+            {
+                PeripheralDeviceManagement.ReleaseInstance();
+                CorsairV4DeviceProvider.ReleaseInstance();
+            }
+        }
+
+        [Fact]
+        public void CorsairProvider_ServiceNotRunning_IsNotInitialized_AndConnectsOnceItRuns()
+        {
+            Environment.SetEnvironmentVariable("ICUESDK_SERVICE", "stopped");
+            try
+            {
+                CorsairV4DeviceProvider provider = CorsairV4DeviceProvider.Instance;
+                Assert.False(provider.Initialize(CorsairDeviceType.MemoryModule, false));
+                Assert.False(provider.IsInitialized);
+                Assert.Empty(provider.Devices);
+
+                Environment.SetEnvironmentVariable("ICUESDK_SERVICE", null);
+                Assert.True(provider.Initialize(CorsairDeviceType.MemoryModule, false));
+                Assert.True(provider.IsInitialized);
+                Assert.Single(provider.Devices);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ICUESDK_SERVICE", null);
+                CorsairV4DeviceProvider.ReleaseInstance();
+            }
+        }
+
+        [Fact]
+        public void PcieCard_SingleDeviceCalls_TurnOffOnlyThatDevice_AndStopTheRunningEffect()
+        {
+            var card = new Norrano.ULightingEffects.Devices.ENE.MiscModule.EneMiscDevice();
+            Assert.True(card.IsSupported);
+
+            Assert.StartsWith("AACPCIeSSD_Lib AAC_PCIeSSD_SetMode mode=1 rgb=0,255,0", Logged(() =>
+            {
+                Assert.Equal(0u, card.SetLedEffect(UleLightingEffectModes.Breath, 0x00FF00, 40, -1));
+                System.Threading.Thread.Sleep(700);
+            }).First());
+            Assert.Equal(new[] { "AACPCIeSSD_Lib AAC_PCIeSSD_SetDeviceMode device=0 mode=1 rgb=0,0,255 speed=0 brightness=40" },
+                Logged(() =>
+                {
+                    Assert.Equal(0u, card.SetSingleDeviceLedEffect(0, UleLightingEffectModes.Still, 0x0000FF, 40, 3));
+                    System.Threading.Thread.Sleep(800);
+                }));
+            Assert.Equal(new[] { "AACPCIeSSD_Lib AAC_PCIeSSD_SetDeviceMode device=0 mode=0 rgb=0,0,0 speed=0 brightness=40" },
+                Logged(() => card.SetSingleDeviceLedEffectEx(0, UleLightingEffectModes.Off, 0, 40, 2)));
+        }
     }
 }
