@@ -521,14 +521,22 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 foreach (byte bSAddr in arrMcuSAddr)
                 {
                     retVal = InvkSMBCtrl.Skx_SMB_ByteRW(0x00, bSAddr, regOffset, regVal, ref pNull, 0);
-                    // On the Skx path the first non-answering address aborts the whole probe, so
-                    // later addresses are never tried; on the other path every address is tried.
-                    if (retVal != SystemStatusCode.IXTELIO_SUCCESS) return retVal;
+                    // On either path a non-answering address is skipped, so later addresses are
+                    // still tried.
+                    if (retVal != SystemStatusCode.IXTELIO_SUCCESS)
+                    {
+                        Thread.Sleep(2);
+                        continue;
+                    }
 
                     Thread.Sleep(2);
 
                     retVal = InvkSMBCtrl.Skx_SMB_ByteRW(0x01, bSAddr, regOffset, regVal, ref pNull, 0);
-                    if (retVal != SystemStatusCode.IXTELIO_SUCCESS) return retVal;
+                    if (retVal != SystemStatusCode.IXTELIO_SUCCESS)
+                    {
+                        Thread.Sleep(2);
+                        continue;
+                    }
 
                     Thread.Sleep(2);
 
