@@ -571,5 +571,118 @@ namespace Apps.Tests
             Assert.Equal(new[] { "AACPCIeSSD_Lib AAC_PCIeSSD_SetDeviceMode device=0 mode=0 rgb=0,0,0 speed=0 brightness=40" },
                 Logged(() => card.SetSingleDeviceLedEffectEx(0, UleLightingEffectModes.Off, 0, 40, 2)));
         }
+
+        /// <summary>The byte the SMBus stand-in holds at an address and command of the board's bus.</summary>
+        private static byte BoardBusByte(byte address, byte command)
+        {
+            byte value = 0;
+            InvkSMBCtrl.MCU_Rw(address, command, 0, ref value, 1, 0);
+            return value;
+        }
+
+        [Fact]
+        public void KingstonMemory_OtherModules_GetNoInitWrites_AndTheDdr5DeviceTakesEffectAndOffWithoutThrowing()
+        {
+            // The dump beside the assembly holds IT8295 modules of another maker. Register 0x27 of
+            // the Kingston controllers (0xB0 for V4SE, 0xC0 for DDR5) takes the controller count
+            // at init.
+            string beside = Path.GetDirectoryName(typeof(PeripheralDeviceManagement).Assembly.Location);
+            var dump = new MemorySPDDumpFile(Path.Combine(beside, "SPD_Dump.XML"));
+            byte none = 0;
+            InvkSMBCtrl.MCU_Rw(0xB0, 0x27, 0, ref none, 0, 0);
+            InvkSMBCtrl.MCU_Rw(0xC0, 0x27, 0, ref none, 0, 0);
+
+            var ddr4 = new Norrano.ULightingEffects.Devices.Kingston.MemoryModule.KingstonMemoryDevice(dump, UleMcuTypes.Mcu_IT7236, 0, false);
+            var ddr5 = new Norrano.ULightingEffects.Devices.Kingston.MemoryModule.KingstonMemoryDevice(dump, UleMcuTypes.Mcu_IT7236, 0, false, true);
+            Assert.False(ddr4.IsSupported);
+            Assert.False(ddr5.IsSupported);
+            Assert.Equal(0, BoardBusByte(0xB0, 0x27));
+            Assert.Equal(0, BoardBusByte(0xC0, 0x27));
+
+            // Only the DDR5 variant is built on DDR5; the calls used to throw NullReferenceException.
+            Assert.Equal(0u, ddr5.SetLedEffect(UleLightingEffectModes.Still, 0xFF0000, 5, 2));
+            Assert.Equal(0u, ddr5.DarkOff());
+        }
+
+        [Fact]
+        public void PatriotUhMemory_KeepsTheColourForMinusOne_AndOffWritesBlack()
+        {
+            Type uhType = typeof(PeripheralDeviceManagement).Assembly.GetType("Norrano.ULightingEffects.Devices.Patriot.MemoryUHModule.PatriotMemoryDeviceUH");
+            var uh = (IUleDevice)Activator.CreateInstance(uhType, new List<UleRamModuleInformation>());
+            uh.IsSupported = true;
+
+            string[] log = Logged(() =>
+            {
+                uh.SetLedEffect(UleLightingEffectModes.Still, 0xFF0000, 9, -1);
+                uh.SetLedEffect(UleLightingEffectModes.Still, -1, 3, -1);
+                uh.SetLedEffect(UleLightingEffectModes.Off, -1, 9, -1);
+            });
+            Assert.Equal(new[]
+            {
+                "MSIO32_UH SetGAEffect mode=4 max=9 min=9 color=0xFF0000",
+                "MSIO32_UH SetGAEffect mode=4 max=3 min=3 color=0xFF0000",
+                "MSIO32_UH SetGAEffect mode=4 max=0 min=0 color=0x000000",
+            }, log);
+        }
+
+        [Fact]
+        public void PhisonDisk_BreathAtTheDefaultSpeed_RunsItsThread_AndDarkOffStopsIt()
+        {
+            var disk = new Norrano.ULightingEffects.Devices.Phison.DiskModule.PhisonDiskDevice();
+            Assert.True(disk.IsSupported);
+
+            // Speed -1 keeps the default level 6, past the breath thread's six-entry table: the
+            // thread used to throw IndexOutOfRangeException and end the process.
+            string[] log = Logged(() =>
+            {
+                Assert.Equal(0u, disk.SetLedEffect(UleLightingEffectModes.Breath, 0xFF0000, 50, -1));
+                System.Threading.Thread.Sleep(500);
+                Assert.Equal(0u, disk.DarkOff());
+            });
+            Assert.Equal("Phison set_giga_static rgb=255,0,0 bright=100", log.First());
+            Assert.Equal("Phison set_giga_static rgb=0,0,0 bright=0", log.Last());
+        }
+
+        [Fact]
+        public void Keyboard_SetupColor_ReturnsSuccess_WhenEveryRowIsTaken()
+        {
+            var keyboard = new GbtKeyboardDevice();
+            Assert.True(keyboard.IsSupported);
+            uint result = 1;
+            string[] log = Logged(() =>
+            {
+                keyboard.EnableRealTimeProcedure(true);
+                result = keyboard.SetupColor(new List<List<uint>> { new List<uint> { 0xFF0000, 0 }, new List<uint> { 0x00FF00, 0 } });
+                keyboard.EnableRealTimeProcedure(false);
+            });
+            Assert.Equal(0u, result);
+            Assert.Equal(2, log.Count(l => l.StartsWith("GvLedLib GvKKBRealTimeLedMapping")));
+        }
+
+        [Fact]
+        public void SpeedTables_TheIT8295CycleSectionFillsTheDdrCycleTable_NotTheMcuCycleTable()
+        {
+            string beside = Path.GetDirectoryName(typeof(PeripheralDeviceManagement).Assembly.Location);
+            string shipped = Path.GetFullPath(Path.Combine(beside, "..", "..", "..", "..", "016_NorranoULightingEffects", "data", "sp.xml"));
+            string changed = Path.GetTempFileName();
+            File.WriteAllText(changed, File.ReadAllText(shipped).Replace("<sp wtBase0=\"2400\" />", "<sp wtBase0=\"2500\" />"));
+            try
+            {
+                LEDTiming.SetSpXmlPath(changed);
+                Assert.Equal(0u, LEDTiming.LoadSpeedValFromXml("IT8295", true));
+                Assert.Equal(2500, LEDTiming.DDR_CycleTiming[0]);
+
+                // The SSD controller's own Cycle rows (fastest 300) stay in the MCU table.
+                Assert.Equal(0u, LEDTiming.LoadSpeedValFromXml("MDot2_PCIe_SSD_IT8232", true));
+                Assert.Equal(300, LEDTiming.CycleTiming[9]);
+            }
+            finally
+            {
+                LEDTiming.SetSpXmlPath(shipped);
+                LEDTiming.LoadSpeedValFromXml("IT8295", true);
+                File.Delete(changed);
+            }
+            Assert.Equal(2400, LEDTiming.DDR_CycleTiming[0]);
+        }
     }
 }
