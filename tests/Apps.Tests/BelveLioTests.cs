@@ -120,6 +120,18 @@ namespace Apps.Tests
         }
 
         [Fact]
+        public void SetByPid_MouseConfigWithoutAKeyArray_IsStillSent()
+        {
+            LedCfg cfg = Cfg(0x0000FF, style: 2);
+            cfg.EachKeyArr = null;
+            List<Call> calls = Record(() => new LedApi(31286u).Set(cfg));
+
+            Assert.Equal("GvM5LedSet:31286", Names(calls));
+            Assert.Equal(new[] { 7, 3, 0xFF, 2, 0 }, calls[0].Words.Take(5));
+            Assert.Equal(new int[23], calls[0].Words.Skip(5));
+        }
+
+        [Fact]
         public void SetByPid_RoutesEachDeviceType()
         {
             List<Call> calls = Record(() =>
