@@ -290,6 +290,21 @@ namespace Apps.Tests
         }
 
         [Fact]
+        public void J10_UpdateList_ChecksTheFirstDeviceOfTheBoardsList()
+        {
+            // A board whose device list starts with the LAN controller.
+            List<PCI_Device_Info> devices = Devices().Where(d => d.DevID != unchecked((int)0xA7008086)).ToList();
+            UpdateItemInfo item = Assert.Single(Tables().Get_Update_List(devices, Packages("Package-Intel-700.csv", "Package.csv"), false));
+            Assert.Equal("Realtek LAN Driver", item.Name);
+        }
+
+        [Fact]
+        public void J11_SpecialList_GivesNothingForADriverIdTheTableLacks()
+        {
+            Assert.Null(Tables().Get_Update_Special_List(9999));
+        }
+
+        [Fact]
         public void J9_Ini_ReadsWhatIsWritten_AndTheDefaultForWhatIsMissing()
         {
             string file = Path.Combine(m_server.Root, "BIOS.ini");
