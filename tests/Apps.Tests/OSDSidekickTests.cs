@@ -341,6 +341,60 @@ namespace Apps.Tests
             Assert.DoesNotContain(Logged(() => Pump(1.5)), l => l.Contains("SetCPU_Temp"));
         }
 
+        /// <summary>
+        /// Runs the action while the found monitor reports itself as another model with the given readings, as
+        /// the plug-in keeps them after finding it (the stand-in hub only offers an FI32Q).
+        /// </summary>
+        private void AsModel(string model, Dictionary<int, int> readings, Action action)
+        {
+            var osdInterface = (OSD_Interface)typeof(OSD).GetField("OSD_DDCCI", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Osd);
+            int index = (int)typeof(OSD).GetField("Monitor_Index", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Osd);
+            OSD_Interface.All_Monitor found = osdInterface.MonitorDev[index];
+            OSD.Event_Switch switches = Osd.event_sw;
+            OSD_Interface.All_Monitor other = found;
+            other.Soc_model = model;
+            other.monitor_ddc = new List<OSD_Interface.DDCCI>(found.monitor_ddc);
+            foreach (KeyValuePair<int, int> reading in readings)
+            {
+                OSD_Interface.DDCCI slot = other.monitor_ddc[reading.Key];
+                slot.current = reading.Value;
+                other.monitor_ddc[reading.Key] = slot;
+            }
+            osdInterface.MonitorDev[index] = other;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                osdInterface.MonitorDev[index] = found;
+                Osd.event_sw = switches;
+            }
+        }
+
+        [Fact]
+        public void SettingsList_KeepsAModelsLastPictureMode_AndItsAutoOption_AndGivesEveryLevelItsRange()
+        {
+            // FO42U lists picture modes 0..9: mode 9 is reported as it is, and the monitor is not set back to 0.
+            AsModel("FO42U", new Dictionary<int, int> { { 55, 9 } }, () =>
+            {
+                List<string> sent = Logged(() => Assert.Equal(9, GetAll()[44].ItemValue));
+                Assert.DoesNotContain(sent, l => l.Contains("SetStandard"));
+            });
+
+            // M27F lists Auto with Id 3 for item 0x9 (slot 10).
+            AsModel("M27F", new Dictionary<int, int> { { 10, 3 } }, () => Assert.Equal(3, GetAll()[0x9].ItemValue));
+
+            // FI27Q-P gets item 0x76 without 0x75: its range is still Low 0 .. High 100.
+            AsModel("FI27Q-P", new Dictionary<int, int>(), () =>
+            {
+                Dictionary<int, MonitorItem> items = GetAll();
+                Assert.False(items.ContainsKey(0x75));
+                Assert.Equal(new[] { "Low:0", "High:100" },
+                    JsonFunc.Deserialize<List<GBT_Item_Name>>(items[0x76].ItemDateOrTemplate).Select(i => i.Name + ":" + i.Id));
+            });
+        }
+
         [Fact]
         public void NoiseCancelling_IsToggledOnTheChip()
         {
