@@ -103,6 +103,30 @@ namespace Apps.Tests
         }
 
         [Fact]
+        public void AReplacedTimersQueuedCallback_LeavesTheUpdatedPopupUp()
+        {
+            main._osd.TalkToMe(0x81000004, 0, main);
+            System.Timers.Timer first = main._osd.timer;
+            Assert.NotNull(first);
+            // A second key press while the popup is up replaces the hide timer ...
+            main._osd.TalkToMe(0x81000004, 1, main);
+            System.Timers.Timer second = main._osd.timer;
+            Assert.NotSame(first, second);
+
+            // ... and the first timer's Elapsed, already queued on a pool thread, runs afterwards.
+            main._osd.goTimer(first, EventArgs.Empty);
+            Assert.Equal(1, main._osd.count);
+            Assert.NotEqual(IntPtr.Zero, main._osd.Handle);
+            Assert.Same(second, main._osd.timer);
+
+            // The live timer's callback hides it.
+            main._osd.goTimer(second, EventArgs.Empty);
+            Assert.Equal(0, main._osd.count);
+            Assert.Equal(IntPtr.Zero, main._osd.Handle);
+            Assert.Null(main._osd.timer);
+        }
+
+        [Fact]
         public void BrightnessFanAndAiCodes_UpdateTheOpenPopup()
         {
             main._osd.TalkToMe(0x81000004, 1, main);
