@@ -255,6 +255,16 @@ namespace Apps.Tests
         }
 
         [Fact]
+        public void ProfileUtil_RemovingAProfileBeforeTheSelectedOne_KeepsItSelected()
+        {
+            var profiles = new ProfileUtil(NewFolder() + Path.DirectorySeparatorChar, "Fan");
+            Assert.True(profiles.UpdateProfileList(new List<string> { "Fan 1", "Fan 2", "Fan 3" }, 1, "Cooler"));
+            ProfileList left = profiles.Remove("Cooler", "Fan 1");
+            Assert.Equal(new[] { "Fan 2", "Fan 3" }, left.Profiles);
+            Assert.Equal(0, left.Select);
+        }
+
+        [Fact]
         public void RegexUtil_MatchesCountsReplacesAndKeeps_AndABadPatternFailsSoftly()
         {
             Assert.True(RegexUtil.IsMatch("me@example.com", RegexUtil.RegStr.Email));
@@ -370,6 +380,16 @@ namespace Apps.Tests
             Assert.True(ZipUtil.UnZipFile(book, Path.Combine(target, "book")));
             Assert.True(File.Exists(Path.Combine(target, "book", "x.txt")));
             Assert.False(ZipUtil.ZipFile(new[] { Path.Combine(target, "none") }, files));
+        }
+
+        [Fact]
+        public void ZipUtil_7z_ADamagedArchiveFailsToUnpack()
+        {
+            string folder = NewFolder();
+            string archive = Path.Combine(folder, "damaged.7z");
+            File.WriteAllText(archive, "not an archive");
+            Assert.False(ZipUtil.UnZipFile(archive, Path.Combine(folder, "out")));
+            Assert.Equal("解壓程序退出碼：2", ZipUtil.sLastError);
         }
 
         [Fact]
