@@ -104,7 +104,7 @@ namespace Apps.Tests
         }
 
         [Fact]
-        public void J1_Refresh_PutsANewerServerVersionWhereTheQueryReadsIt_AndFailsWithoutTheFiles()
+        public void Refresh_PutsANewerServerVersionWhereTheQueryReadsIt_AndFailsWithoutTheFiles()
         {
             string web = string.Empty;
             Assert.True(new Driver_RAW_Table_Class().Get_Driver_Data_from_Http("22090101", ref web));
@@ -130,7 +130,7 @@ namespace Apps.Tests
         }
 
         [Fact]
-        public void J2_DriverInfo_SplitsEveryLineOnCommas_AndAMissingFileThrows()
+        public void DriverInfo_SplitsEveryLineOnCommas_AndAMissingFileThrows()
         {
             string file = Path.Combine(m_server.Root, "table.csv");
             File.WriteAllText(file, "Num,Item\r\n\r\n7,a,,b\r\n");
@@ -140,7 +140,7 @@ namespace Apps.Tests
         }
 
         [Fact]
-        public void J3_UpdateList_OffersANewerDriverWithItsServerSize_NotAnUpToDateOrMissingOne()
+        public void UpdateList_OffersANewerDriverWithItsServerSize_NotAnUpToDateOrMissingOne()
         {
             Driver_RAW_Table_Class table = Tables();
             List<PCI_Device_Info> devices = Devices();
@@ -163,7 +163,7 @@ namespace Apps.Tests
         }
 
         [Fact]
-        public void J4_BiosItem_OffersANewerServerBios_NotTheSameOrOneTheServerLacks()
+        public void BiosItem_OffersANewerServerBios_NotTheSameOrOneTheServerLacks()
         {
             Driver_RAW_Table_Class table = Tables();
             var items = new List<UpdateItemInfo>();
@@ -193,7 +193,7 @@ namespace Apps.Tests
         }
 
         [Fact]
-        public void J5_ExceptionPackages_FollowTheBoardsDevices_TheProcessor_AndTheInstalledVersion()
+        public void ExceptionPackages_FollowTheBoardsDevices_TheProcessor_AndTheInstalledVersion()
         {
             Driver_RAW_Table_Class table = Tables();
             List<PCI_Device_Info> devices = Devices();
@@ -250,7 +250,7 @@ namespace Apps.Tests
         }
 
         [Fact]
-        public void J6_IteFirmware_MapsPackageIdsToCodes_AndWithoutADeviceOffersNothing()
+        public void IteFirmware_MapsPackageIdsToCodes_AndWithoutADeviceOffersNothing()
         {
             var ite = new IteDevFw(true);
             Assert.Equal("0x0e000301", ite.GetFwCodebyDriverId(ExceptionDriverID.SMICEnable_IT8689FN_3));
@@ -267,7 +267,7 @@ namespace Apps.Tests
         }
 
         [Fact]
-        public void J7_BoardLibrary_GivesThePciListAndTheBiosData()
+        public void BoardLibrary_GivesThePciListAndTheBiosData()
         {
             List<PCI_Device_Info> devices = Devices();
             Assert.Equal(new[] { unchecked((int)0xA7008086), unchecked((int)0x812510EC), 0x7AE28086, 0x7AD08086 }, devices.Select(d => d.DevID));
@@ -290,7 +290,7 @@ namespace Apps.Tests
         }
 
         [Fact]
-        public void J10_UpdateList_ChecksTheFirstDeviceOfTheBoardsList()
+        public void UpdateList_ChecksTheFirstDeviceOfTheBoardsList()
         {
             // A board whose device list starts with the LAN controller.
             List<PCI_Device_Info> devices = Devices().Where(d => d.DevID != unchecked((int)0xA7008086)).ToList();
@@ -299,13 +299,13 @@ namespace Apps.Tests
         }
 
         [Fact]
-        public void J11_SpecialList_GivesNothingForADriverIdTheTableLacks()
+        public void SpecialList_GivesNothingForADriverIdTheTableLacks()
         {
             Assert.Null(Tables().Get_Update_Special_List(9999));
         }
 
         [Fact]
-        public void J9_Ini_ReadsWhatIsWritten_AndTheDefaultForWhatIsMissing()
+        public void Ini_ReadsWhatIsWritten_AndTheDefaultForWhatIsMissing()
         {
             string file = Path.Combine(m_server.Root, "BIOS.ini");
             File.WriteAllText(file, "[MBZ790M1]\r\nBIOSVer0=F12\r\n");
