@@ -111,7 +111,7 @@ namespace MONT_RGB_Capability
                         color0 = Convert.ToInt32(thisCmd.szParam, 16);      //hex, to int
                         montColls.SetLedEffect(-1,
                                             LMode_8297.Steady,
-                                            (int)color0,
+                                            color0,
                                             0,
                                             9,
                                             -1,
@@ -136,7 +136,7 @@ namespace MONT_RGB_Capability
                             {
                                 montColls.SetLedEffect(devId,
                                             LMode_8297.Steady,
-                                            (int)color0,
+                                            color0,
                                             0,
                                             9,
                                             -1,

@@ -542,7 +542,7 @@ namespace MB.CPNT.Internal.LED.DorteRo
             LedConverter.ToColorValue(sourceArgs.LedColor0, out r, out g, out b);
             // Brightness is not sent to the card. Only the colour, speed and effect mode are
             // passed.
-            m_devMgmnt.SetLEDEffect(r, g, b, (int)(sourceArgs.SpeedLv), (int)(sourceArgs.EffectMode), true);
+            m_devMgmnt.SetLEDEffect(r, g, b, sourceArgs.SpeedLv, (int)(sourceArgs.EffectMode), true);
             
         }
         private void Win32UpdateRgbControl(uint newColor)
@@ -559,7 +559,7 @@ namespace MB.CPNT.Internal.LED.DorteRo
             }
 
             LedConverter.ToColorValue(newColor, out r, out g, out b);
-            m_devMgmnt.SetLEDEffect(r, g, b, (int)(0), (int)(ICLightingEffectModes.Mode_Static), true);
+            m_devMgmnt.SetLEDEffect(r, g, b, 0, (int)(ICLightingEffectModes.Mode_Static), true);
         }
         private static void GenerateRgbAddonCard(ref List<Device_Capability_Desp> newDeviceCapabilityDesps)
         {

@@ -169,7 +169,7 @@ namespace RgbMonitor
             // and is skipped by the caller.
             if (cDevs[idx].device == McuOnDevice.MONITOR)
             {
-                return (int)cDevs[idx].devNum;
+                return cDevs[idx].devNum;
             }
             else
             {

@@ -380,7 +380,7 @@ namespace BelveLio
             {
                 // Entries are laid out back to back, so entry i starts at base + i * unit_size,
                 // e.g. i = 2 with a 40-byte struct is base + 80.
-                IntPtr ptr = (IntPtr)((long)(IntPtr)attr_ps + i * unit_size);
+                IntPtr ptr = (IntPtr)((long)attr_ps + i * unit_size);
                 attrs[i] = (MACROS_ATTR)Marshal.PtrToStructure(ptr, typeof(MACROS_ATTR));
             }
 
@@ -458,7 +458,7 @@ namespace BelveLio
 
             for (int i = 0; i < size; i++)
             {
-                IntPtr ptr = (IntPtr)((long)(IntPtr)attr_ps + i * unit_size);
+                IntPtr ptr = (IntPtr)((long)attr_ps + i * unit_size);
                 attrs[i] = (DEVICE_INFO)Marshal.PtrToStructure(ptr, typeof(DEVICE_INFO));
             }
 

@@ -463,16 +463,16 @@ class SmbSwitch
 			// SMBus calls.
 			if (m_Platform == PLATFORM.Intel && iUseI2C == 0)		// Use PCI mechanism
 			{
-				iRet = InvkSMBCtrl.MCU_Rw2((byte)(slaveAddr), 0xE1, 0x01, ref pNull);
+				iRet = InvkSMBCtrl.MCU_Rw2(slaveAddr, 0xE1, 0x01, ref pNull);
 				if (iRet == ERROR_INVALID_OPERATION)
 					return false;
 				Thread.Sleep(10);
-				iRet = InvkSMBCtrl.SMB_Word_RW2((byte)(slaveAddr), 0xED, 0x01, 0x00, ref chip_id);
+				iRet = InvkSMBCtrl.SMB_Word_RW2(slaveAddr, 0xED, 0x01, 0x00, ref chip_id);
 			}
 			else			// Otherwise directly use SMBus
 			{
 				// 1. Make sure the device is in normal mode
-				iRet = InvkSMBCtrl.MCU_Rw((byte)(slaveAddr), 0xE1, 0x01, ref pNull);
+				iRet = InvkSMBCtrl.MCU_Rw(slaveAddr, 0xE1, 0x01, ref pNull);
 				if (iRet == ERROR_INVALID_OPERATION)
 				{
 					LogFile.wrLog(string.Format("[err_390]: IT8232.IdentifyDevice() failed, slaveAddr = 0x{0:X2}, Cmd:0xE1 switch to narmal mode fail", slaveAddr));
@@ -481,7 +481,7 @@ class SmbSwitch
 
 				// 2. Read Chip ID. SMBus may not available yet while system is boosting.Give device 10 ms to prepare SMBus
 				Thread.Sleep(10);
-				iRet = InvkSMBCtrl.SMB_Word_RW((byte)(slaveAddr), 0xED, 0x01, 0x00, ref chip_id);
+				iRet = InvkSMBCtrl.SMB_Word_RW(slaveAddr, 0xED, 0x01, 0x00, ref chip_id);
 			}
 
 			// Only chip IDs 0x3282 and 0x3202 count as a device; any other value leaves bDevExist
@@ -725,7 +725,7 @@ class SmbSwitch
 			}
 			else       // SMBus
 			{
-				ret = InvkSMBCtrl.SMB_Word_RW((byte)(slaveAddr), 0xEB, 0x01, 0x00, ref tmp_readVal);
+				ret = InvkSMBCtrl.SMB_Word_RW(slaveAddr, 0xEB, 0x01, 0x00, ref tmp_readVal);
 			}
 
 			if (ret != 0)

@@ -220,7 +220,7 @@ namespace OSDSidekick
                                             tmp_Dev.Support_Flag = 64;
                                             tmp_Dev.Device_Category_ID = (int)Category_ID_Enum.MONITOR;
 
-                                            tmp_Dev.Device_ID = (int)cmd.ItemValue;
+                                            tmp_Dev.Device_ID = cmd.ItemValue;
 
 
                                             tmp_Dev.Device_Desp_Name = OSD_DDCCI.WebFW_Info[i].Model;

@@ -5355,7 +5355,7 @@ namespace OSDSidekick
                 case "G24F":
                 case "G24F 2":
                 case "G27FC A":
-                    result = DDC.VIA_NovaFlash(A_MonitorDev.via_dev_handle, "FW.BIN", (int)A_MonitorDev.NovaFlash_Part, (int)A_MonitorDev.NovaFlash_Monitor_Model);
+                    result = DDC.VIA_NovaFlash(A_MonitorDev.via_dev_handle, "FW.BIN", A_MonitorDev.NovaFlash_Part, A_MonitorDev.NovaFlash_Monitor_Model);
                     break;
                 case "M27Q_1":
                 case "M32Q":
@@ -5376,7 +5376,7 @@ namespace OSDSidekick
                 case "FO48U":
                 case "M27U":
                 case "FO42U":
-                    result = (int)DDC.RTK_fnNewFlashBIOS((int)A_MonitorDev.Rflash_srcType, A_MonitorDev.realtek_handle, (ushort)A_MonitorDev.Rflash_vid, (ushort)A_MonitorDev.Rflash_pid, A_MonitorDev.Rflash_BootCode, "FW.BIN");
+                    result = (int)DDC.RTK_fnNewFlashBIOS(A_MonitorDev.Rflash_srcType, A_MonitorDev.realtek_handle, (ushort)A_MonitorDev.Rflash_vid, (ushort)A_MonitorDev.Rflash_pid, A_MonitorDev.Rflash_BootCode, "FW.BIN");
                     break;
             }
             return result;

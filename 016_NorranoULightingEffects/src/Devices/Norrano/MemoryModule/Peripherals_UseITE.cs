@@ -1235,7 +1235,7 @@ namespace Norrano.ULightingEffects.Devices.Norrano.MemoryModule
 
             // Delay 400 goes to Skx slot 0 or directly to 0x22, with the same swap to 0x21 on
             // TRX40.
-            PphData.wTime_base3 = (ushort)(PphData.wTime_base0);
+            PphData.wTime_base3 = PphData.wTime_base0;
             Marshal.StructureToPtr(PphData, structPtr, true);
             Marshal.Copy(structPtr, pSendData, 0, pphLen);
             //********************************
