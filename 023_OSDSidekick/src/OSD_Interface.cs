@@ -1833,8 +1833,7 @@ namespace OSDSidekick
 					Console.WriteLine("Attribute Name = " + attribute.Name + "; " + "Attribute Value = " + attribute.Value);
 				}
 			}
-			XmlNodeList childNodes = node.ChildNodes;
-			foreach (XmlNode item in childNodes)
+			foreach (XmlNode item in node.ChildNodes)
 			{
 				if (item.Name == "Index")
 				{
@@ -2350,8 +2349,7 @@ namespace OSDSidekick
 		private byte encodebool(bool[] arr)
 		{
 			byte num = 0;
-			bool[] array = arr;
-			foreach (bool bit in array)
+			foreach (bool bit in arr)
 			{
 				num = (byte)(num << 1);
 				if (bit)
@@ -2649,8 +2647,7 @@ namespace OSDSidekick
                 // step, and the Windows-only kind 5 holds no hub handle.
                 if (target.via_or_realtek == 0 || target.via_or_realtek == 1 || target.via_or_realtek == 2 || target.via_or_realtek == 3)
                 {
-                    int via_or_realtek = target.via_or_realtek;
-                    switch (via_or_realtek)
+                    switch (target.via_or_realtek)
                     {
                         case 0:
                         case 3:
@@ -5143,8 +5140,7 @@ namespace OSDSidekick
         {
             if (A_MonitorDev.ANC_Support_Flag == ANC.Cmedia)
             {
-                int num = (int)DDC.dllexp_GetRegValue(11);
-                switch (num)
+                switch ((int)DDC.dllexp_GetRegValue(11))
                 {
                     default:
                         return 0;
@@ -5281,8 +5277,7 @@ namespace OSDSidekick
                     Console.WriteLine("Attribute Name = " + attribute.Name + "; Attribute Value = " + attribute.Value);
                 }
             }
-            XmlNodeList childNodes = node.ChildNodes;
-            foreach (XmlNode node2 in childNodes)
+            foreach (XmlNode node2 in node.ChildNodes)
             {
                 DisplayWebFWNodes_Sub(node2);
             }
