@@ -48,31 +48,31 @@ namespace MinoLin
 							int num = 0;
 							while (num < directories.Length)
 							{
-								string text = directories[num];
+								string modelFolder = directories[num];
 								// Takes the leaf folder name. For example, "C:\P\ModelA" gives
 								// 4+1=5, which yields "ModelA". With no separator, -1+1=0 keeps
 								// the whole string.
-								int num2 = text.LastIndexOf(Path.DirectorySeparatorChar) + 1;
-								string text2 = text.Substring(num2, text.Length - num2);
-								if (text2 != this.FolderName)
+								int nameStart = modelFolder.LastIndexOf(Path.DirectorySeparatorChar) + 1;
+								string modelName = modelFolder.Substring(nameStart, modelFolder.Length - nameStart);
+								if (modelName != this.FolderName)
 								{
-									System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(text);
+									System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(modelFolder);
 									directoryInfo.Delete(true);
 								}
-								else if (text2 == this.FolderName)
+								else if (modelName == this.FolderName)
 								{
-									foreach (string text3 in Directory.GetDirectories(text))
+									foreach (string identityFolder in Directory.GetDirectories(modelFolder))
 									{
-										int num3 = text3.LastIndexOf(Path.DirectorySeparatorChar) + 1;
-										string text4 = text3.Substring(num3, text3.Length - num3);
-										if (text4 != this.identity)
+										int identityNameStart = identityFolder.LastIndexOf(Path.DirectorySeparatorChar) + 1;
+										string identityName = identityFolder.Substring(identityNameStart, identityFolder.Length - identityNameStart);
+										if (identityName != this.identity)
 										{
-											System.IO.DirectoryInfo directoryInfo2 = new System.IO.DirectoryInfo(text3);
+											System.IO.DirectoryInfo directoryInfo2 = new System.IO.DirectoryInfo(identityFolder);
 											directoryInfo2.Delete(true);
 										}
-										else if (text4 == this.identity)
+										else if (identityName == this.identity)
 										{
-											System.IO.DirectoryInfo directoryInfo3 = new System.IO.DirectoryInfo(text3);
+											System.IO.DirectoryInfo directoryInfo3 = new System.IO.DirectoryInfo(identityFolder);
 											foreach (FileInfo fileInfo in directoryInfo3.GetFiles())
 											{
 												fileInfo.MoveTo(Path.Combine(Helper.ProfilePath, fileInfo.Name));
@@ -81,13 +81,13 @@ namespace MinoLin
 											// This is a non-recursive delete, so it works only
 											// once the files are moved out. A subfolder inside the
 											// identity folder makes it throw.
-											Directory.Delete(text3);
+											Directory.Delete(identityFolder);
 										}
 									}
 									// By now the only remaining child, the identity folder, has
 									// been removed. Files lying directly in this folder would
 									// still make the delete throw.
-									Directory.Delete(text);
+									Directory.Delete(modelFolder);
 								}
 								num++;
 							}
@@ -121,12 +121,12 @@ namespace MinoLin
 			case "-ATSK":
 				try
 				{
-					string text5 = Application.StartupPath + "\\GCCTSK.xml";
+					string taskXml = Application.StartupPath + "\\GCCTSK.xml";
 					// Waiting for schtasks ensures it has read the XML before the file is deleted.
-					Process.Start("schtasks", "/create /xml \"" + text5 + "\" /tn GCC").WaitForExit();
-					if (File.Exists(text5))
+					Process.Start("schtasks", "/create /xml \"" + taskXml + "\" /tn GCC").WaitForExit();
+					if (File.Exists(taskXml))
 					{
-						File.Delete(text5);
+						File.Delete(taskXml);
 					}
 				}
 				catch
@@ -152,37 +152,37 @@ namespace MinoLin
 						string[] directories2 = Directory.GetDirectories(Helper.ProfileFolder);
 						for (int j = 0; j < directories2.Length; j++)
 						{
-							string text6 = directories2[j];
-							int num4 = text6.LastIndexOf(Path.DirectorySeparatorChar) + 1;
-							string text7 = text6.Substring(num4, text6.Length - num4);
-							if (text7 != this.FolderName)
+							string modelFolder = directories2[j];
+							int nameStart = modelFolder.LastIndexOf(Path.DirectorySeparatorChar) + 1;
+							string modelName = modelFolder.Substring(nameStart, modelFolder.Length - nameStart);
+							if (modelName != this.FolderName)
 							{
-								System.IO.DirectoryInfo directoryInfo4 = new System.IO.DirectoryInfo(text6);
+								System.IO.DirectoryInfo directoryInfo4 = new System.IO.DirectoryInfo(modelFolder);
 								directoryInfo4.Delete(true);
 							}
-							else if (text7 == this.FolderName)
+							else if (modelName == this.FolderName)
 							{
-								foreach (string text8 in Directory.GetDirectories(text6))
+								foreach (string identityFolder in Directory.GetDirectories(modelFolder))
 								{
-									int num5 = text8.LastIndexOf(Path.DirectorySeparatorChar) + 1;
-									string text9 = text8.Substring(num5, text8.Length - num5);
-									if (text9 != this.identity)
+									int identityNameStart = identityFolder.LastIndexOf(Path.DirectorySeparatorChar) + 1;
+									string identityName = identityFolder.Substring(identityNameStart, identityFolder.Length - identityNameStart);
+									if (identityName != this.identity)
 									{
-										System.IO.DirectoryInfo directoryInfo5 = new System.IO.DirectoryInfo(text8);
+										System.IO.DirectoryInfo directoryInfo5 = new System.IO.DirectoryInfo(identityFolder);
 										directoryInfo5.Delete(true);
 									}
-									else if (text9 == this.identity)
+									else if (identityName == this.identity)
 									{
-										System.IO.DirectoryInfo directoryInfo6 = new System.IO.DirectoryInfo(text8);
+										System.IO.DirectoryInfo directoryInfo6 = new System.IO.DirectoryInfo(identityFolder);
 										foreach (FileInfo fileInfo2 in directoryInfo6.GetFiles())
 										{
 											fileInfo2.MoveTo(Path.Combine(Helper.ProfilePath, fileInfo2.Name));
 										}
 										Helper.Del_txt(ref Helper.ProfilePath);
-										Directory.Delete(text8);
+										Directory.Delete(identityFolder);
 									}
 								}
-								Directory.Delete(text6);
+								Directory.Delete(modelFolder);
 							}
 						}
 						Directory.Delete(Helper.ProfileFolder);
