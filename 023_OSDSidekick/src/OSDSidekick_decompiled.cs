@@ -143,7 +143,7 @@ public partial class OSD : IGBT_UWP_Capability_interface
 				break;
 			case 45:
 			{
-				List<GBT_Item_Name> value2 = new List<GBT_Item_Name>
+				List<GBT_Item_Name> fourInputs = new List<GBT_Item_Name>
 				{
 					new GBT_Item_Name
 					{
@@ -166,7 +166,7 @@ public partial class OSD : IGBT_UWP_Capability_interface
 						Id = 3
 					}
 				};
-				List<GBT_Item_Name> value3 = new List<GBT_Item_Name>
+				List<GBT_Item_Name> threeInputs = new List<GBT_Item_Name>
 				{
 					new GBT_Item_Name
 					{
@@ -193,20 +193,20 @@ public partial class OSD : IGBT_UWP_Capability_interface
 					// Soc_model[0] throws on an empty model string.
 					if (OSD_DDCCI.MonitorDev[OSD_DDCCI.Monitor_act_Index].Soc_model[0] == 'M')
 					{
-						list = value2;
+						list = fourInputs;
 					}
 					else if (OSD_DDCCI.MonitorDev[OSD_DDCCI.Monitor_act_Index].Soc_model[0] == 'G')
 					{
-						list = value3;
+						list = threeInputs;
 					}
 				}
 				else if (OSD_DDCCI.MonitorDev[OSD_DDCCI.Monitor_act_Index].Soc_model == "FI27Q" || OSD_DDCCI.MonitorDev[OSD_DDCCI.Monitor_act_Index].Soc_model == "AD27QD" || OSD_DDCCI.MonitorDev[OSD_DDCCI.Monitor_act_Index].Soc_model == "FI27Q-X" || OSD_DDCCI.MonitorDev[OSD_DDCCI.Monitor_act_Index].Soc_model == "CV27F" || OSD_DDCCI.MonitorDev[OSD_DDCCI.Monitor_act_Index].Soc_model == "CVI27Q" || OSD_DDCCI.MonitorDev[OSD_DDCCI.Monitor_act_Index].Soc_model == "FI25F" || OSD_DDCCI.MonitorDev[OSD_DDCCI.Monitor_act_Index].Soc_model == "KD25")
 				{
-					list = value3;
+					list = threeInputs;
 				}
 				else
 				{
-					list = value2;
+					list = fourInputs;
 				}
 				MonitorItem monitorItem = new MonitorItem();
 				monitorItem.ItemID = 45;
