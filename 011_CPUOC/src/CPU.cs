@@ -22,9 +22,9 @@ namespace CPUOC
 
 		public void OC(ref string stage)
 		{
-			double num = 0.0;
-			double num2 = 0.0;
-			double num3 = 0.0;
+			double pl1 = 0.0;
+			double pl2 = 0.0;
+			double tau = 0.0;
 			
 			if(ComData.CpuType == null || ComData.CpuType == "")
 				processor(out ComData.CpuType);
@@ -50,15 +50,15 @@ namespace CPUOC
 								{
 									if (childNode3.Attributes["name"].Value == "pl1")
 									{
-										num = double.Parse(childNode3.InnerText.Trim(), style, provider);
+										pl1 = double.Parse(childNode3.InnerText.Trim(), style, provider);
 									}
 									if (childNode3.Attributes["name"].Value == "pl2")
 									{
-										num2 = double.Parse(childNode3.InnerText.Trim(), style, provider);
+										pl2 = double.Parse(childNode3.InnerText.Trim(), style, provider);
 									}
 									if (childNode3.Attributes["name"].Value == "time")
 									{
-										num3 = double.Parse(childNode3.InnerText.Trim(), style, provider);
+										tau = double.Parse(childNode3.InnerText.Trim(), style, provider);
 									}
 								}
 							}
@@ -69,9 +69,9 @@ namespace CPUOC
 			catch
 			{
 				// A parse failure is logged but values read before it are still passed to Write.
-				Save_to_Log("[NB]CPU Adjust", "Stage : " + stage + ",PL1 : " + num.ToString() + ",PL2 : " + num2.ToString() + ", TAU : " + num3.ToString());
+				Save_to_Log("[NB]CPU Adjust", "Stage : " + stage + ",PL1 : " + pl1.ToString() + ",PL2 : " + pl2.ToString() + ", TAU : " + tau.ToString());
 			}
-			Write(num, num2, num3);
+			Write(pl1, pl2, tau);
 		}
 
 		private string FileAddress()
