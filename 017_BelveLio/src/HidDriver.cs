@@ -69,13 +69,13 @@ namespace BelveLio
             uint uiProductID = Convert.ToUInt32(HardwareId.Substring(HardwareId.IndexOf("PID_") + 4, 4), 16);
             // For VID_048D and PID_0A1B the section is "48D_A1B".
             string sPID = string.Format("{0}_{1}", uiVenderID.ToString("X"), uiProductID.ToString("X"));
-            int value1 = 0;
-            string value2 = "";
+            int deviceType = 0;
+            string modelName = "";
             // DeviceType is read but not used; only ModelName is returned.
-            iniRW.Read(sPID, "DeviceType", ref value1);
-            iniRW.Read(sPID, "ModelName", ref value2);
+            iniRW.Read(sPID, "DeviceType", ref deviceType);
+            iniRW.Read(sPID, "ModelName", ref modelName);
 
-            return value2;
+            return modelName;
         }
     }
 }
