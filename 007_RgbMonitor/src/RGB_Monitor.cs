@@ -688,7 +688,7 @@ namespace RgbMonitor
                 {
                     if (mode != LMode_8297.CM_LIGHT_CTRL_MONITOR_MODE_EA && mode != LMode_8297.CM_LIGHT_CTRL_MPU_NEON)
                     {
-                        setting_data.dwColor0 = (uint)(iColor & (int)0x00FFFFFF);
+                        setting_data.dwColor0 = (uint)(iColor & 0x00FFFFFF);
                     }
                 }
                 if (Divisions == -1)

@@ -223,7 +223,7 @@ namespace LanriNor
                 else
                     m_CpuVendor = PLATFORM.INTEL;
 
-                Get_PackageInfo((PLATFORM)m_CpuVendor, m_MbPlatformID, ref packageInfo);
+                Get_PackageInfo(m_CpuVendor, m_MbPlatformID, ref packageInfo);
 
                 Get_Device_List(isDistyVersion);
 
@@ -715,7 +715,7 @@ namespace LanriNor
                 return;
             }
 
-            platformSeries = (PLATFORM)(m_CpuVendor);
+            platformSeries = m_CpuVendor;
 
             foreach (PackageInfo packageInfo in packageInfos)
             {

@@ -2480,7 +2480,7 @@ namespace KeyboardDomainLogic
             {
                 // Non-custom zone effects are sent with a fixed direction of 1 and sync 0. The
                 // stored Direction is parsed but not used.
-                FusionLightService.SetLightEffect_100((byte)FusionLightService.myLightTypeZoneRgb, (byte)myDuration, (byte)myBright, (byte)Convert.ToInt32(myColor), 1, 0);
+                FusionLightService.SetLightEffect_100((byte)FusionLightService.myLightTypeZoneRgb, myDuration, myBright, (byte)Convert.ToInt32(myColor), 1, 0);
 
                 FusionLightService.UpdateLightBrightness(Convert.ToInt32(myBright));
                 FusionLightService.UpdateLightSpeed(Convert.ToInt32(myDuration));

@@ -350,7 +350,7 @@ namespace MB_Update_Lib
 									package = new PackageInfo();
 									for (int i = 0; i < packageInfos.Count; i++)
 									{
-										PackageInfo driver = (PackageInfo)packageInfos[i];
+										PackageInfo driver = packageInfos[i];
 
 										if (driver.DriverID == Driver_Num)
 										{

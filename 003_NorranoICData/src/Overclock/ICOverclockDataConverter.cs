@@ -949,7 +949,7 @@ namespace Norrano.IC.Data.Overclock
                 if (itemValueRanges.Increment == 0 || itemValueRanges.BaseValue == itemValueRanges.MaximumValue)
                 {
                     //Get BaseValue
-                    calcValue = (UInt32)(itemValueRanges.BaseValue - magicNumber);
+                    calcValue = itemValueRanges.BaseValue - magicNumber;
                     result = (float)calcValue / tempPrecision;
 
                     //Combine the title
@@ -966,7 +966,7 @@ namespace Norrano.IC.Data.Overclock
                 else if (magicNumber != 0x7FFFFFFF)
                 {
                     //Get calcValue
-                    UInt32 calcValue1 = (uint)(itemValueRanges.BaseValue - magicNumber);
+                    UInt32 calcValue1 = itemValueRanges.BaseValue - magicNumber;
                     int calcValue2 = (int)(itemValueRanges.MaximumValue - magicNumber);
                     // Offsets are cast to int, so a range below the base walks negative numbers;
                     // for example base 10, BaseValue 8, MaximumValue 12, Increment 1 gives -2
@@ -995,7 +995,7 @@ namespace Norrano.IC.Data.Overclock
                 else
                 {
                     //Get calcValue
-                    UInt32 calcValue1 = (uint)(itemValueRanges.BaseValue - magicNumber);
+                    UInt32 calcValue1 = itemValueRanges.BaseValue - magicNumber;
                     int calcValue2 = (int)(itemValueRanges.MaximumValue - magicNumber);
                     for (int i = (int)calcValue1; i <= calcValue2; i += (int)itemValueRanges.Increment)
                     {

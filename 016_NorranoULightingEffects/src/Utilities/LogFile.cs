@@ -24,7 +24,7 @@ namespace Norrano.ULightingEffects.Utilities
 			// Exceptions from SourceExists or CreateEventSource are inside the try and do not reach
 			// the caller.
 			if (bShowMsg) {
-				String msgtype = (String)m_Name;
+				String msgtype = m_Name;
 				String SdkName = "Application";
 				try {
 					if (EventLog.SourceExists(msgtype) == false) {

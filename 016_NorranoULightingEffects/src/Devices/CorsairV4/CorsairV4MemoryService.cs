@@ -293,7 +293,7 @@ namespace Norrano.ULightingEffects.Devices.CorsairV4
             try
             {
                 // Determine the foreground color.
-                crColor = (int)newColor.ToArgb();
+                crColor = newColor.ToArgb();
 
                 foreach (var device in corsairProvider.Devices)
                 {
@@ -341,10 +341,10 @@ namespace Norrano.ULightingEffects.Devices.CorsairV4
 
             // Speed is the full period in milliseconds; each half is split into 25 steps. For
             // example, Speed 3000 gives 60 ms per step.
-            iSleepTimeMs = (int)(newLedEffectConfig.Speed / 2 / iSubdivision);
+            iSleepTimeMs = newLedEffectConfig.Speed / 2 / iSubdivision;
             // The hold at each end is half the period minus 300 ms; for example, 3000 gives 1200
             // ms. spLevel indexes a six-entry array here, so it is capped at the last entry.
-            iUserDelayTimeMs = (int)(newLedEffectConfig.Speed / 2 - m_privTiming[Math.Min(ThreadEffectConfig.spLevel, m_privTiming.Length - 1)]);
+            iUserDelayTimeMs = newLedEffectConfig.Speed / 2 - m_privTiming[Math.Min(ThreadEffectConfig.spLevel, m_privTiming.Length - 1)];
             CorsairMemorySetColor(currentColor);
             if (iUserDelayTimeMs > 0)
             {
@@ -500,7 +500,7 @@ namespace Norrano.ULightingEffects.Devices.CorsairV4
             do
             {
                 // The bytes are unpacked in ARGB order, so the alpha is kept.
-                newHue = (int)ObjHslResult.GetColor().ToArgb();
+                newHue = ObjHslResult.GetColor().ToArgb();
                 targetColor = Color.FromArgb((byte)(newHue >> 24), (byte)(newHue >> 16), (byte)(newHue >> 8), (byte)(newHue));
                 CorsairMemorySetColor(targetColor);
 

@@ -156,7 +156,7 @@ namespace Norrano.IC.Data.EnvironmentControl.Mainboard.GroupNumber
             * 機種の認識番号のチェック
             * 5不位目～8位目：機種の認識番号
             */
-            _Buffer = (UInt32)(_GroupNumberLow32 >> 28 & 0b1111);
+            _Buffer = _GroupNumberLow32 >> 28 & 0b1111;
             // A zero platform number marks the rest as unset, so all counts are cleared even when
             // lower bits are nonzero.
             if (_Buffer == 0)
@@ -185,28 +185,28 @@ namespace Norrano.IC.Data.EnvironmentControl.Mainboard.GroupNumber
              * 特例措置の認識番号
              * 9不位目 : 特例措置の認識番号
              */
-            _Buffer = (UInt32)(_GroupNumberLow32 >> 24 & 0b1111);
+            _Buffer = _GroupNumberLow32 >> 24 & 0b1111;
             this.SpecialCaseNumber = Convert.ToInt32(_Buffer);
 
             /*
              * ファンリソース（コントロール可能ファン総数値）
              * 17不位目～21位目 : ファンリソース（コントロール可能ファン総数値）
              */
-            _Buffer = (UInt32)(_GroupNumberLow32 >> 16 & 0b11111);
+            _Buffer = _GroupNumberLow32 >> 16 & 0b11111;
             this.FanControlCount = Convert.ToInt32(_Buffer);
 
             /*
              * 監視温度リソース総数値
              * 25不位目～29位目 : 監視温度リソース総数値
              */
-            _Buffer = (UInt32)(_GroupNumberLow32 >> 8 & 0b11111);
+            _Buffer = _GroupNumberLow32 >> 8 & 0b11111;
             this.TemperatureInputCount = Convert.ToInt32(_Buffer);
 
             /*
              * 監視電圧リソース総数値
              * 32不位目 : 監視電圧リソース総数値
              */
-            _Buffer = (UInt32)(_GroupNumberLow32 & 0b11111);
+            _Buffer = _GroupNumberLow32 & 0b11111;
             this.VoltageInputCount = Convert.ToInt32(_Buffer);
         }
     }

@@ -192,7 +192,7 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
                                 LedEffectConfig.LedColor.Red,
                                 LedEffectConfig.LedColor.Green,
                                 LedEffectConfig.LedColor.Blue,
-                                (int)newSpeed,
+                                newSpeed,
                                 newBrightness);
                     break;
 

@@ -589,7 +589,7 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
 
             // This is the pause at each end of the sweep. For example, 1000 - 300 = 700 ms. A half
             // period of 300 ms or less gives no pause.
-            delay = (newLedEffectConfig.Speed / 2) - Def_Delay_ms[(int)gSpeedLv];
+            delay = (newLedEffectConfig.Speed / 2) - Def_Delay_ms[gSpeedLv];
 
             // The base colour is shown first, before the first dimming sweep begins.
             EneNativeMethods.AACDDR_SetMode(1, tmpColor.R, tmpColor.G, tmpColor.B, 0/*NULL*/, newLedEffectConfig.Brightness);

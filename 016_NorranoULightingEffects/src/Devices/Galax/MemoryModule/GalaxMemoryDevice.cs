@@ -21,7 +21,7 @@ namespace Norrano.ULightingEffects.Devices.Galax.MemoryModule
         private bool IsDoubleFlash { get; set; }
         private Thread gModeLedEffThd { get; set; }
 
-        private int sp_level { get; set; } = (int)6;
+        private int sp_level { get; set; } = 6;
 
         #endregion
 
@@ -396,7 +396,7 @@ namespace Norrano.ULightingEffects.Devices.Galax.MemoryModule
                     newSpeed = (ushort)UleSpdSetting.LevelFour;
                     break;
             }
-            GalaxNativeMethods.SetGalaxEffect((byte)GalaxLedMode.Aurora, (ushort)newSpeed, 0, 0);
+            GalaxNativeMethods.SetGalaxEffect((byte)GalaxLedMode.Aurora, newSpeed, 0, 0);
         }
         #endregion
 

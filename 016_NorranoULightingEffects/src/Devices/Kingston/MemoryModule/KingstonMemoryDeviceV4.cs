@@ -85,7 +85,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 this.curMode = mode;
                 this.ksBrig_Lv = newBrightness;
                 // ksSpeed is read only by the breath loop in KingstoneLedEffThread.
-                this.ksSpeed = (ushort)UleBreathTiming.To(this.sp_level);
+                this.ksSpeed = UleBreathTiming.To(this.sp_level);
                 this.gModeLedEffThd = new Thread(new ThreadStart(this.KingstoneLedEffThread));
                 this.gModeLedEffThd.IsBackground = true;
                 this.gModeLedEffThd.Start();

@@ -146,7 +146,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 case KingstonLedModeV5.Off:
                     {
                         set_mode(KingstonLedModeV5.Off);
-                        uErrCode = set_bright((int)0x00);
+                        uErrCode = set_bright(0x00);
                         break;
                     }
                 case KingstonLedModeV5.Static:
@@ -216,7 +216,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                             // and the caller's value is ignored. Because set_bright skips equal
                             // values, the register is only written when the cached brightness is
                             // not already 8.
-                            uErrCode = set_bright((int)0x08);
+                            uErrCode = set_bright(0x08);
                         }
                         break;
                     }
@@ -230,7 +230,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
 
                         if (newBrightness != -1)
                         {
-                            uErrCode = set_bright((int)0x08);
+                            uErrCode = set_bright(0x08);
                         }
                         break;
                     }
@@ -241,7 +241,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                             uErrCode = set_mode(kingsMode);
                         }
                         // Flash clears the speed before the colour and the timing tables are sent.
-                        uErrCode = set_speed((int)0x00);
+                        uErrCode = set_speed(0x00);
                         if (newColor != -1)
                         {
                             uErrCode = set_color(color.R, color.G, color.B);
@@ -254,7 +254,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
 
                         if (newBrightness != -1)
                         {
-                            uErrCode = set_bright((int)0x08);
+                            uErrCode = set_bright(0x08);
                         }
                         break;
                     }
@@ -904,7 +904,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
             if (mode == KingstonLedModeV5.Breath)
             {
                 bVal = 0x01;
-                this.set_number_of_colors((Byte)bVal);
+                this.set_number_of_colors(bVal);
                 for (i = 0; i < 0x05; i++)
                 {
                     //breath Timing
@@ -975,7 +975,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
 
                 //If user set FLASH before other mode, after reboot widget will restore last mode and set NUMBER_OF_COLOR to 0x01
                 bVal = 0x01;
-                this.set_number_of_colors((Byte)bVal);
+                this.set_number_of_colors(bVal);
             }
 
             return uErrCode;
@@ -1017,7 +1017,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
 
                 // The cycle runs through seven colours.
                 bVal = 0x07;
-                this.set_number_of_colors((Byte)bVal);
+                this.set_number_of_colors(bVal);
             }
 
             return uErrCode;

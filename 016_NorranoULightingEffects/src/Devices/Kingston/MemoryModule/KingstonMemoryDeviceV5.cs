@@ -466,7 +466,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
 
             for (byte bLoop = 0; bLoop < (byte)7 * 3; bLoop++)
             {
-                regVal = (byte)LEDTiming.KsD5CycleColor[(int)bLoop];
+                regVal = LEDTiming.KsD5CycleColor[(int)bLoop];
 
                 regOffset = (byte)(0x31 + bLoop);
 
@@ -864,7 +864,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
             }
             else if (curMode == KingstonLedModeV5.Dynamic || curMode == KingstonLedModeV5.Rainbow)
             {
-                tmpValue = (byte)LEDTiming.SpeedTimingKsD5[newSpeed];
+                tmpValue = LEDTiming.SpeedTimingKsD5[newSpeed];
             }
 
             switch (curMode)
@@ -906,7 +906,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 {
                     // newSpeed and newBrightness index the tables unchecked; they must fall within
                     // the table bounds.
-                    regVal = (byte)LEDTiming.KsD5BreathTiming[newSpeed, i]; // newSpeed = 1-6
+                    regVal = LEDTiming.KsD5BreathTiming[newSpeed, i]; // newSpeed = 1-6
                     regOffset = (byte)(0x16 + i);
                     retVal = SMbusCommand(regOffset, regVal);
                     if (retVal != SystemStatusCode.IXTELIO_SUCCESS)
@@ -918,7 +918,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 /* Set breath brightness */
                 for (i = 0x00; i < 3; i++)
                 {
-                    regVal = (byte)LEDTiming.KsD5BreathBrightness[newBrightness, i];//newBright = 0-7
+                    regVal = LEDTiming.KsD5BreathBrightness[newBrightness, i];//newBright = 0-7
                     regOffset = (byte)(0x1B + i);
                     retVal = SMbusCommand(regOffset, regVal);
                     if (retVal != SystemStatusCode.IXTELIO_SUCCESS)
@@ -955,7 +955,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 for (i = 0x00; i < 3; i++)
                 {
                     // Flash reuses the breath brightness table for its drive levels.
-                    regVal = (byte)LEDTiming.KsD5BreathBrightness[newBrightness, i];
+                    regVal = LEDTiming.KsD5BreathBrightness[newBrightness, i];
                     regOffset = (byte)(0x1B + i);
                     retVal = SMbusCommand(regOffset, regVal);
                     if (retVal != SystemStatusCode.IXTELIO_SUCCESS)
@@ -967,7 +967,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 /* Set flash time */
                 for (i = 0x00; i < 5; i++)
                 {
-                    regVal = (byte)LEDTiming.KsD5FlashTiming[newSpeed, i];
+                    regVal = LEDTiming.KsD5FlashTiming[newSpeed, i];
                     regOffset = (byte)(0x16 + i);
                     retVal = SMbusCommand(regOffset, regVal);
                     if (retVal != SystemStatusCode.IXTELIO_SUCCESS)
@@ -995,7 +995,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
             {
                 for (i = 0x00; i < 4; i++)
                 {
-                    regVal = (byte)LEDTiming.KsD5CycleTiming[newSpeed, i];
+                    regVal = LEDTiming.KsD5CycleTiming[newSpeed, i];
                     regOffset = (byte)(0x12 + i);
                     retVal = SMbusCommand(regOffset, regVal);
                     if (retVal != SystemStatusCode.IXTELIO_SUCCESS)
@@ -1009,7 +1009,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 {
                     // Only the first colour triple is rewritten here; the rest of the palette
                     // comes from init.
-                    regVal = (byte)LEDTiming.KsD5CycleColor[i];
+                    regVal = LEDTiming.KsD5CycleColor[i];
                     regOffset = (byte)(0x31 + i);
                     retVal = SMbusCommand(regOffset, regVal);
                     if (retVal != SystemStatusCode.IXTELIO_SUCCESS)

@@ -489,9 +489,9 @@ namespace Norrano.ULightingEffects.Devices.Phison.DiskModule
                 // get RGB data from HSL.
                 refColor = Color.FromArgb((int)((rgb_uint >> 24) & 0xFF), (int)((rgb_uint >> 16) & 0xFF), (int)((rgb_uint >> 8) & 0xFF), (int)(rgb_uint) & 0xFF);
 
-                led_rgb.ledR = (byte)refColor.R;
-                led_rgb.ledG = (byte)refColor.G;
-                led_rgb.ledB = (byte)refColor.B;
+                led_rgb.ledR = refColor.R;
+                led_rgb.ledG = refColor.G;
+                led_rgb.ledB = refColor.B;
                 PhisonNativeMethods.set_giga_static(led_rgb, (byte)newLedEffectConfig.Brightness);
 
                 // sleep for speed control
