@@ -918,8 +918,8 @@ namespace OSDwindow
                 // The bar starts 231/730 across and 115/168 down and is 6/168 tall; for a 365×84
                 // image that is (115, 57) and 3 pixels high. Its length comes from the caller and
                 // scales with screen width, not with the image.
-                Rectangle circleRect = new Rectangle((int)(targetwidth * 231 / 730), (int)(targetheight * 115 / 168),
-                    (int)(barLength), (int)(targetheight * 6 / 168));
+                Rectangle circleRect = new Rectangle(targetwidth * 231 / 730, targetheight * 115 / 168,
+                    barLength, targetheight * 6 / 168);
                 
                 // The bar is drawn only when not muted.
                 if (!status)
@@ -957,14 +957,14 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(ComHeader.volume, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                 // The mute line takes the second-line slot that the switch popups use for on/off.
                 if (status)
                 {
                     string s = ComHeader.mute;
                     gs.DrawString(s, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
                 }
                 // Fewer digits start further right, so the number ends near the same point: at 365
                 // wide, X is 337, 330 or 324 for one, two or three characters. A value with more
@@ -972,17 +972,17 @@ namespace OSDwindow
                 if (number.ToString().Length == 1)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                   (int)(BallRect.Width * 675 / 730), (int)(BallRect.Height * 31 / 168));
+                   BallRect.Width * 675 / 730, BallRect.Height * 31 / 168);
                 }
                 else if (number.ToString().Length == 2)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                    (int)(BallRect.Width * 661 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 661 / 730, BallRect.Height * 31 / 168);
                 }
                 else if (number.ToString().Length == 3)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                    (int)(BallRect.Width * 648 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 648 / 730, BallRect.Height * 31 / 168);
                 }
 
                 // This is the same native update sequence as in UpdateLayeredWindow above: screen
@@ -1095,7 +1095,7 @@ namespace OSDwindow
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
                 // WS_POPUP gives a window with no caption or border.
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -1145,25 +1145,25 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.volume, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                     // The muted first show always prints the mute line.
                     string s = ComHeader.mute;
                     gs.DrawString(s, font, VolBackgroundBrush,
-                      (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                      BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
                     if (number.ToString().Length == 1)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                       (int)(BallRect.Width * 675 / 730), (int)(BallRect.Height * 31 / 168));
+                       BallRect.Width * 675 / 730, BallRect.Height * 31 / 168);
                     }
                     else if (number.ToString().Length == 2)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                        (int)(BallRect.Width * 661 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 661 / 730, BallRect.Height * 31 / 168);
                     }
                     else if (number.ToString().Length == 3)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                        (int)(BallRect.Width * 648 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 648 / 730, BallRect.Height * 31 / 168);
                     }
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
@@ -1263,7 +1263,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -1283,8 +1283,8 @@ namespace OSDwindow
                     gs.DrawImage(MyImage, BallRect);
                     // This uses the same bar geometry as UpdateLayeredWindowVol, with barLength
                     // taken from VolChange.
-                    Rectangle circleRect = new Rectangle((int)(targetwidth * 231 / 730), (int)(targetheight * 115 / 168),
-                        (int)(barLength), (int)(targetheight * 6 / 168));
+                    Rectangle circleRect = new Rectangle(targetwidth * 231 / 730, targetheight * 115 / 168,
+                        barLength, targetheight * 6 / 168);
 
                     gs.FillRectangle(TextbackgroundBrush, circleRect);
                     gs.DrawRectangle(pen, circleRect);
@@ -1313,22 +1313,22 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.volume, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                     if (number.ToString().Length == 1)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                       (int)(BallRect.Width * 675 / 730), (int)(BallRect.Height * 31 / 168));
+                       BallRect.Width * 675 / 730, BallRect.Height * 31 / 168);
                     }
                     else if (number.ToString().Length == 2)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                        (int)(BallRect.Width * 661 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 661 / 730, BallRect.Height * 31 / 168);
                     }
                     else if (number.ToString().Length == 3)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                        (int)(BallRect.Width * 648 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 648 / 730, BallRect.Height * 31 / 168);
                     }
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
@@ -1431,7 +1431,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -1455,8 +1455,8 @@ namespace OSDwindow
                     gs.DrawImage(MyImage, BallRect);
                     // The bar geometry is the same as volume: 231/730 across, 115/168 down, 6/168
                     // tall.
-                    Rectangle circleRect = new Rectangle((int)(targetwidth * 231 / 730), (int)(targetheight * 115 / 168),
-                        (int)(barLength), (int)(targetheight * 6 / 168));
+                    Rectangle circleRect = new Rectangle(targetwidth * 231 / 730, targetheight * 115 / 168,
+                        barLength, targetheight * 6 / 168);
                     gs.FillRectangle(TextbackgroundBrush, circleRect);
                     gs.DrawRectangle(pen, circleRect);
 
@@ -1486,22 +1486,22 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.panel_brightness, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                     if (number.ToString().Length == 1)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                       (int)(BallRect.Width * 675 / 730), (int)(BallRect.Height * 31 / 168));
+                       BallRect.Width * 675 / 730, BallRect.Height * 31 / 168);
                     }
                     else if (number.ToString().Length == 2)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                        (int)(BallRect.Width * 661 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 661 / 730, BallRect.Height * 31 / 168);
                     }
                     else if (number.ToString().Length == 3)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                        (int)(BallRect.Width * 648 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 648 / 730, BallRect.Height * 31 / 168);
                     }
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
@@ -1587,8 +1587,8 @@ namespace OSDwindow
                 Rectangle rect = new Rectangle(0, 0, Size.Width, Size.Height);
                 Rectangle BallRect = new Rectangle(0, 0, targetwidth, targetheight);
                 gs.DrawImage(MyImage, BallRect);
-                Rectangle circleRect = new Rectangle((int)(targetwidth * 231 / 730), (int)(targetheight * 115 / 168),
-                    (int)(barLength), (int)(targetheight * 6 / 168));
+                Rectangle circleRect = new Rectangle(targetwidth * 231 / 730, targetheight * 115 / 168,
+                    barLength, targetheight * 6 / 168);
 
                 gs.FillRectangle(TextbackgroundBrush, circleRect);
                 gs.DrawRectangle(pen, circleRect);
@@ -1617,22 +1617,22 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(ComHeader.panel_brightness, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                 if (number.ToString().Length == 1)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                   (int)(BallRect.Width * 675 / 730), (int)(BallRect.Height * 31 / 168));
+                   BallRect.Width * 675 / 730, BallRect.Height * 31 / 168);
                 }
                 else if (number.ToString().Length == 2)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                    (int)(BallRect.Width * 661 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 661 / 730, BallRect.Height * 31 / 168);
                 }
                 else if (number.ToString().Length == 3)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                    (int)(BallRect.Width * 648 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 648 / 730, BallRect.Height * 31 / 168);
                 }
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
@@ -1727,7 +1727,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -1759,12 +1759,12 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.touchpad, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                     // The second line is "- " plus the localized on or off string.
                     string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                     gs.DrawString(s, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                     IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -1862,12 +1862,12 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(ComHeader.touchpad, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                 
                 string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                 gs.DrawString(s, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                 IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -1959,7 +1959,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -1990,11 +1990,11 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.cam, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                     // The second line is "- " plus on or off, drawn at 64/168 down.
                     string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                     gs.DrawString(s, font, VolBackgroundBrush,
-                                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                                    BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                     IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -2090,10 +2090,10 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(ComHeader.cam, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                 string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                 gs.DrawString(s, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                 IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
                 IntPtr hBitmap = IntPtr.Zero;
@@ -2184,7 +2184,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -2215,11 +2215,11 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.wifi, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                     string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                     gs.DrawString(s, font, VolBackgroundBrush,
-                                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                                    BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                     IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -2315,11 +2315,11 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(ComHeader.wifi, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                 string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                 gs.DrawString(s, font, VolBackgroundBrush,
-                   (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                   BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                 IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
                 IntPtr hBitmap = IntPtr.Zero;
@@ -2427,7 +2427,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -2459,9 +2459,9 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.kb, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                     gs.DrawString(s, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                     IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -2574,9 +2574,9 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(ComHeader.kb, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                 gs.DrawString(s, font, VolBackgroundBrush,
-                   (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                   BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                 IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -2668,7 +2668,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -2700,10 +2700,10 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.caps_lock, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                     string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                     gs.DrawString(s, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                     IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -2799,10 +2799,10 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(ComHeader.caps_lock, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                 string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                 gs.DrawString(s, font, VolBackgroundBrush,
-                   (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                   BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                 IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -2895,7 +2895,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -2926,10 +2926,10 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.scroll_lock, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                     string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                     gs.DrawString(s, font, VolBackgroundBrush,
-                       (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                       BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                     IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -3025,10 +3025,10 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(ComHeader.scroll_lock, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                 string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                 gs.DrawString(s, font, VolBackgroundBrush,
-                   (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                   BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                 IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -3120,7 +3120,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -3152,11 +3152,11 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.number_lock, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                     string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                     gs.DrawString(s, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                     IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -3252,11 +3252,11 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(ComHeader.number_lock, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                 string s = input == 1 ? "- " + ComHeader.str_on : "- " + ComHeader.str_off;
                 gs.DrawString(s, font, VolBackgroundBrush,
-                (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                 IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -3379,7 +3379,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -3411,9 +3411,9 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.fan, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                     gs.DrawString(s, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                     IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -3536,9 +3536,9 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(ComHeader.fan, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                 gs.DrawString(s, font, VolBackgroundBrush,
-                   (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                   BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                 IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -3676,7 +3676,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -3715,7 +3715,7 @@ namespace OSDwindow
                     // This centres the text horizontally and places it 213/300 down. On a 365×150
                     // panel, text measured at 100 pixels starts at X 132, Y 106.
                     gs.DrawString(s, font, VolBackgroundBrush,
-                        ( BallRect.Width/ 2) - (textWidth/ 2), (int)(BallRect.Height * 213 / 300));
+                        ( BallRect.Width/ 2) - (textWidth/ 2), BallRect.Height * 213 / 300);
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                     IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -3854,7 +3854,7 @@ namespace OSDwindow
 
                 // This centres the text on the measured width, 213/300 down, as in AiMode.
                 gs.DrawString(s, font, VolBackgroundBrush,
-                    (BallRect.Width / 2) - (size / 2), (int)(BallRect.Height * 213 / 300));
+                    (BallRect.Width / 2) - (size / 2), BallRect.Height * 213 / 300);
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                 IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -3999,7 +3999,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -4044,10 +4044,10 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(str, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                     gs.DrawString(s, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                     IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -4192,10 +4192,10 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(str, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                 gs.DrawString(s, font, VolBackgroundBrush,
-                   (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                   BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                 IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -4304,7 +4304,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -4336,10 +4336,10 @@ namespace OSDwindow
                         }
                     }
                     gs.DrawString(ComHeader.rgb_light, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                     gs.DrawString(s, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                     IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -4450,10 +4450,10 @@ namespace OSDwindow
                     }
                 }
                 gs.DrawString(ComHeader.rgb_light, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
                  
                 gs.DrawString(s, font, VolBackgroundBrush,
-                   (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 64 / 168));
+                   BallRect.Width * 226 / 730, BallRect.Height * 64 / 168);
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
                 IntPtr memDc = Gdi32.CreateCompatibleDC(screenDc);
@@ -4550,7 +4550,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -4573,8 +4573,8 @@ namespace OSDwindow
                     gs.DrawImage(MyImage, BallRect);
                     // The bar geometry is the same as volume: 231/730 across, 115/168 down, 6/168
                     // tall.
-                    Rectangle circleRect = new Rectangle((int)(targetwidth * 231 / 730), (int)(targetheight * 115 / 168),
-                        (int)(barLength), (int)(targetheight * 6 / 168));
+                    Rectangle circleRect = new Rectangle(targetwidth * 231 / 730, targetheight * 115 / 168,
+                        barLength, targetheight * 6 / 168);
                     gs.FillRectangle(TextbackgroundBrush, circleRect);
                     gs.DrawRectangle(pen, circleRect);
 
@@ -4603,22 +4603,22 @@ namespace OSDwindow
                     }
 
                     gs.DrawString(ComHeader.rgb_speed, font, VolBackgroundBrush,
-                        (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                     if (number.ToString().Length == 1)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                       (int)(BallRect.Width * 675 / 730), (int)(BallRect.Height * 31 / 168));
+                       BallRect.Width * 675 / 730, BallRect.Height * 31 / 168);
                     }
                     else if (number.ToString().Length == 2)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                        (int)(BallRect.Width * 661 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 661 / 730, BallRect.Height * 31 / 168);
                     }
                     else if (number.ToString().Length == 3)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                        (int)(BallRect.Width * 648 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 648 / 730, BallRect.Height * 31 / 168);
                     }
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
@@ -4703,8 +4703,8 @@ namespace OSDwindow
                 Rectangle rect = new Rectangle(0, 0, Size.Width, Size.Height);
                 Rectangle BallRect = new Rectangle(0, 0, targetwidth, targetheight);
                 gs.DrawImage(MyImage, BallRect);
-                Rectangle circleRect = new Rectangle((int)(targetwidth * 231 / 730), (int)(targetheight * 115 / 168),
-                    (int)(barLength), (int)(targetheight * 6 / 168));
+                Rectangle circleRect = new Rectangle(targetwidth * 231 / 730, targetheight * 115 / 168,
+                    barLength, targetheight * 6 / 168);
 
                 gs.FillRectangle(TextbackgroundBrush, circleRect);
                 gs.DrawRectangle(pen, circleRect);
@@ -4734,22 +4734,22 @@ namespace OSDwindow
                 }
 
                 gs.DrawString(ComHeader.rgb_speed, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                 if (number.ToString().Length == 1)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                   (int)(BallRect.Width * 675 / 730), (int)(BallRect.Height * 31 / 168));
+                   BallRect.Width * 675 / 730, BallRect.Height * 31 / 168);
                 }
                 else if (number.ToString().Length == 2)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                    (int)(BallRect.Width * 661 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 661 / 730, BallRect.Height * 31 / 168);
                 }
                 else if (number.ToString().Length == 3)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                    (int)(BallRect.Width * 648 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 648 / 730, BallRect.Height * 31 / 168);
                 }
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
@@ -4845,7 +4845,7 @@ namespace OSDwindow
                 cp.Height = size.Height;
                 cp.Width = size.Width;
                 cp.Parent = IntPtr.Zero;
-                var styles = (uint)(
+                var styles = (
                     GdiConstants.WS_POPUP
                     );
 
@@ -4866,8 +4866,8 @@ namespace OSDwindow
                     Rectangle rect = new Rectangle(0, 0, Size.Width, Size.Height);
                     Rectangle BallRect = new Rectangle(0, 0, targetwidth, targetheight);
                     gs.DrawImage(MyImage, BallRect);
-                    Rectangle circleRect = new Rectangle((int)(targetwidth * 231 / 730), (int)(targetheight * 115 / 168),
-                        (int)(barLength), (int)(targetheight * 6 / 168));
+                    Rectangle circleRect = new Rectangle(targetwidth * 231 / 730, targetheight * 115 / 168,
+                        barLength, targetheight * 6 / 168);
                     gs.FillRectangle(TextbackgroundBrush, circleRect);
                     gs.DrawRectangle(pen, circleRect);
 
@@ -4896,24 +4896,24 @@ namespace OSDwindow
                     }
 
                     gs.DrawString(ComHeader.rgb_bright, font, VolBackgroundBrush,
-                            (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                            BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                     // The number is right-aligned by digit count as in the volume popup: one, two
                     // or three characters start at 675, 661 or 648 out of 730.
                     if (number.ToString().Length == 1)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                       (int)(BallRect.Width * 675 / 730), (int)(BallRect.Height * 31 / 168));
+                       BallRect.Width * 675 / 730, BallRect.Height * 31 / 168);
                     }
                     else if (number.ToString().Length == 2)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                        (int)(BallRect.Width * 661 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 661 / 730, BallRect.Height * 31 / 168);
                     }
                     else if (number.ToString().Length == 3)
                     {
                         gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                        (int)(BallRect.Width * 648 / 730), (int)(BallRect.Height * 31 / 168));
+                        BallRect.Width * 648 / 730, BallRect.Height * 31 / 168);
                     }
 
                     IntPtr screenDc = User32.GetDC(IntPtr.Zero);
@@ -4998,8 +4998,8 @@ namespace OSDwindow
                 Rectangle rect = new Rectangle(0, 0, Size.Width, Size.Height);
                 Rectangle BallRect = new Rectangle(0, 0, targetwidth, targetheight);
                 gs.DrawImage(MyImage, BallRect);
-                Rectangle circleRect = new Rectangle((int)(targetwidth * 231 / 730), (int)(targetheight * 115 / 168),
-                    (int)(barLength), (int)(targetheight * 6 / 168));
+                Rectangle circleRect = new Rectangle(targetwidth * 231 / 730, targetheight * 115 / 168,
+                    barLength, targetheight * 6 / 168);
 
                 gs.FillRectangle(TextbackgroundBrush, circleRect);
                 gs.DrawRectangle(pen, circleRect);
@@ -5029,22 +5029,22 @@ namespace OSDwindow
                 }
 
                 gs.DrawString(ComHeader.rgb_bright, font, VolBackgroundBrush,
-                    (int)(BallRect.Width * 226 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 226 / 730, BallRect.Height * 31 / 168);
 
                 if (number.ToString().Length == 1)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                   (int)(BallRect.Width * 675 / 730), (int)(BallRect.Height * 31 / 168));
+                   BallRect.Width * 675 / 730, BallRect.Height * 31 / 168);
                 }
                 else if (number.ToString().Length == 2)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                    (int)(BallRect.Width * 661 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 661 / 730, BallRect.Height * 31 / 168);
                 }
                 else if (number.ToString().Length == 3)
                 {
                     gs.DrawString(number.ToString(), font, TextbackgroundBrush,
-                    (int)(BallRect.Width * 648 / 730), (int)(BallRect.Height * 31 / 168));
+                    BallRect.Width * 648 / 730, BallRect.Height * 31 / 168);
                 }
 
                 IntPtr screenDc = User32.GetDC(IntPtr.Zero);
@@ -5111,7 +5111,7 @@ namespace OSDwindow
             {
                 // timer must be non-null when this message arrives, or the Stop call throws.
                 case GdiConstants.WM_TIMER:
-                    var width = (int)(Screen.PrimaryScreen.WorkingArea.Width * 730 / 3836);
+                    var width = Screen.PrimaryScreen.WorkingArea.Width * 730 / 3836;
                     int newX_001 = (Screen.PrimaryScreen.WorkingArea.Width - width) / 2;
                     timer.Stop();
                     timer.Dispose();
