@@ -128,28 +128,28 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
         /// </summary>
         private bool IsKingsLedRamModule(MemorySPDDumpFile spdDumpInfos)
         {
-            bool flag = true;
+            bool isSupported = true;
             if (spdDumpInfos == null)
             {
                 return false;
             }
             try
             {
-                foreach (MemorySPDInfo info2 in spdDumpInfos.SPDInfos)
+                foreach (MemorySPDInfo spdInfo in spdDumpInfos.SPDInfos)
                 {
-                    if (info2.Manufacture.ToUpper().Trim() != "KINGSTON")
+                    if (spdInfo.Manufacture.ToUpper().Trim() != "KINGSTON")
                     {
                         return false;
                     }
                 }
-                flag = this.ChkSpdCondition(spdDumpInfos);
+                isSupported = this.ChkSpdCondition(spdDumpInfos);
             }
             catch (Exception exception)
             {
-                flag = false;
+                isSupported = false;
                 LogFile.wrLog("Kingston.IsKingsLedRamModule get exception:" + exception.Message, true);
             }
-            return flag;
+            return isSupported;
         }
 
         /// <summary>
@@ -158,29 +158,29 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
         /// </summary>
         private bool ChkSpdCondition(MemorySPDDumpFile spdDumpInfos)
         {
-            bool flag = false;
+            bool allMatch = false;
             if (spdDumpInfos == null)
             {
                 return false;
             }
             try
             {
-                foreach (MemorySPDInfo info2 in spdDumpInfos.SPDInfos)
+                foreach (MemorySPDInfo spdInfo in spdDumpInfos.SPDInfos)
                 {
-                    if (info2.X168 != 0x10)
+                    if (spdInfo.X168 != 0x10)
                     {
-                        flag = false;
+                        allMatch = false;
                         break;
                     }
-                    flag = true;
+                    allMatch = true;
                 }
             }
             catch (Exception exception)
             {
-                flag = false;
+                allMatch = false;
                 LogFile.wrLog("Kingston.ChkSpdCondition get exception:" + exception.Message, true);
             }
-            return flag;
+            return allMatch;
         }
 
         /// <summary>
@@ -237,7 +237,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
         private uint set_bright(int iBright)
         {
             uint result = 0;
-            byte num = (byte)(iBright * 10);
+            byte brightValue = (byte)(iBright * 10);
             switch (this.curMode)
             {
                 case KingstonLedModeV4.ColorCycle:
@@ -246,13 +246,13 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                 case KingstonLedModeV4.Static:
                     if (this.bIsSkxCpu)
                     {
-                        result = InvkSMBCtrl.Skx_SMB_ByteRW(0, this.mcuSAddr, 0xdd, num, ref this.pNull, 0);
+                        result = InvkSMBCtrl.Skx_SMB_ByteRW(0, this.mcuSAddr, 0xdd, brightValue, ref this.pNull, 0);
                         Thread.Sleep(10);
-                        result = InvkSMBCtrl.Skx_SMB_ByteRW(1, this.mcuSAddr, 0xdd, num, ref this.pNull, 0);
+                        result = InvkSMBCtrl.Skx_SMB_ByteRW(1, this.mcuSAddr, 0xdd, brightValue, ref this.pNull, 0);
                         Thread.Sleep(10);
                         return result;
                     }
-                    result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xdd, num, ref this.pNull, 0, 0);
+                    result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xdd, brightValue, ref this.pNull, 0, 0);
                     Thread.Sleep(10);
                     return result;
             }
@@ -392,9 +392,9 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
         private uint set_speed(int iSp)
         {
             uint result = 0;
-            ushort num = 0;
-            ushort num2 = 0;
-            ushort num3 = 0;
+            ushort timeBase0 = 0;
+            ushort timeBase1 = 0;
+            ushort timeBase2 = 0;
             int iTmp1 = 0;
             int iTmp2 = 0;
             ushort cnt = 0;
@@ -414,9 +414,9 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                                 // For example, a table entry of 500 is written as 480. An entry
                                 // below 20 wraps around in the ushort, and the 2000 clamp below
                                 // then catches it.
-                                num = (ushort)(LEDTiming.PluseTiming[iSp, 0] - 20);
-                                num2 = (ushort)(LEDTiming.PluseTiming[iSp, 1] - 20);
-                                LogFile.wrLog(string.Format("[msg_715]: KingstonMemDevice, Set set_speed 1, _uVal = {0}, _uVal2 = {1}", num, num2), false);
+                                timeBase0 = (ushort)(LEDTiming.PluseTiming[iSp, 0] - 20);
+                                timeBase1 = (ushort)(LEDTiming.PluseTiming[iSp, 1] - 20);
+                                LogFile.wrLog(string.Format("[msg_715]: KingstonMemDevice, Set set_speed 1, _uVal = {0}, _uVal2 = {1}", timeBase0, timeBase1), false);
                                 break;
 
                             case 0x20000:
@@ -429,63 +429,63 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                                 {
                                     case 0:
                                     case 1:
-                                        num3 = 800;
-                                        num = (ushort)(iTmp1 - 120);
-                                        num2 = (ushort)(iTmp2 - 700);
+                                        timeBase2 = 800;
+                                        timeBase0 = (ushort)(iTmp1 - 120);
+                                        timeBase1 = (ushort)(iTmp2 - 700);
                                         break;
 
                                     case 2:
                                     case 3:
-                                        num3 = 700;
-                                        num = (ushort)(iTmp1 - 160);
-                                        num2 = (ushort)(iTmp2 - 500);
+                                        timeBase2 = 700;
+                                        timeBase0 = (ushort)(iTmp1 - 160);
+                                        timeBase1 = (ushort)(iTmp2 - 500);
                                         break;
 
                                     case 4:
                                     case 5:
-                                        num3 = 460;
-                                        num = (ushort)(iTmp1 - 160);
-                                        num2 = (ushort)(iTmp2 - 300);
+                                        timeBase2 = 460;
+                                        timeBase0 = (ushort)(iTmp1 - 160);
+                                        timeBase1 = (ushort)(iTmp2 - 300);
                                         break;
 
                                     default:
-                                        num3 = 50;
-                                        num = (ushort)iTmp1;
-                                        num2 = (ushort)iTmp2;
+                                        timeBase2 = 50;
+                                        timeBase0 = (ushort)iTmp1;
+                                        timeBase1 = (ushort)iTmp2;
                                         break;
                                 }
-                                LogFile.wrLog(string.Format("[msg_715]: KingstonMemDevice, Set set_speed 3, _uVal = {0}, _uVal2 = {1}, _uVal3 = {2}", num, num2, num3), false);
+                                LogFile.wrLog(string.Format("[msg_715]: KingstonMemDevice, Set set_speed 3, _uVal = {0}, _uVal2 = {1}, _uVal3 = {2}", timeBase0, timeBase1, timeBase2), false);
                                 break;
                         }
                     }
                     else
                     {
-                        num = (ushort)LEDTiming.PluseTiming[iSp, 0];
-                        num2 = (ushort)LEDTiming.PluseTiming[iSp, 1];
-                        num3 = 100;
-                        LogFile.wrLog(string.Format("[msg_715]: KingstonMemDevice, Set set_speed 4, _uVal = {0}, _uVal2 = {1}, _uVal3 = {2}", num, num2, num3), false);
+                        timeBase0 = (ushort)LEDTiming.PluseTiming[iSp, 0];
+                        timeBase1 = (ushort)LEDTiming.PluseTiming[iSp, 1];
+                        timeBase2 = 100;
+                        LogFile.wrLog(string.Format("[msg_715]: KingstonMemDevice, Set set_speed 4, _uVal = {0}, _uVal2 = {1}, _uVal3 = {2}", timeBase0, timeBase1, timeBase2), false);
                     }
                     // Both timings are capped at 0x7d0 (2000), which also limits any value that
                     // wrapped from a subtraction.
-                    if (num > 0x7d0)
+                    if (timeBase0 > 0x7d0)
                     {
-                        num = 0x7d0;
+                        timeBase0 = 0x7d0;
                     }
-                    if (num2 > 0x7d0)
+                    if (timeBase1 > 0x7d0)
                     {
-                        num2 = 0x7d0;
+                        timeBase1 = 0x7d0;
                     }
                     if (this.bIsSkxCpu)
                     {
                         for (channel = 0; channel < 2; channel++)
                         {
-                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd7, this.GetMSB(num), ref this.pNull, 0);
+                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd7, this.GetMSB(timeBase0), ref this.pNull, 0);
                             Thread.Sleep(10);
-                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd8, this.GetLSB(num), ref this.pNull, 0);
+                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd8, this.GetLSB(timeBase0), ref this.pNull, 0);
                             Thread.Sleep(10);
-                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd9, this.GetMSB(num2), ref this.pNull, 0);
+                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd9, this.GetMSB(timeBase1), ref this.pNull, 0);
                             Thread.Sleep(10);
-                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xda, this.GetLSB(num2), ref this.pNull, 0);
+                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xda, this.GetLSB(timeBase1), ref this.pNull, 0);
                             Thread.Sleep(10);
                             // On the Skx path, the third timing is not used. Registers 0xdb and
                             // 220 are written as fixed 0 and 50.
@@ -501,17 +501,17 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                     }
                     else
                     {
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd7, this.GetMSB(num), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd7, this.GetMSB(timeBase0), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd8, this.GetLSB(num), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd8, this.GetLSB(timeBase0), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd9, this.GetMSB(num2), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd9, this.GetMSB(timeBase1), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xda, this.GetLSB(num2), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xda, this.GetLSB(timeBase1), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xdb, this.GetMSB(num3), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xdb, this.GetMSB(timeBase2), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 220, this.GetLSB(num3), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 220, this.GetLSB(timeBase2), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
                         result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xde, 100, ref this.pNull, 0, 0);
                         Thread.Sleep(10);
@@ -521,20 +521,20 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                     break;
 
                 case KingstonLedModeV4.Blink:
-                    num = (ushort)LEDTiming.FlashTiming[iSp, 0];
-                    num2 = (ushort)LEDTiming.FlashTiming[iSp, 1];
-                    num3 = (ushort)LEDTiming.FlashTiming[iSp, 2];
+                    timeBase0 = (ushort)LEDTiming.FlashTiming[iSp, 0];
+                    timeBase1 = (ushort)LEDTiming.FlashTiming[iSp, 1];
+                    timeBase2 = (ushort)LEDTiming.FlashTiming[iSp, 2];
                     // The gap is the period minus the on time, plus 20. For example, on 100 and
                     // period 1000 give 920.
-                    cnt = (ushort)(num3 - num);
+                    cnt = (ushort)(timeBase2 - timeBase0);
                     cnt += 20;
                     if (this.bIsSkxCpu)
                     {
                         for (channel = 0; channel < 2; channel++)
                         {
-                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd3, this.GetMSB(num), ref this.pNull, 0);
+                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd3, this.GetMSB(timeBase0), ref this.pNull, 0);
                             Thread.Sleep(10);
-                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd4, this.GetLSB(num), ref this.pNull, 0);
+                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd4, this.GetLSB(timeBase0), ref this.pNull, 0);
                             Thread.Sleep(10);
                             result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xdb, this.GetMSB(cnt), ref this.pNull, 0);
                             Thread.Sleep(10);
@@ -544,9 +544,9 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                     }
                     else
                     {
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd3, this.GetMSB(num), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd3, this.GetMSB(timeBase0), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd4, this.GetLSB(num), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd4, this.GetLSB(timeBase0), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
                         result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xdb, this.GetMSB(cnt), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
@@ -556,22 +556,22 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                     break;
 
                 case KingstonLedModeV4.DBlink:
-                    num = (ushort)LEDTiming.FlashTiming[iSp, 0];
-                    num2 = (ushort)LEDTiming.FlashTiming[iSp, 1];
-                    num3 = (ushort)LEDTiming.FlashTiming[iSp, 2];
+                    timeBase0 = (ushort)LEDTiming.FlashTiming[iSp, 0];
+                    timeBase1 = (ushort)LEDTiming.FlashTiming[iSp, 1];
+                    timeBase2 = (ushort)LEDTiming.FlashTiming[iSp, 2];
                     // The first gap is from the second table column minus the on time. The second
                     // gap is the period minus two on times minus the first gap, plus 220. For
                     // example, 100, 300 and 1200 give 200 and 1020.
-                    cnt = (ushort)(num2 - num);
-                    cnt2 = (ushort)(num3 - 2 * num - cnt);
+                    cnt = (ushort)(timeBase1 - timeBase0);
+                    cnt2 = (ushort)(timeBase2 - 2 * timeBase0 - cnt);
                     cnt2 += 220;
                     if (this.bIsSkxCpu)
                     {
                         for (channel = 0; channel < 2; channel++)
                         {
-                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd3, this.GetMSB(num), ref this.pNull, 0);
+                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd3, this.GetMSB(timeBase0), ref this.pNull, 0);
                             Thread.Sleep(10);
-                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd4, this.GetLSB(num), ref this.pNull, 0);
+                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd4, this.GetLSB(timeBase0), ref this.pNull, 0);
                             Thread.Sleep(10);
                             result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xdb, this.GetMSB(cnt), ref this.pNull, 0);
                             Thread.Sleep(10);
@@ -585,9 +585,9 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                     }
                     else
                     {
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd3, this.GetMSB(num), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd3, this.GetMSB(timeBase0), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd4, this.GetLSB(num), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd4, this.GetLSB(timeBase0), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
                         result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xdb, this.GetMSB(cnt), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
@@ -602,10 +602,10 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
 
                 case KingstonLedModeV4.ColorCycle:
                     // Table values below 40 wrap, and the 2000 cap bounds the result.
-                    num = (ushort)(LEDTiming.CycleTiming[iSp] - 40);
-                    if (num > 0x7d0)
+                    timeBase0 = (ushort)(LEDTiming.CycleTiming[iSp] - 40);
+                    if (timeBase0 > 0x7d0)
                     {
-                        num = 0x7d0;
+                        timeBase0 = 0x7d0;
                     }
                     if (this.bIsSkxCpu)
                     {
@@ -615,9 +615,9 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                             Thread.Sleep(10);
                             result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd4, 50, ref this.pNull, 0);
                             Thread.Sleep(10);
-                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd5, this.GetMSB(num), ref this.pNull, 0);
+                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd5, this.GetMSB(timeBase0), ref this.pNull, 0);
                             Thread.Sleep(10);
-                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd6, this.GetLSB(num), ref this.pNull, 0);
+                            result = InvkSMBCtrl.Skx_SMB_ByteRW(channel, this.mcuSAddr, 0xd6, this.GetLSB(timeBase0), ref this.pNull, 0);
                             Thread.Sleep(10);
                         }
                     }
@@ -627,9 +627,9 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                         Thread.Sleep(10);
                         result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd4, 50, ref this.pNull, 0, 0);
                         Thread.Sleep(10);
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd5, this.GetMSB(num), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd5, this.GetMSB(timeBase0), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
-                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd6, this.GetLSB(num), ref this.pNull, 0, 0);
+                        result = InvkSMBCtrl.MCU_Rw(this.mcuSAddr, 0xd6, this.GetLSB(timeBase0), ref this.pNull, 0, 0);
                         Thread.Sleep(10);
                     }
                     break;
@@ -694,41 +694,41 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
         /// </summary>
         private void KingstoneLedEffThread()
         {
-            int num = 25;
+            int stepCount = 25;
             int num2 = 1;
             int num3 = 100;
-            int num4 = 0;
+            int argb = 0;
             double h = 0.0;
             double s = 0.0;
             double max = 0.0;
-            double num8 = 0.5;
-            double num9 = 0.02;
+            double lightness = 0.5;
+            double lightnessStep = 0.02;
             Color color = Color.FromArgb(this.ksColor);
             // This has six entries, so sp_level must be 0 to 5 or the thread throws on its first
             // index.
-            ushort[] numArray = new ushort[] { 100, 200, 300, 300, 400, 400 };
+            ushort[] defDelayMs = new ushort[] { 100, 200, 300, 300, 400, 400 };
             if (this.curMode == KingstonLedModeV4.Breath)
             {
                 ColorUtil.RGB2HSL(color, out h, out s, out max);
                 // This is the pause at each end of a breath. For example, ksSpeed 1000 at level 0
                 // gives 500 - 100 = 400 ms, and a non-positive result gives no pause.
-                num3 = (this.ksSpeed / 2) - numArray[this.sp_level];
+                num3 = (this.ksSpeed / 2) - defDelayMs[this.sp_level];
                 this.PollingLedEffect(true, this.ksColor);
                 while (true)
                 {
-                    int num5;
+                    int step;
                     if (num2 == 1)
                     {
                         // Lightness steps down from 0.5 by 0.02 over 25 steps, then back up. The
                         // checks skip the end values, so 0 (black) and 0.5 are not sent again.
-                        for (num5 = num - 1; num5 > -1; num5--)
+                        for (step = stepCount - 1; step > -1; step--)
                         {
-                            num8 -= num9;
-                            if (num8 > 0.0)
+                            lightness -= lightnessStep;
+                            if (lightness > 0.0)
                             {
-                                color = ColorUtil.HSL2RGB(h, s, num8);
-                                num4 = color.ToArgb();
-                                this.PollingLedEffect(false, num4);
+                                color = ColorUtil.HSL2RGB(h, s, lightness);
+                                argb = color.ToArgb();
+                                this.PollingLedEffect(false, argb);
                             }
                         }
                         num2 = 0;
@@ -738,14 +738,14 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                         }
                         continue;
                     }
-                    for (num5 = 1; num5 < (num + 1); num5++)
+                    for (step = 1; step < (stepCount + 1); step++)
                     {
-                        num8 += num9;
-                        if (num8 < 0.5)
+                        lightness += lightnessStep;
+                        if (lightness < 0.5)
                         {
-                            color = ColorUtil.HSL2RGB(h, s, num8);
-                            num4 = color.ToArgb();
-                            this.PollingLedEffect(false, num4);
+                            color = ColorUtil.HSL2RGB(h, s, lightness);
+                            argb = color.ToArgb();
+                            this.PollingLedEffect(false, argb);
                         }
                     }
                     num2 = 1;
@@ -759,41 +759,41 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
             {
                 return;
             }
-            int num7 = 0;
-            int num12 = 1;
+            int onTime = 0;
+            int flashCount = 1;
             if (this.curMode == KingstonLedModeV4.Blink)
             {
-                num12 = 1;
-                num7 = LEDTiming.FlashTiming[this.sp_level, 0];
+                flashCount = 1;
+                onTime = LEDTiming.FlashTiming[this.sp_level, 0];
                 num2 = LEDTiming.FlashTiming[this.sp_level, 1];
                 num3 = LEDTiming.FlashTiming[this.sp_level, 2];
             }
             else
             {
-                num12 = 2;
-                num7 = LEDTiming.DFlashTiming[this.sp_level, 0];
+                flashCount = 2;
+                onTime = LEDTiming.DFlashTiming[this.sp_level, 0];
                 num2 = LEDTiming.DFlashTiming[this.sp_level, 1];
                 num3 = LEDTiming.DFlashTiming[this.sp_level, 2];
             }
             // This is the rest of the period after all flashes. For double flash, two on times are
             // subtracted.
-            int num6 = num3 - (num2 * num12);
+            int restTime = num3 - (num2 * flashCount);
             this.PollingLedEffect(true, this.ksColor);
             while (true)
             {
-                for (int i = 0; i < num12; i++)
+                for (int i = 0; i < flashCount; i++)
                 {
                     this.PollingLedEffect(false, this.ksColor);
-                    Thread.Sleep(num7);
+                    Thread.Sleep(onTime);
                     this.PollingLedEffect(false, 0);
-                    if ((num2 - num7) > 0)
+                    if ((num2 - onTime) > 0)
                     {
-                        Thread.Sleep(num2 - num7);
+                        Thread.Sleep(num2 - onTime);
                     }
                 }
-                if (num6 > 0)
+                if (restTime > 0)
                 {
-                    Thread.Sleep(num6);
+                    Thread.Sleep(restTime);
                 }
             }
         }
@@ -805,14 +805,14 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
         /// </summary>
         private void KingstonModeLedEffBreathThd(UleLedEffectConfig newLedEffectConfig)
         {
-            bool flag = true;
-            int num2 = 0;
-            int num3 = 0x19;
+            bool darkening = true;
+            int argb = 0;
+            int stepCount = 0x19;
             double h = 0.0;
             double s = 0.0;
             double max = 0.0;
-            double num7 = 0.5;
-            double num8 = 0.02;
+            double lightness = 0.5;
+            double lightnessStep = 0.02;
             int nCurrentLedBrightness = 0;
             Color brightColor = Color.FromArgb(0, 0, 0);
             brightColor = Color.FromArgb(newLedEffectConfig.LedColor.Red,
@@ -820,102 +820,102 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                                          newLedEffectConfig.LedColor.Blue);
             nCurrentLedBrightness = newLedEffectConfig.Brightness;
             ColorUtil.RGB2HSL(brightColor, out h, out s, out max);
-            int speedx = newLedEffectConfig.Speed / num3;
+            int speedx = newLedEffectConfig.Speed / stepCount;
             this.PollingLedEffect(true, this.ksColor, nCurrentLedBrightness);
-            int num6 = 100;
-            if (num6 > 0)
+            int endPause = 100;
+            if (endPause > 0)
             {
-                Thread.Sleep(num6);
+                Thread.Sleep(endPause);
             }
             while (true)
             {
-                int num5;
-                if (flag)
+                int step;
+                if (darkening)
                 {
-                    for (num5 = num3 - 1; num5 > -1; num5--)
+                    for (step = stepCount - 1; step > -1; step--)
                     {
-                        num7 -= num8;
-                        brightColor = ColorUtil.HSL2RGB(h, s, num7);
-                        num2 = brightColor.ToArgb();
-                        this.PollingLedEffect(false, num2, nCurrentLedBrightness);
+                        lightness -= lightnessStep;
+                        brightColor = ColorUtil.HSL2RGB(h, s, lightness);
+                        argb = brightColor.ToArgb();
+                        this.PollingLedEffect(false, argb, nCurrentLedBrightness);
                         Thread.Sleep(speedx);
                     }
-                    flag = false;
-                    if (num6 > 0)
+                    darkening = false;
+                    if (endPause > 0)
                     {
-                        Thread.Sleep(num6);
+                        Thread.Sleep(endPause);
                     }
                     continue;
                 }
-                for (num5 = 1; num5 < (num3 + 1); num5++)
+                for (step = 1; step < (stepCount + 1); step++)
                 {
-                    num7 += num8;
-                    brightColor = ColorUtil.HSL2RGB(h, s, num7);
-                    num2 = brightColor.ToArgb();
-                    this.PollingLedEffect(false, num2, nCurrentLedBrightness);
+                    lightness += lightnessStep;
+                    brightColor = ColorUtil.HSL2RGB(h, s, lightness);
+                    argb = brightColor.ToArgb();
+                    this.PollingLedEffect(false, argb, nCurrentLedBrightness);
                     Thread.Sleep(speedx);
                 }
-                flag = true;
-                if (num6 > 0)
+                darkening = true;
+                if (endPause > 0)
                 {
-                    Thread.Sleep(num6);
+                    Thread.Sleep(endPause);
                 }
             }
         }
 
         private void KingstonModeLedEffFlashThd(UleLedEffectConfig newLedEffectConfig)
         {
-            int num4;
-            int num = 0;
-            int num2 = 0;
-            int num3 = 0;
-            int num5 = 1;
-            bool flag = true;
+            int i;
+            int onTime = 0;
+            int flashSlot = 0;
+            int period = 0;
+            int flashCount = 1;
+            bool isFirst = true;
             int nCurrentLedBrightness = newLedEffectConfig.Brightness;
             // Alpha is forced to opaque and the channels are packed as ARGB. PollingLedEffect uses
             // only the low 24 bits.
             int nLightColor = -16777216 | (newLedEffectConfig.LedColor.Red << 0x10) | (newLedEffectConfig.LedColor.Green << 8) | newLedEffectConfig.LedColor.Blue;
             if (this.curMode == KingstonLedModeV4.Blink)
             {
-                num5 = 1;
-                num = LEDTiming.DDR_FlashTiming[this.sp_level, 0];
-                num2 = LEDTiming.DDR_FlashTiming[this.sp_level, 1];
-                num3 = LEDTiming.DDR_FlashTiming[this.sp_level, 2];
-                LogFile.wrLog(string.Format("[msg_223]: KingstonMemDevice, Set Flash, wt0 = {0}, wt1 = {1}, wt2 = {2}", num, num2, num3), false);
+                flashCount = 1;
+                onTime = LEDTiming.DDR_FlashTiming[this.sp_level, 0];
+                flashSlot = LEDTiming.DDR_FlashTiming[this.sp_level, 1];
+                period = LEDTiming.DDR_FlashTiming[this.sp_level, 2];
+                LogFile.wrLog(string.Format("[msg_223]: KingstonMemDevice, Set Flash, wt0 = {0}, wt1 = {1}, wt2 = {2}", onTime, flashSlot, period), false);
             }
             else
             {
-                num5 = 2;
-                num = LEDTiming.DDR_DFlashTiming[this.sp_level, 0];
-                num2 = LEDTiming.DDR_DFlashTiming[this.sp_level, 1];
-                num3 = LEDTiming.DDR_DFlashTiming[this.sp_level, 2];
-                LogFile.wrLog(string.Format("[msg_223]: KingstonMemDevice, Set DFlash, wt0 = {0}, wt1 = {1}, wt2 = {2}", num, num2, num3), false);
+                flashCount = 2;
+                onTime = LEDTiming.DDR_DFlashTiming[this.sp_level, 0];
+                flashSlot = LEDTiming.DDR_DFlashTiming[this.sp_level, 1];
+                period = LEDTiming.DDR_DFlashTiming[this.sp_level, 2];
+                LogFile.wrLog(string.Format("[msg_223]: KingstonMemDevice, Set DFlash, wt0 = {0}, wt1 = {1}, wt2 = {2}", onTime, flashSlot, period), false);
             }
-            // num7 is the dark gap between flashes in a group. num8 is the rest of the period
+            // offTime is the dark gap between flashes in a group. restTime is the rest of the period
             // after the group, and it is skipped when it is not positive.
-            int num7 = num2 - num;
-            int num8 = num3 - (num2 * num5);
-            LogFile.wrLog(string.Format("[msg_223]: KingstonMemDevice, Set (D)Flash, offtime = {0}, offtime2 = {1}", num7, num8), false);
+            int offTime = flashSlot - onTime;
+            int restTime = period - (flashSlot * flashCount);
+            LogFile.wrLog(string.Format("[msg_223]: KingstonMemDevice, Set (D)Flash, offtime = {0}, offtime2 = {1}", offTime, restTime), false);
             while (true)
             {
-                for (num4 = 0; num4 < num5; num4++)
+                for (i = 0; i < flashCount; i++)
                 {
-                    if (flag)
+                    if (isFirst)
                     {
                         this.PollingLedEffect(true, nLightColor, nCurrentLedBrightness);
-                        flag = false;
+                        isFirst = false;
                     }
                     else
                     {
                         this.PollingLedEffect(false, nLightColor, nCurrentLedBrightness);
                     }
-                    Thread.Sleep(num);
+                    Thread.Sleep(onTime);
                     this.PollingLedEffect(false, 0, nCurrentLedBrightness);
-                    Thread.Sleep(num7);
+                    Thread.Sleep(offTime);
                 }
-                if (num8 > 0)
+                if (restTime > 0)
                 {
-                    Thread.Sleep(num8);
+                    Thread.Sleep(restTime);
                 }
             }
         }
