@@ -763,19 +763,19 @@ namespace OSDSidekick
 			}
 			else
 			{
-				List<GBT_Item_Name> list2 = new List<GBT_Item_Name>();
-				list2.Clear();
-				list2.Add(new GBT_Item_Name
+				List<GBT_Item_Name> optionNames = new List<GBT_Item_Name>();
+				optionNames.Clear();
+				optionNames.Add(new GBT_Item_Name
 				{
 					Name = LangArray[18],
 					Id = 0
 				});
-				list2.Add(new GBT_Item_Name
+				optionNames.Add(new GBT_Item_Name
 				{
 					Name = LangArray[17],
 					Id = 1
 				});
-				list2.Add(new GBT_Item_Name
+				optionNames.Add(new GBT_Item_Name
 				{
 					Name = LangArray[16],
 					Id = 2
@@ -788,7 +788,7 @@ namespace OSDSidekick
 					{
 						ItemID = 20,
 						ItemValue = OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[19].current,
-						ItemDateOrTemplate = JsonFunc.Serialize(list2),
+						ItemDateOrTemplate = JsonFunc.Serialize(optionNames),
 						ItemEnabled = event_sw.init_en
 					};
 					list.Add(item);
@@ -799,30 +799,30 @@ namespace OSDSidekick
 					{
 						ItemID = 20,
 						ItemValue = OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[19].current,
-						ItemDateOrTemplate = JsonFunc.Serialize(list2),
+						ItemDateOrTemplate = JsonFunc.Serialize(optionNames),
 						ItemEnabled = 0
 					};
 					list.Add(item2);
 				}
-				// list2 is reused; it is cleared only after the first list has been serialized, so
+				// optionNames is reused; it is cleared only after the first list has been serialized, so
 				// the two option lists stay separate.
-				list2.Clear();
-				list2.Add(new GBT_Item_Name
+				optionNames.Clear();
+				optionNames.Add(new GBT_Item_Name
 				{
 					Name = LangArray[12],
 					Id = 0
 				});
-				list2.Add(new GBT_Item_Name
+				optionNames.Add(new GBT_Item_Name
 				{
 					Name = LangArray[13],
 					Id = 1
 				});
-				list2.Add(new GBT_Item_Name
+				optionNames.Add(new GBT_Item_Name
 				{
 					Name = LangArray[14],
 					Id = 2
 				});
-				list2.Add(new GBT_Item_Name
+				optionNames.Add(new GBT_Item_Name
 				{
 					Name = LangArray[15],
 					Id = 3
@@ -833,7 +833,7 @@ namespace OSDSidekick
 					{
 						ItemID = 21,
 						ItemValue = OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[20].current,
-						ItemDateOrTemplate = JsonFunc.Serialize(list2),
+						ItemDateOrTemplate = JsonFunc.Serialize(optionNames),
 						ItemEnabled = event_sw.init_en
 					};
 					list.Add(item3);
@@ -844,7 +844,7 @@ namespace OSDSidekick
 					{
 						ItemID = 21,
 						ItemValue = OSD_DDCCI.MonitorDev[Monitor_Index].monitor_ddc[20].current,
-						ItemDateOrTemplate = JsonFunc.Serialize(list2),
+						ItemDateOrTemplate = JsonFunc.Serialize(optionNames),
 						ItemEnabled = 0
 					};
 					list.Add(item4);
@@ -887,7 +887,7 @@ namespace OSDSidekick
 			device_Capability_Desp.Device_Desp_Name = OSD_DDCCI.MonitorDev[j].Soc_model;
 			device_Capability_Desp.Ext_Desp = new Dictionary<string, string>();
 			device_Capability_Desp.Ext_Desp.Add("Cap_Update", "Update_Status");
-			List<UpdateItemInfo> list2 = new List<UpdateItemInfo>();
+			List<UpdateItemInfo> updateItems = new List<UpdateItemInfo>();
 			UpdateItemInfo updateItemInfo = new UpdateItemInfo();
 			updateItemInfo.isSelected = false;
 			updateItemInfo.Name = OSD_DDCCI.MonitorDev[j].Soc_model;
@@ -921,13 +921,13 @@ namespace OSDSidekick
 			}
 			updateItemInfo.Status = statusInfo;
 			updateItemInfo.GroupName = UpdateGroup.Others;
-			list2.Add(updateItemInfo);
-			string value = JsonConvert.SerializeObject(list2);
-			device_Capability_Desp.Ext_Desp.Add("Update_List", value);
-			List<UpdateItemInfo> list3 = new List<UpdateItemInfo>();
-			string value2 = JsonConvert.SerializeObject(list3);
+			updateItems.Add(updateItemInfo);
+			string updateListJson = JsonConvert.SerializeObject(updateItems);
+			device_Capability_Desp.Ext_Desp.Add("Update_List", updateListJson);
+			List<UpdateItemInfo> upToDateItems = new List<UpdateItemInfo>();
+			string upToDateListJson = JsonConvert.SerializeObject(upToDateItems);
 			// An empty up-to-date list is always sent alongside the one pending item.
-			device_Capability_Desp.Ext_Desp.Add("Update_List_UpToDate", value2);
+			device_Capability_Desp.Ext_Desp.Add("Update_List_UpToDate", upToDateListJson);
 			if (device_Capability_Desp != null)
 			{
 				list.Add(device_Capability_Desp);
@@ -982,7 +982,7 @@ namespace OSDSidekick
 			device_Capability_Desp.Device_Desp_Name = OSD_DDCCI.MonitorDev[update_index].Soc_model;
 			device_Capability_Desp.Ext_Desp = new Dictionary<string, string>();
 			device_Capability_Desp.Ext_Desp.Add("Cap_Update", "Update_Status");
-			List<UpdateItemInfo> list2 = new List<UpdateItemInfo>();
+			List<UpdateItemInfo> updateItems = new List<UpdateItemInfo>();
 			UpdateItemInfo updateItemInfo = new UpdateItemInfo();
 			updateItemInfo.isSelected = false;
 			updateItemInfo.Name = OSD_DDCCI.MonitorDev[update_index].Soc_model;
@@ -1005,12 +1005,12 @@ namespace OSDSidekick
 			statusInfo.ProgressValue = global_timer_cnt;
 			updateItemInfo.Status = statusInfo;
 			updateItemInfo.GroupName = UpdateGroup.Others;
-			list2.Add(updateItemInfo);
-			string value = JsonConvert.SerializeObject(list2);
-			device_Capability_Desp.Ext_Desp.Add("Update_List", value);
-			List<UpdateItemInfo> list3 = new List<UpdateItemInfo>();
-			string value2 = JsonConvert.SerializeObject(list3);
-			device_Capability_Desp.Ext_Desp.Add("Update_List_UpToDate", value2);
+			updateItems.Add(updateItemInfo);
+			string updateListJson = JsonConvert.SerializeObject(updateItems);
+			device_Capability_Desp.Ext_Desp.Add("Update_List", updateListJson);
+			List<UpdateItemInfo> upToDateItems = new List<UpdateItemInfo>();
+			string upToDateListJson = JsonConvert.SerializeObject(upToDateItems);
+			device_Capability_Desp.Ext_Desp.Add("Update_List_UpToDate", upToDateListJson);
 			if (device_Capability_Desp != null)
 			{
 				list.Add(device_Capability_Desp);
