@@ -949,7 +949,7 @@ namespace RgbMonitor
             List<string> _disName = new List<string>();
             try
             {
-                uint num = 0u;
+                uint adapterIndex = 0u;
                 
                 string GbtName;
                 DISPLAY_DEVICE DispDev = default(DISPLAY_DEVICE);
@@ -957,12 +957,12 @@ namespace RgbMonitor
                 // The outer loop walks display adapters. The inner loop walks the monitors
                 // attached to each adapter. cb is reset before every call because the API needs it
                 // set on input.
-                while (EnumDisplayDevices(null, num, ref DispDev, 0u))
+                while (EnumDisplayDevices(null, adapterIndex, ref DispDev, 0u))
                 {
                     DISPLAY_DEVICE DispDev2 = default(DISPLAY_DEVICE);
                     DispDev2.cb = Marshal.SizeOf<DISPLAY_DEVICE>(DispDev2);
-                    uint num2 = 0u;
-                    while (EnumDisplayDevices(DispDev.DeviceName, num2, ref DispDev2, 0u))
+                    uint monitorIndex = 0u;
+                    while (EnumDisplayDevices(DispDev.DeviceName, monitorIndex, ref DispDev2, 0u))
                     {
                         bool bIsActive = Convert.ToBoolean(DispDev2.StateFlags & 1);
                         bool bIsMirror = Convert.ToBoolean(DispDev2.StateFlags & 8);
@@ -983,10 +983,10 @@ namespace RgbMonitor
                                 _disName.Add(GbtName);
                             }
                         }
-                        num2++;
+                        monitorIndex++;
                         DispDev2.cb = Marshal.SizeOf<DISPLAY_DEVICE>(DispDev2);
                     }
-                    num++;
+                    adapterIndex++;
                     DispDev.cb = Marshal.SizeOf<DISPLAY_DEVICE>(DispDev);
                 }
                 
@@ -1006,7 +1006,7 @@ namespace RgbMonitor
         private uint LoadSpeedValFromXml()
         {
             uint ret = ERROR_SUCCESS;
-            int num;
+            int row;
             XmlDocument xd = new XmlDocument();
             if (!File.Exists(spXml2))
             {
@@ -1017,7 +1017,7 @@ namespace RgbMonitor
             {
                 xd.Load(spXml2);
                 XmlNodeList xnl = xd.SelectNodes("html/Monitor_IT8295/Breathing/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node in xnl)
                 {
                     int t1 = 0, t2 = 0, t3 = 0;
@@ -1029,15 +1029,15 @@ namespace RgbMonitor
                     bool b3 = int.TryParse(strT3, out t3);
                     if (b1 && b2 && b3)
                     {
-                        this.PluseTiming[num, 0] = t1;
-                        this.PluseTiming[num, 1] = t2;
-                        this.PluseTiming[num, 2] = t3;
-                        num++;
+                        this.PluseTiming[row, 0] = t1;
+                        this.PluseTiming[row, 1] = t2;
+                        this.PluseTiming[row, 2] = t3;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl2 = xd.SelectNodes("html/Monitor_IT8295/Flash/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node2 in xnl2)
                 {
                     int t1 = 0, t2 = 0, t3 = 0;
@@ -1049,15 +1049,15 @@ namespace RgbMonitor
                     bool b3 = int.TryParse(strT3, out t3);
                     if (b1 && b2 && b3)
                     {
-                        this.FlashTiming[num, 0] = t1;
-                        this.FlashTiming[num, 1] = t2;
-                        this.FlashTiming[num, 2] = t3;
-                        num++;
+                        this.FlashTiming[row, 0] = t1;
+                        this.FlashTiming[row, 1] = t2;
+                        this.FlashTiming[row, 2] = t3;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl3 = xd.SelectNodes("html/Monitor_IT8295/DFlash/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node3 in xnl3)
                 {
                     int t1 = 0, t2 = 0, t3 = 0;
@@ -1069,15 +1069,15 @@ namespace RgbMonitor
                     bool b3 = int.TryParse(strT3, out t3);
                     if (b1 && b2 && b3)
                     {
-                        this.DFlashTiming[num, 0] = t1;
-                        this.DFlashTiming[num, 1] = t2;
-                        this.DFlashTiming[num, 2] = t3;
-                        num++;
+                        this.DFlashTiming[row, 0] = t1;
+                        this.DFlashTiming[row, 1] = t2;
+                        this.DFlashTiming[row, 2] = t3;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl4 = xd.SelectNodes("html/Monitor_IT8295/Cycle/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node4 in xnl4)
                 {
                     int t1 = 0, t2 = 0, t3 = 0;
@@ -1087,14 +1087,14 @@ namespace RgbMonitor
                     bool b2 = int.TryParse(strT2, out t2);
                     if (b1 && b2)
                     {
-                        this.CycleTiming[num, 0] = t1;
-                        this.CycleTiming[num, 1] = t2;
-                        num++;
+                        this.CycleTiming[row, 0] = t1;
+                        this.CycleTiming[row, 1] = t2;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl5 = xd.SelectNodes("html/Monitor_IT8295/Wave/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node5 in xnl5)
                 {
                     int t1 = 0;
@@ -1102,13 +1102,13 @@ namespace RgbMonitor
                     bool b1 = int.TryParse(strT1, out t1);
                     if (b1)
                     {
-                        this.WaveTiming[num] = t1;
-                        num++;
+                        this.WaveTiming[row] = t1;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl6 = xd.SelectNodes("html/Monitor_IT8295/StarSlide/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node6 in xnl6)
                 {
                     int t1 = 0;
@@ -1116,13 +1116,13 @@ namespace RgbMonitor
                     bool b1 = int.TryParse(strT1, out t1);
                     if (b1)
                     {
-                        this.StarSlideTiming[num] = t1;
-                        num++;
+                        this.StarSlideTiming[row] = t1;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl7 = xd.SelectNodes("html/Monitor_IT8295/Meteor/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node7 in xnl7)
                 {
                     int t1 = 0;
@@ -1130,13 +1130,13 @@ namespace RgbMonitor
                     bool b1 = int.TryParse(strT1, out t1);
                     if (b1)
                     {
-                        this.MeteorTiming[num] = t1;
-                        num++;
+                        this.MeteorTiming[row] = t1;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl8 = xd.SelectNodes("html/Monitor_IT8295/Shaking/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node8 in xnl8)
                 {
                     int t1 = 0;
@@ -1144,13 +1144,13 @@ namespace RgbMonitor
                     bool b1 = int.TryParse(strT1, out t1);
                     if (b1)
                     {
-                        this.ShakingTiming[num] = t1;
-                        num++;
+                        this.ShakingTiming[row] = t1;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl9 = xd.SelectNodes("html/Monitor_IT8295/Explode/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node9 in xnl9)
                 {
                     int t1 = 0;
@@ -1158,13 +1158,13 @@ namespace RgbMonitor
                     bool b1 = int.TryParse(strT1, out t1);
                     if (b1)
                     {
-                        this.ExplodeTiming[num] = t1;
-                        num++;
+                        this.ExplodeTiming[row] = t1;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl10 = xd.SelectNodes("html/Monitor_IT8295/Recover/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node10 in xnl10)
                 {
                     int t1 = 0;
@@ -1172,13 +1172,13 @@ namespace RgbMonitor
                     bool b1 = int.TryParse(strT1, out t1);
                     if (b1)
                     {
-                        this.RecoverTiming[num] = t1;
-                        num++;
+                        this.RecoverTiming[row] = t1;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl11 = xd.SelectNodes("html/Monitor_IT8295/DoubleMeteor/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node11 in xnl11)
                 {
                     int t1 = 0;
@@ -1186,13 +1186,13 @@ namespace RgbMonitor
                     bool b1 = int.TryParse(strT1, out t1);
                     if (b1)
                     {
-                        this.DoubleMeteorTiming[num] = t1;
-                        num++;
+                        this.DoubleMeteorTiming[row] = t1;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl12 = xd.SelectNodes("html/Monitor_IT8295/ColorStack/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node12 in xnl12)
                 {
                     int t1 = 0;
@@ -1200,13 +1200,13 @@ namespace RgbMonitor
                     bool b1 = int.TryParse(strT1, out t1);
                     if (b1)
                     {
-                        this.ColorStackTiming[num] = t1;
-                        num++;
+                        this.ColorStackTiming[row] = t1;
+                        row++;
                     }
                 }
 
                 XmlNodeList xnl13 = xd.SelectNodes("html/Monitor_IT8295/ColorRain/sp");
-                num = 0;
+                row = 0;
                 foreach (XmlNode node13 in xnl13)
                 {
                     int t1 = 0;
@@ -1214,8 +1214,8 @@ namespace RgbMonitor
                     bool b1 = int.TryParse(strT1, out t1);
                     if (b1)
                     {
-                        this.ColorRainTiming[num] = t1;
-                        num++;
+                        this.ColorRainTiming[row] = t1;
+                        row++;
                     }
                 }
 
