@@ -500,7 +500,7 @@ namespace OSDwindow
                 // the image through fast. Byte 3 runs from 0x01 to 0x0B and chooses the level.
                 byte[] valueBuffer = BitConverter.GetBytes(device);
                 bool fast = (valueBuffer[1] == 0xa7) ? true : false;
-                int num = 0;
+                int level = 0;
 
                 // The level is 110 − 10 × byte 3, so 0x01 shows 100, 0x06 shows 50 and 0x0B shows
                 // 0; a larger byte means a smaller number. The device list admits only 0x01–0x0B,
@@ -508,57 +508,57 @@ namespace OSDwindow
                 switch (valueBuffer[3])
                 {
                     case 0x01:
-                        num = 100;
+                        level = 100;
                         break;
                     case 0x02:
-                        num = 90;
+                        level = 90;
                         break;
                     case 0x03:
-                        num = 80;
+                        level = 80;
                         break;
                     case 0x04:
-                        num = 70;
+                        level = 70;
                         break;
                     case 0x05:
-                        num = 60;
+                        level = 60;
                         break;
                     case 0x06:
-                        num = 50;
+                        level = 50;
                         break;
                     case 0x07:
-                        num = 40;
+                        level = 40;
                         break;
                     case 0x08:
-                        num = 30;
+                        level = 30;
                         break;
                     case 0x09:
-                        num = 20;
+                        level = 20;
                         break;
                     case 0x0A:
-                        num = 10;
+                        level = 10;
                         break;
                     case 0x0B:
-                        num = 0;
+                        level = 0;
                         break;
                 }
 
-                // This uses the same scaling as the volume bar: num percent of 454 pixels at a
-                // 3836-wide reference. At a 1920-wide working area, num 70 gives 1920·70·454 /
+                // This uses the same scaling as the volume bar: level percent of 454 pixels at a
+                // 3836-wide reference. At a 1920-wide working area, level 70 gives 1920·70·454 /
                 // 383600 = 159 pixels.
-                var length = num * Screen.PrimaryScreen.WorkingArea.Width * 454 / (100 * 3836);
+                var length = level * Screen.PrimaryScreen.WorkingArea.Width * 454 / (100 * 3836);
 
                 if (count > 0)
                 {
                     if (timer != null)
                         timer.Dispose();
-                    UpdateLayeredWindowEffectSpeed(fast, length, num);
+                    UpdateLayeredWindowEffectSpeed(fast, length, level);
                 }
                 else
                 {
                     var width = (int)(Screen.PrimaryScreen.WorkingArea.Width * dpiX * 730 / 644448);
                     newX_bright = (Screen.PrimaryScreen.WorkingArea.Width - width) / 2;
                     Point BallLocation = new Point(newX_bright, 0);
-                    EffectSpeed(fast, BallLocation, length, num);
+                    EffectSpeed(fast, BallLocation, length, level);
                     count++;
                 }
             }
@@ -589,26 +589,26 @@ namespace OSDwindow
 
             {
                 // Byte 1 is 0xA5 or 0xA6, and 0xA5 selects the lighter image. Byte 3 runs from 0
-                // to 10, so num is 0–100 in steps of 10; for example, 0x0700A504 shows 70 and
+                // to 10, so level is 0–100 in steps of 10; for example, 0x0700A504 shows 70 and
                 // 0x0000A604 shows 0.
                 byte[] valueBuffer = BitConverter.GetBytes(device);
                 bool lighter = (valueBuffer[1] == 0xa5) ? true : false;
                 // Byte 3 times 10; with the admitted codes this gives 0 to 100.
-                int num = valueBuffer[3] * 10;
-                var length = num * Screen.PrimaryScreen.WorkingArea.Width * 454 / (100 * 3836);
+                int level = valueBuffer[3] * 10;
+                var length = level * Screen.PrimaryScreen.WorkingArea.Width * 454 / (100 * 3836);
 
                 if (count > 0)
                 {
                     if (timer != null)
                         timer.Dispose();
-                    UpdateLayeredWindowKbLightControl(lighter, length, num);
+                    UpdateLayeredWindowKbLightControl(lighter, length, level);
                 }
                 else
                 {
                     var width = (int)(Screen.PrimaryScreen.WorkingArea.Width * dpiX * 730 / 644448);
                     newX_bright = (Screen.PrimaryScreen.WorkingArea.Width - width) / 2;
                     Point BallLocation = new Point(newX_bright, 0);
-                    KbLightControl(lighter, BallLocation, length, num);
+                    KbLightControl(lighter, BallLocation, length, level);
                     count++;
                 }
             }
