@@ -631,8 +631,7 @@ namespace OSDSidekick
 			string model;
 			if (OSD_DDCCI.MonitorDev[Monitor_Index].AOR_GBT_flag == 0)
 			{
-				string soc_model = OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model;
-				model = soc_model;
+				model = OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model;
 				switch (model)
 				{
 				case "FI27Q":
@@ -706,8 +705,7 @@ namespace OSDSidekick
 			}
 			else if (OSD_DDCCI.MonitorDev[Monitor_Index].AOR_GBT_flag == 1)
 			{
-				string soc_model = OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model;
-				model = soc_model;
+				model = OSD_DDCCI.MonitorDev[Monitor_Index].Soc_model;
 				switch (model)
 				{
 				case "M32U":
