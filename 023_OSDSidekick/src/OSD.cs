@@ -1062,12 +1062,12 @@ namespace OSDSidekick
 
 		public void LangArrayFill(string lang)
 		{
-			string text = lang.ToUpper();
-			if (text == "ZH-TW")
+			string upperLang = lang.ToUpper();
+			if (upperLang == "ZH-TW")
 			{
 				LangFill(Cht);
 			}
-			else if (text == "ZH-CN")
+			else if (upperLang == "ZH-CN")
 			{
 				LangFill(Chs);
 			}
