@@ -1055,8 +1055,7 @@ namespace OSDSidekick
 			// entries as Cht, or the indexing throws.
 			for (int i = 0; i < Cht.Length; i++)
 			{
-				string item = ary_lang[i];
-				LangArray.Add(item);
+				LangArray.Add(ary_lang[i]);
 			}
 		}
 
