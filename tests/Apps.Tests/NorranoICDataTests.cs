@@ -265,5 +265,19 @@ namespace Apps.Tests
             ICEventArgsConverter.To(new Dictionary<string, string>(), out received);
             Assert.Null(received);
         }
+
+        // Overclock parameters: a clone has its own level, and equal levels compare equal.
+        [Fact]
+        public void OverclockParametersClone_KeepsItsOwnLevel()
+        {
+            var original = new ICOverclockOverallParameters();
+            var copy = (ICOverclockOverallParameters)original.Clone();
+            Assert.True(original.Equals(copy));
+            Assert.True(new ICOverclockOverallInfo().Equals(new ICOverclockOverallInfo()));
+
+            copy.Level.Flags = (ICOverclockLevels)1;
+            Assert.Equal(ICOverclockLevels.Unknown, original.Level.Flags);
+            Assert.False(original.Equals(copy));
+        }
     }
 }

@@ -41,7 +41,7 @@ namespace Norrano.IC.Data.Overclock
 
         public virtual object Clone()
         {
-            ICOverclockOverallParameters retClone = new ICOverclockOverallParameters { Level = this.Level };
+            ICOverclockOverallParameters retClone = new ICOverclockOverallParameters { Level = (ICOverclockLevelInfo)this.Level.Clone() };
 
             // A list that was set to null leaves the matching list in the clone empty instead of
             // throwing.
@@ -79,8 +79,8 @@ namespace Norrano.IC.Data.Overclock
             if (this.GetType() != other.GetType())
                 return isEqual;
 
-            //Reference compare...
-            if (this.Level != other.Level)
+            //Level compare...
+            if (false == this.Level.Equals(other.Level))
                 return isEqual;
 
             //Sequence compare
