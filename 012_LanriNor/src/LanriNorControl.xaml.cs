@@ -215,10 +215,10 @@ namespace LanriNor
                 }
 
                 // This depends on the declared order of MBIdentify. Every ID from
-                // MB_INTEL_ALDERLAKE_DDR4_WHITEBOX upward counts as AMD, except
+                // MB_AMD_RAPHAEL_DDR5 upward counts as AMD, except
                 // MB_INTEL_RAPTORLAKE_ZSERIES_DDR5_WHITEBOX. Inserting or reordering enum members
                 // moves boards across this line.
-                if (((int)m_MbPlatformID >= (int)MBIdentify.MB_INTEL_ALDERLAKE_DDR4_WHITEBOX) && (m_MbPlatformID != MBIdentify.MB_INTEL_RAPTORLAKE_ZSERIES_DDR5_WHITEBOX))
+                if (((int)m_MbPlatformID >= (int)MBIdentify.MB_AMD_RAPHAEL_DDR5) && (m_MbPlatformID != MBIdentify.MB_INTEL_RAPTORLAKE_ZSERIES_DDR5_WHITEBOX))
                     m_CpuVendor = PLATFORM.AMD;
                 else
                     m_CpuVendor = PLATFORM.INTEL;
