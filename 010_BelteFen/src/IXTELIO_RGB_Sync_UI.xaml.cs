@@ -394,17 +394,20 @@ namespace BelteFen
 
         private void ApplyMultiLanguageResource()
         {
-            // The XAML already merges the default StringResource.xaml, which serves en-US.
+            // The XAML already merges the default StringResource.xaml, which serves en-US; it is
+            // loaded again to replace another culture's dictionary.
+            string sResFile = $"StringResource.{sCultureName}.xaml";
             if (sCultureName == "en-US")
             {
-                return;
+                sResFile = "StringResource.xaml";
             }
             try
             {
                 // The new dictionary is loaded before the old one is removed, so a failed load
-                // leaves the current strings in place.
-                var newResDict = Application.LoadComponent(new Uri ($"/{Assembly.GetExecutingAssembly().GetName().Name};component/Lang/StringResource.{sCultureName}.xaml", UriKind.Relative)) as ResourceDictionary;
-                var oldResDict = this.Resources.MergedDictionaries.Where(item => item.Source != null && item.Source.OriginalString.Equals("Lang/StringResource.xaml", StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
+                // leaves the current strings in place. The old one is the XAML's default (with its
+                // Source) or a dictionary loaded here (without one).
+                var newResDict = Application.LoadComponent(new Uri ($"/{Assembly.GetExecutingAssembly().GetName().Name};component/Lang/{sResFile}", UriKind.Relative)) as ResourceDictionary;
+                var oldResDict = this.Resources.MergedDictionaries.Where(item => item.Source == null || item.Source.OriginalString.Equals("Lang/StringResource.xaml", StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
                 if (oldResDict != null)
                 {
                     this.Resources.MergedDictionaries.Remove(oldResDict);
