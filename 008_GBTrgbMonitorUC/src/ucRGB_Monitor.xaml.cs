@@ -636,9 +636,12 @@ namespace GBT_rgbMonitor_UC
             /// Resource files are in the folder 'Languages'
             string filepaths = string.Empty;
 
-            //// Default culture name was set to "en-US".
+            //// Default culture name was set to "en-US"; it drops another culture's dictionaries.
             if (sCultureName == "en-US")
+            {
+                this.Resources.MergedDictionaries.Clear();
                 return;
+            }
             try
             {
                 var Dict = new ResourceDictionary();
