@@ -346,7 +346,8 @@ namespace Norrano
 
                         /// <summary>
                         /// Splits the image into 32-byte packets and writes them in order. For
-                        /// example, a 65536-byte file gives 2048 packets. Returns false for an
+                        /// example, a 65536-byte file gives 2048 packets, and a 70-byte file gives
+                        /// three, the last one six bytes. Returns false for an
                         /// empty buffer, for a buffer shorter than 32 bytes, or when any packet
                         /// fails all its retries. Packets after a failed one are never sent.
                         /// </summary>
@@ -362,8 +363,8 @@ namespace Norrano
                                 return blnResult;
                             }
 
-                            nTotalPacketCount = (rawBuffer.Count() / 32);
-                            if (nTotalPacketCount == 0)
+                            nTotalPacketCount = ((rawBuffer.Count() + 31) / 32);
+                            if (rawBuffer.Count() < 32)
                             {
                                 return blnResult;
                             }
@@ -448,7 +449,7 @@ namespace Norrano
                         /// <summary>
                         /// Walks the same packet split as FlashFirmware and compares each copied
                         /// packet with the source. The comparison results are not collected, and
-                        /// the method returns true whenever at least one packet exists.
+                        /// the method returns true whenever at least one full packet exists.
                         /// </summary>
                         private bool TestCopyRawBuffer(byte[] rawBuffer)
                         {
@@ -461,8 +462,8 @@ namespace Norrano
                                 return blnResult;
                             }
 
-                            nTotalPacketCount = (rawBuffer.Count() / 32);
-                            if (nTotalPacketCount == 0)
+                            nTotalPacketCount = ((rawBuffer.Count() + 31) / 32);
+                            if (rawBuffer.Count() < 32)
                             {
                                 return blnResult;
                             }

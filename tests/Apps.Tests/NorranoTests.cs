@@ -87,5 +87,21 @@ namespace Apps.Tests
             Assert.Throws<ArgumentException>(() => new PDFirmwareAssistant(new PDFirmwareVersion()).Write(image));
             Assert.Equal(current.Text, ReadVersions().Single().Text);
         }
+
+        // An image whose length is not a multiple of 32 bytes
+        [Fact]
+        public void Write_SendsTheLastShortPacket_SoTheVersionAtItsEndIsFlashed()
+        {
+            PDFirmwareVersion before = ReadVersions().Single();
+            // 0xA6 bytes: five full packets and a last one of six, which ends with the version's last bytes.
+            string path = WriteImage(0xA6, new byte[] { 0x21, 0x22, 0x23, 0x24, 0x25, 0x26, 0x27, 0x28 });
+            string restore = WriteImage(0x200, before.RawData.ToArray());
+
+            new PDFirmwareAssistant(before).Write(path);
+            Assert.Equal("2827-26-25 24232221", ReadVersions().Single().Text);
+
+            new PDFirmwareAssistant(before).Write(restore);
+            Assert.Equal(before.Text, ReadVersions().Single().Text);
+        }
     }
 }
