@@ -2,7 +2,7 @@ namespace RgbCommon
 {
     /// <summary>
     /// The boards the SMBus library tells apart (InvkSMBCtrl.GetMBId). The order matters: 012
-    /// counts every id from MB_INTEL_ALDERLAKE_DDR4_WHITEBOX upward as AMD, except
+    /// counts every id from MB_AMD_RAPHAEL_DDR5 upward as AMD, except
     /// MB_INTEL_RAPTORLAKE_ZSERIES_DDR5_WHITEBOX.
     /// </summary>
     public enum MBIdentify

@@ -28,7 +28,7 @@ namespace Examples
 
             InvkSMBCtrl.LibInitial();
             var board = (MBIdentify)InvkSMBCtrl.GetMBId();
-            bool amd = board >= MBIdentify.MB_INTEL_ALDERLAKE_DDR4_WHITEBOX && board != MBIdentify.MB_INTEL_RAPTORLAKE_ZSERIES_DDR5_WHITEBOX;
+            bool amd = board >= MBIdentify.MB_AMD_RAPHAEL_DDR5 && board != MBIdentify.MB_INTEL_RAPTORLAKE_ZSERIES_DDR5_WHITEBOX;
             IntPtr buffer = Marshal.AllocHGlobal(256);
             var bdr = (BDRStruct)Marshal.PtrToStructure(Driver_Lib.BDR_Fun((int)BIOS_INFO_TYPES.BDR_INFO_BDR, buffer, 0, true), typeof(BDRStruct));
             string part = Marshal.PtrToStringAnsi(bdr.BiosPartNumber, 8);
