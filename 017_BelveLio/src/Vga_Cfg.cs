@@ -114,9 +114,8 @@ namespace BelveLio
             GVLED_VCFG_N20 ret = new GVLED_VCFG_N20(this.Type, this.Speed, this.Bright * 10, this.ClrCount,
                                                     this.GlobalClr ? 1 : 0, this.Color, 0, 0, 0);
             ret.nClrIndex = 0;
-            // This assigns the 8-entry array to a 24-entry field. The array is shared with this
-            // object, not copied.
-            ret.lFan1Clr = this.clrArray;
+            // The 8 colours are copied into the first 8 of the 24-entry field; the rest stay 0.
+            this.clrArray.CopyTo(ret.lFan1Clr, 0);
             if (!this.On)
             {
                 ret.nType = 1;

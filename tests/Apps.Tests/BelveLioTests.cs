@@ -376,5 +376,18 @@ namespace Apps.Tests
             Assert.Equal(RawInputDeviceType.RIM_TYPEMOUSE, info.dwType);
             Assert.Equal(5, info.mouse.dwNumberOfButtons);
         }
+
+        // What reaches the native library whole: the N20 fan colours.
+        [Fact]
+        public void SetVga_Protocol13_SendsFan1As24Colours()
+        {
+            // The 8 colours fill fan 1's 24 entries from the start, the rest 0.
+            Assert.Equal(new uint[] { 0x123456 }.Concat(new uint[23]), new Vga_Cfg(Cfg(0x123456, style: 3)).ToN20Cfg().lFan1Clr);
+            List<Call> calls = Record(() => new LedApi(0x0D).Set(Cfg(0x123456, style: 3)));
+
+            Assert.Equal("GvVGAN20LedSet:13 GvVGAN20LedSet:13", Names(calls));
+            // GVLED_VCFG_N20: nine words, then lFan1Clr.
+            Assert.Equal(new[] { 0x123456 }.Concat(new int[23]), calls[1].Words.Skip(9));
+        }
     }
 }
