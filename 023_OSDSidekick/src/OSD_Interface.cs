@@ -3697,9 +3697,8 @@ namespace OSDSidekick
             int splitIndex = path.LastIndexOf('\\');
             path = path.Substring(0, splitIndex + 1);
 
-            // The file is loaded and saved once for every entry appended. Saving uses plain
-            // concatenation while loading uses Path.Combine, and both give the same path because
-            // path ends in a backslash.
+            // The file is loaded and saved once for every entry appended. Both go through
+            // Path.Combine, so an absolute profile path is used as given.
             XmlDataDocument xmlDoc = new XmlDataDocument();
             xmlDoc.XmlResolver = null;
             xmlDoc.Load(Path.Combine(path, hotkey_profile));
@@ -3732,7 +3731,7 @@ namespace OSDSidekick
 
             root.AppendChild(EL_tag);
 
-            xmlDoc.Save(path + hotkey_profile);
+            xmlDoc.Save(Path.Combine(path, hotkey_profile));
         }
 
 
@@ -3783,7 +3782,7 @@ namespace OSDSidekick
             path = path.Substring(0, splitIndex + 1);
 
             //empty xml doc
-            using (XmlWriter writer = XmlWriter.Create(path + hotkey_profile))
+            using (XmlWriter writer = XmlWriter.Create(Path.Combine(path, hotkey_profile)))
             {
                 writer.WriteStartElement("body");
                 writer.WriteEndElement();
