@@ -5675,7 +5675,7 @@ namespace OSDSidekick
             new HOTKEY(15, "Picture Mode (FPS)", 0, 0, 0, 0,8016,true,0, 44, 1),
             new HOTKEY(16, "Picture Mode (MOBA)",0, 0, 0, 0,8006,true,0, 44, 2),
             new HOTKEY(17, "Picture Mode (RPG)", 0, 0, 0, 0,8017,true,0, 44, 3),
-            new HOTKEY(18, "Picture Mode (Racing)",0, 0, 0, 0,8006,true,0,44, 4),
+            new HOTKEY(18, "Picture Mode (Racing)",0, 0, 0, 0,8022,true,0,44, 4),
             new HOTKEY(19, "Picture Mode (Movie)", 0, 0, 0, 0,8018,true,0, 44, 5),
             new HOTKEY(20, "Picture Mode (Reader)",      0, 0, 0, 0,8019,true,0, 44, 6),
             new HOTKEY(21, "Picture Mode (Standard)",    0, 0, 0, 0,8020,true,0, 44, 0),
