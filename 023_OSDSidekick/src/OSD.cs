@@ -1169,7 +1169,7 @@ namespace OSDSidekick
             "Automatique",
             "Stabilisateur de visée",
             "Egaliseur de noir",
-            "Egaliseur de noir",
+            "Faible lumière bleue",
             "Volume",
             "Entrée",
             "Contraste",
