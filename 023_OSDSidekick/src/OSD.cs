@@ -960,7 +960,8 @@ namespace OSDSidekick
 				// The timer is stopped and the handler detached before the final report, so a late
 				// tick cannot send a second Completed status or take the counter past 100.
 				OSD_DDCCI.Change_Update_Flag(update_index, 0);
-				st = SetupStatus.Completed;
+				// A flash library answers 0 on success; any other result is reported as a failure.
+				st = (global_result == 0) ? SetupStatus.Completed : SetupStatus.DOWNLOAD_FAIL;
 			}
 			else
 			{
@@ -1044,7 +1045,12 @@ namespace OSDSidekick
 		public void After_UpdateProgress(object sender, RunWorkerCompletedEventArgs e)
 		{
 			// Setting exactly 100 is what the next report_event tick treats as completion; any
-			// other value would leave the timer ticking.
+			// other value would leave the timer ticking. A worker that threw stored no result, so
+			// it gets UpdateMonitorFW's 99 (nothing flashed).
+			if (e.Error != null)
+			{
+				global_result = 99;
+			}
 			global_timer_cnt = 100;
 		}
 
