@@ -516,5 +516,140 @@ namespace Apps.Tests
                 server.WaitForExit();
             }
         }
+
+        // Hotkeys of the FO42U layout, French labels, and a firmware flash that fails.
+
+        /// <summary>The plug-in's monitor list and the index of the found monitor in it.</summary>
+        private OSD_Interface FoundMonitor(out int index)
+        {
+            index = (int)typeof(OSD).GetField("Monitor_Index", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Osd);
+            return (OSD_Interface)typeof(OSD).GetField("OSD_DDCCI", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Osd);
+        }
+
+        [Fact]
+        public void Hotkeys_OfAnFO42U_MobaAndRacingEachSetTheirOwnPictureMode()
+        {
+            ushort mode = DDC.GetPictureMode(Genesys);
+            AsModel("FO42U", new Dictionary<int, int>(), () =>
+            {
+                OSD_Interface osdInterface = FoundMonitor(out int index);
+                OSD_Interface.All_Monitor monitor = osdInterface.MonitorDev[index];
+                monitor.monitor_hotkey = osdInterface.HOTKEY_TMP(1);
+                osdInterface.MonitorDev[index] = monitor;
+                try
+                {
+                    foreach (var press in new[] { new { Title = "Picture Mode (MOBA)", Mode = 2 }, new { Title = "Picture Mode (Racing)", Mode = 4 } })
+                    {
+                        int reg = monitor.monitor_hotkey.Single(h => h.title == press.Title).reg;
+                        HotKeyItem ran = JsonFunc.Deserialize<HotKeyItem>(Wpf(Set(179, 0, "{\"Id\":786,\"Combo1Select\":" + reg + "}")));
+                        Assert.Equal(press.Mode, ran.Combo1Select);
+                        Assert.Equal(press.Mode, DDC.GetPictureMode(Genesys));
+                    }
+                }
+                finally
+                {
+                    osdInterface.Picture_Command(mode, Genesys);
+                }
+            });
+        }
+
+        [Fact]
+        public void French_LabelsTheLowBlueLightQuickSwitchAsItself()
+        {
+            AsModel("FI32Q", new Dictionary<int, int>(), () =>
+            {
+                OSD_Interface osdInterface = FoundMonitor(out int index);
+                OSD_Interface.All_Monitor monitor = osdInterface.MonitorDev[index];
+                monitor.quick_sw = osdInterface.QuickSWTMP(0);
+                osdInterface.MonitorDev[index] = monitor;
+                try
+                {
+                    Wpf(Set(194, 0, "fr-FR"));
+                    List<GBT_Item_Name> labels = JsonFunc.Deserialize<List<GBT_Item_Name>>(GetAll()[50].ItemDateOrTemplate);
+                    Assert.Equal(new[] { "Stabilisateur de visée", "Egaliseur de noir", "Faible lumière bleue" }, labels.Take(3).Select(l => l.Name));
+                }
+                finally
+                {
+                    Wpf(Set(194, 0, "en-US"));
+                }
+            });
+        }
+
+        [Fact]
+        public void Firmware_WhoseFlashFails_IsNotReportedCompleted()
+        {
+            // GS27Q is a model that UpdateMonitorFW has no flasher for: it answers 99, nothing flashed.
+            string root = Path.Combine(m_fixture.Folder, "server-failing");
+            Directory.CreateDirectory(Path.Combine(root, "monitor"));
+            Directory.CreateDirectory(Path.Combine(root, "base3", "GCCDB", "monitor"));
+            File.WriteAllBytes(Path.Combine(root, "base3", "GCCDB", "monitor", "GS27Q1220240501.bin"), new byte[512]);
+            File.WriteAllText(Path.Combine(root, "monitor", "version.xml"),
+                "<monitor><fw><model>GS27Q</model><version>12</version><date>20240501</date><size>512</size></fw></monitor>");
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var server = Process.Start(new ProcessStartInfo("python3", "-m http.server --bind 127.0.0.1 " + port + " --directory " + root)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            });
+            server.OutputDataReceived += (s, e) => { };
+            server.ErrorDataReceived += (s, e) => { };
+            server.BeginOutputReadLine();
+            server.BeginErrorReadLine();
+            Environment.SetEnvironmentVariable("MONITOR_FW_SERVER_ADDR", "http://127.0.0.1:" + port + "/");
+            try
+            {
+                for (int i = 0; i < 100; i++)
+                {
+                    try
+                    {
+                        using (new TcpClient("127.0.0.1", port))
+                        {
+                            break;
+                        }
+                    }
+                    catch (SocketException)
+                    {
+                        Thread.Sleep(100);
+                    }
+                }
+
+                AsModel("GS27Q", new Dictionary<int, int>(), () =>
+                {
+                    Osd.update_1_only = 0;
+                    m_fixture.UiEvents.Clear();
+                    Wpf(Set(192, 0));
+                    List<UpdateItemInfo> items = JsonFunc.Deserialize<List<UpdateItemInfo>>(Assert.Single(Assert.Single(m_fixture.UiEvents)).Ext_Desp["Update_List"]);
+                    Assert.Single(items).isSelected = true;
+
+                    m_fixture.UiEvents.Clear();
+                    Osd.global_timer_cnt = 0;
+                    Wpf(Set(193, 0, JsonFunc.Serialize(items)));
+                    for (int i = 0; i < 200 && Osd.global_timer_cnt != 100; i++)
+                    {
+                        Thread.Sleep(100);
+                    }
+                    Pump(8);
+                });
+                List<string> reported = m_fixture.UiEvents.Select(e => JsonFunc.Deserialize<List<UpdateItemInfo>>(e[0].Ext_Desp["Update_List"])[0].Status.StatusMsg.ToString()).ToList();
+                Assert.Equal("DOWNLOADING,Started", string.Join(",", reported.Take(2)));
+                Assert.DoesNotContain("Completed", reported);
+                Assert.Contains("DOWNLOAD_FAIL", reported);
+            }
+            finally
+            {
+                Osd.update_1_only = 0;
+                Environment.SetEnvironmentVariable("MONITOR_FW_SERVER_ADDR", null);
+                if (!server.HasExited)
+                {
+                    server.Kill();
+                }
+                server.WaitForExit();
+            }
+        }
     }
 }
