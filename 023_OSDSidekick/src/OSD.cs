@@ -960,8 +960,8 @@ namespace OSDSidekick
 				// The timer is stopped and the handler detached before the final report, so a late
 				// tick cannot send a second Completed status or take the counter past 100.
 				OSD_DDCCI.Change_Update_Flag(update_index, 0);
-				// A flash library answers 0 on success; any other result is reported as a failure.
-				st = (global_result == 0) ? SetupStatus.Completed : SetupStatus.DOWNLOAD_FAIL;
+				// UpdateMonitorFW's 99 means nothing was flashed, which is reported as a failure.
+				st = (global_result == 99) ? SetupStatus.DOWNLOAD_FAIL : SetupStatus.Completed;
 			}
 			else
 			{
