@@ -684,5 +684,25 @@ namespace Apps.Tests
             }
             Assert.Equal(2400, LEDTiming.DDR_CycleTiming[0]);
         }
+
+        // Issue 28: Kingston V4SE Rainbow brightness.
+
+        [Fact]
+        public void KingstonV4SEMemory_Rainbow_WritesEachNewBrightness()
+        {
+            // Modules with SPD byte 0x168 = 0x20 are the V4SE's; its first controller answers at
+            // 0xB0, whose register 0x20 takes the brightness level (plus one for Rainbow) times 10.
+            string folder = SpdFolder(Dimm("Kingston", "KF432C16RB/8", "DDR IV", ("X168", 0x20)), Dimm("Kingston", "KF432C16RB/8", "DDR IV", ("X168", 0x20)));
+            var dump = new MemorySPDDumpFile(Path.Combine(folder, "SPD_Dump.XML"));
+            byte none = 0;
+            InvkSMBCtrl.MCU_Rw(0xB0, 0x20, 0, ref none, 0, 0);
+            var kingston = new Norrano.ULightingEffects.Devices.Kingston.MemoryModule.KingstonMemoryDevice(dump, UleMcuTypes.Mcu_IT7236, 0, false);
+            Assert.True(kingston.IsSupported);
+
+            kingston.SetLedEffect(UleLightingEffectModes.Rainbow, 0xFF0000, 3, 2);
+            Assert.Equal(40, BoardBusByte(0xB0, 0x20));
+            kingston.SetLedEffect(UleLightingEffectModes.Rainbow, -1, 5, -1);
+            Assert.Equal(60, BoardBusByte(0xB0, 0x20));
+        }
     }
 }

@@ -806,6 +806,7 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
             {
                 case KingstonLedModeV5.Off:
                 case KingstonLedModeV5.Static:
+                case KingstonLedModeV5.Rainbow:
                 case KingstonLedModeV5.Flash:
                 case KingstonLedModeV5.DFlash:
                 case KingstonLedModeV5.Dynamic:
@@ -819,8 +820,8 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
                     } break;
                 default:
                     {
-                        // In Rainbow mode, any brightness that differs from the cache returns 4317
-                        // without a write.
+                        // In any other mode (none set yet, Rhythm), any brightness that differs
+                        // from the cache returns 4317 without a write.
                         uErrCode = 4317;
                         return uErrCode;
                     }
