@@ -31,11 +31,12 @@ namespace Norrano.ULightingEffects.Devices.Corsair
         /// <summary>
         /// The CorsairSetLedsColorsBufferByDeviceIndex
         /// </summary>
+        /// <param name="deviceIndex">The <see cref="int"/></param>
         /// <param name="size">The <see cref="int"/></param>
         /// <param name="ledsColors">The <see cref="IntPtr"/></param>
         /// <returns>The <see cref="bool"/></returns>
         [DllImport(ModuleName, CallingConvention = CallingConvention.Cdecl, ExactSpelling = true, SetLastError = false)]
-        public static extern bool CorsairSetLedsColorsBufferByDeviceIndex(int size, IntPtr ledsColors);
+        public static extern bool CorsairSetLedsColorsBufferByDeviceIndex(int deviceIndex, int size, IntPtr ledsColors);
 
         /// <summary>
         /// The CorsairSetLedsColorsFlushBuffer
