@@ -361,7 +361,10 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
             gSingleDimmIdx = dimmIdx;
             LedEffectConfig.Brightness = newBrightness;
             LedEffectConfig.Speed = curSpeed;
-            IntPtr ptr = Marshal.UnsafeAddrOfPinnedArrayElement(listColor.ToArray(), 0);
+            // Color holds a reference and cannot be pinned, so the driver reads the colours' ARGB
+            // values from a pinned array, released once the calls below have returned.
+            GCHandle colorHandle = GCHandle.Alloc(listColor.Select(c => c.ToArgb()).ToArray(), GCHandleType.Pinned);
+            IntPtr ptr = colorHandle.AddrOfPinnedObject();
             switch (ledMode)
             {
                 case EneLedMode.OFF:
@@ -401,6 +404,7 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
                                 newBrightness);
                     break;
             }
+            colorHandle.Free();
             return nRet;
         }
 
@@ -1032,12 +1036,14 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
             double zz = newLedEffectConfig.Speed;
             // Single-DIMM breath is one hardware mode 1 call. Speed and brightness are passed as
             // truncated ints.
-            IntPtr ptr = Marshal.UnsafeAddrOfPinnedArrayElement(gColorArray.ToArray(), 0);
+            GCHandle colorHandle = GCHandle.Alloc(gColorArray.Select(c => c.ToArgb()).ToArray(), GCHandleType.Pinned);
+            IntPtr ptr = colorHandle.AddrOfPinnedObject();
             EneNativeMethods.AACDDR_SetSingleMode(1,
                     gSingleDimmIdx, 
                     ptr,
                     (int)zz,
                     (int)tmp);
+            colorHandle.Free();
         }
 
         private void EneModeSingleLedEffFlashThd(UleLedEffectConfig newLedEffectConfig)
@@ -1075,12 +1081,14 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
             {
                 for (i = 0; i < DoubleSleep; i++)
                 {
-                    IntPtr ptr = Marshal.UnsafeAddrOfPinnedArrayElement(gColorArray.ToArray(), 0);
+                    GCHandle colorHandle = GCHandle.Alloc(gColorArray.Select(c => c.ToArgb()).ToArray(), GCHandleType.Pinned);
+                    IntPtr ptr = colorHandle.AddrOfPinnedObject();
                     EneNativeMethods.AACDDR_SetSingleMode(1,
                                             gSingleDimmIdx,
                                             ptr,
                                             0,
                                             newLedEffectConfig.Brightness);
+                    colorHandle.Free();
                     System.Threading.Thread.Sleep(sleep1);
                     // The off phase writes black through mode 0 for all modules, not only for
                     // gSingleDimmIdx.
@@ -1222,12 +1230,14 @@ namespace Norrano.ULightingEffects.Devices.ENE.MemoryModule
 
         private void EneModeSingleLedEffWaveThd(UleLedEffectConfig newLedEffectConfig)
         {
-            IntPtr ptr = Marshal.UnsafeAddrOfPinnedArrayElement(gColorArray.ToArray(), 0);
+            GCHandle colorHandle = GCHandle.Alloc(gColorArray.Select(c => c.ToArgb()).ToArray(), GCHandleType.Pinned);
+            IntPtr ptr = colorHandle.AddrOfPinnedObject();
             EneNativeMethods.AACDDR_SetSingleMode(5,
                             gSingleDimmIdx,
                             ptr,
                             0,
                            newLedEffectConfig.Brightness);
+            colorHandle.Free();
         }
 
         private void StopLedEffectThread()
