@@ -685,7 +685,7 @@ namespace Apps.Tests
             Assert.Equal(2400, LEDTiming.DDR_CycleTiming[0]);
         }
 
-        // Issue 28: Kingston V4SE Rainbow brightness.
+        // Issue 28: Kingston Rainbow brightness (V4SE) and Breath at the default speed (V4).
 
         [Fact]
         public void KingstonV4SEMemory_Rainbow_WritesEachNewBrightness()
@@ -703,6 +703,27 @@ namespace Apps.Tests
             Assert.Equal(40, BoardBusByte(0xB0, 0x20));
             kingston.SetLedEffect(UleLightingEffectModes.Rainbow, -1, 5, -1);
             Assert.Equal(60, BoardBusByte(0xB0, 0x20));
+        }
+
+        [Fact]
+        public void KingstonV4Memory_BreathAtTheDefaultSpeed_RunsItsThread_AndDarkOffStopsIt()
+        {
+            // Modules with SPD byte 0x168 = 0x10 are the V4's; its controller at 0x4E takes the
+            // colour in registers 0xEC..0xEE. Speed -1 keeps the default level 6, past the breath
+            // thread's six-entry table: the thread used to throw IndexOutOfRangeException and end
+            // the process.
+            string folder = SpdFolder(Dimm("Kingston", "KHX3200C16D4/8GX", "DDR IV", ("X168", 0x10)), Dimm("Kingston", "KHX3200C16D4/8GX", "DDR IV", ("X168", 0x10)));
+            var dump = new MemorySPDDumpFile(Path.Combine(folder, "SPD_Dump.XML"));
+            byte none = 0;
+            InvkSMBCtrl.MCU_Rw(0x4E, 0xEC, 0, ref none, 0, 0);
+            var kingston = new Norrano.ULightingEffects.Devices.Kingston.MemoryModule.KingstonMemoryDevice(dump, UleMcuTypes.Mcu_IT7236, 0, false);
+            Assert.True(kingston.IsSupported);
+
+            kingston.SetLedEffect(UleLightingEffectModes.Breath, 0xFF0000, 5, -1);
+            System.Threading.Thread.Sleep(500);
+            Assert.NotEqual(0, BoardBusByte(0x4E, 0xEC));
+            kingston.DarkOff();
+            Assert.Equal(0, BoardBusByte(0x4E, 0xEC));
         }
     }
 }

@@ -704,15 +704,15 @@ namespace Norrano.ULightingEffects.Devices.Kingston.MemoryModule
             double lightness = 0.5;
             double lightnessStep = 0.02;
             Color color = Color.FromArgb(this.ksColor);
-            // This has six entries, so sp_level must be 0 to 5 or the thread throws on its first
-            // index.
+            // This has six entries; sp_level is held within them, so the default level 6 takes the
+            // last.
             ushort[] defDelayMs = new ushort[] { 100, 200, 300, 300, 400, 400 };
             if (this.curMode == KingstonLedModeV4.Breath)
             {
                 ColorUtil.RGB2HSL(color, out h, out s, out max);
                 // This is the pause at each end of a breath. For example, ksSpeed 1000 at level 0
                 // gives 500 - 100 = 400 ms, and a non-positive result gives no pause.
-                num3 = (this.ksSpeed / 2) - defDelayMs[this.sp_level];
+                num3 = (this.ksSpeed / 2) - defDelayMs[Math.Max(0, Math.Min(this.sp_level, defDelayMs.Length - 1))];
                 this.PollingLedEffect(true, this.ksColor);
                 while (true)
                 {
