@@ -520,8 +520,9 @@ namespace OSDSidekick
                     {
                         cur_value = DDC.GetInput(m_handle);
                         // Soc_model is indexed at position 0, so it must not be empty. Models
-                        // starting with 'M' wrap after input 3, and models starting with 'G' wrap
-                        // after input 2. For example, a G model at input 2 goes back to 0.
+                        // starting with 'M' wrap after input 3 (TYPE C), and models starting with
+                        // 'G' and the listed models without TYPE C wrap after input 2. For example,
+                        // a G model at input 2 goes back to 0.
                         if (act_monitor.Soc_model[0] == 'M')
                         {
                             if (cur_value >= 3)
@@ -547,7 +548,7 @@ namespace OSDSidekick
                         }
                         else if (act_monitor.Soc_model == "FI27Q" || act_monitor.Soc_model == "AD27QD" || act_monitor.Soc_model == "FI27Q-P" || act_monitor.Soc_model == "FI27Q-X" || act_monitor.Soc_model == "CV27F" || act_monitor.Soc_model == "CVI27Q" || act_monitor.Soc_model == "FI25F" || act_monitor.Soc_model == "KD25")
                         {
-                            if (cur_value >= 3)
+                            if (cur_value >= 2)
                             {
                                 cmd_value = 0;
                             }
@@ -558,7 +559,7 @@ namespace OSDSidekick
                         }
 
 
-                        // Only targets 0 to 2 map to an input command; any other value sends
+                        // Only targets 0 to 3 map to an input command; any other value sends
                         // nothing.
                         switch (cmd_value)
                         {
@@ -570,6 +571,9 @@ namespace OSDSidekick
                                 break;
                             case 2:
                                 DDC.SetInput_DP(m_handle);
+                                break;
+                            case 3:
+                                DDC.SetInput_TYPEC(m_handle);
                                 break;
                         }
                         break;

@@ -651,5 +651,78 @@ namespace Apps.Tests
                 server.WaitForExit();
             }
         }
+
+        // Input hotkey cycling, the FO42U picture-mode range when a monitor is found, and firmware flashing of
+        // a G27FC V2.
+
+        [Fact]
+        public void InputHotkey_CyclesThroughTheInputsTheModelLists()
+        {
+            string input = "{\"Id\":786,\"Combo1Select\":8023}";
+            ushort before = DDC.GetInput(Genesys);
+            try
+            {
+                // An M model lists TYPE C (3): from DP the "Input" hotkey (registration 8023) goes there, then to HDMI1.
+                AsModel("M27F", new Dictionary<int, int>(), () =>
+                {
+                    DDC.SetInput_DP(Genesys);
+                    Assert.Equal(new[] { "GenLib_x64 SetInput_TYPEC" }, Logged(() => Wpf(Set(179, 0, input))));
+                    Assert.Equal(3, DDC.GetInput(Genesys));
+                    Wpf(Set(179, 0, input));
+                    Assert.Equal(0, DDC.GetInput(Genesys));
+                });
+
+                // FI27Q lists no TYPE C: from DP it goes back to HDMI1.
+                AsModel("FI27Q", new Dictionary<int, int>(), () =>
+                {
+                    DDC.SetInput_DP(Genesys);
+                    Assert.Equal(new[] { "GenLib_x64 SetInput_HDMI1" }, Logged(() => Wpf(Set(179, 0, input))));
+                });
+            }
+            finally
+            {
+                Wpf(Set(45, before));
+            }
+        }
+
+        [Fact]
+        public void FindingAnFO42U_KeepsItsLastPictureMode()
+        {
+            var osdInterface = (OSD_Interface)typeof(OSD).GetField("OSD_DDCCI", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Osd);
+            int index = (int)typeof(OSD).GetField("Monitor_Index", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Osd);
+            // The found monitor as an FO42U, filled by an interface of its own so the plug-in's stays as it is.
+            var other = new OSD_Interface();
+            OSD_Interface.All_Monitor fo42u = osdInterface.MonitorDev[index];
+            fo42u.Soc_model = "FO42U";
+            other.MonitorDev.Add(fo42u);
+            ushort before = DDC.GetPictureMode(Genesys);
+            try
+            {
+                // ECO, the last of FO42U's picture modes 0..9.
+                other.Picture_Command(9, Genesys);
+                List<string> sent = Logged(() => other.FillDDCBase(ref fo42u));
+                Assert.DoesNotContain(sent, l => l.Contains("SetStandard"));
+                Assert.Equal(9, DDC.GetPictureMode(Genesys));
+                Assert.Equal(9, fo42u.monitor_ddc[55].current);
+            }
+            finally
+            {
+                other.Picture_Command(before, Genesys);
+            }
+        }
+
+        [Fact]
+        public void FirmwareOfAG27FCV2_IsFlashedThroughTheVIAHub()
+        {
+            // ModelMapFlash gives the G27FC V2 its NovaFlash parameters, which the VIA hub's flash takes.
+            var other = new OSD_Interface();
+            var monitor = new OSD_Interface.All_Monitor();
+            other.ModelMapFlash("G27FC V2", ref monitor);
+            string file = Path.Combine(m_fixture.Folder, "G27FCV2.bin");
+            File.WriteAllBytes(file, new byte[64]);
+            int result = -1;
+            Assert.Equal(new[] { "VIALib_x64 VIA_NovaFlash" }, Logged(() => result = other.UpdateMonitorFW(monitor, "G27FC V2", file)));
+            Assert.Equal(0, result);
+        }
     }
 }
