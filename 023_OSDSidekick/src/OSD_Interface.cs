@@ -4217,12 +4217,12 @@ namespace OSDSidekick
             DDC.Monitor_Handle h = HandleConvert(A_MonitorDev);
             // A picture mode above the range this model accepts is written back to the monitor as
             // 0, and 0 is used from here on. FO42U is tested first, so its rule wins over the
-            // flag. For flag 0 the default list holds IDs 0 to 9, and for flag 1 it holds IDs 0 to
-            // 8. When the flag is neither 0 nor 1, no check is made.
+            // flag; its list holds IDs 0 to 9. For flag 0 the default list holds IDs 0 to 9, and
+            // for flag 1 it holds IDs 0 to 8. When the flag is neither 0 nor 1, no check is made.
             int picture = DDC.GetPictureMode(h);
             if (A_MonitorDev.Soc_model == "FO42U")
             {
-                if (picture > 8)
+                if (picture > 9)
                 {
                     SetMonitorFunc(44, 0);
                     picture = 0;
