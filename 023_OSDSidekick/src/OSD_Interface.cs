@@ -5353,6 +5353,7 @@ namespace OSDSidekick
                 case "G24F":
                 case "G24F 2":
                 case "G27FC A":
+                case "G27FC V2":
                     result = DDC.VIA_NovaFlash(A_MonitorDev.via_dev_handle, "FW.BIN", A_MonitorDev.NovaFlash_Part, A_MonitorDev.NovaFlash_Monitor_Model);
                     break;
                 case "M27Q_1":
