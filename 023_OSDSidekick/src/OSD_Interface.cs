@@ -2876,7 +2876,7 @@ namespace OSDSidekick
             }
             result = 0;
             // result only advances after an entry is handled; after Remove the next entry shifts
-            // into this slot and is then skipped because result is still incremented.
+            // into this slot, so result stays and that entry is handled next.
             while (result < MonitorDev.Count)
             {
                 All_Monitor temp8 = new All_Monitor();
@@ -2897,6 +2897,7 @@ namespace OSDSidekick
                     if (temp8.via_or_realtek == -1)
                     {
                         MonitorDev.Remove(MonitorDev[result]);
+                        continue;
                     }
                     else
                     {
