@@ -428,17 +428,12 @@ namespace Apps.Tests
             }
         }
 
-        [Fact]
-        public void Firmware_IsOfferedWhenTheServersVersionIsNewer_AndDownloadedAndFlashed()
+        /// <summary>
+        /// Serves the folder over HTTP on a free local port, points MONITOR_FW_SERVER_ADDR at it and
+        /// waits until it answers.
+        /// </summary>
+        private static Process StartFirmwareServer(string root)
         {
-            string root = Path.Combine(m_fixture.Folder, "server");
-            Directory.CreateDirectory(Path.Combine(root, "monitor"));
-            Directory.CreateDirectory(Path.Combine(root, "base3", "GCCDB", "monitor"));
-            byte[] firmware = Enumerable.Range(0, 512).Select(i => (byte)(i * 3)).ToArray();
-            File.WriteAllBytes(Path.Combine(root, "base3", "GCCDB", "monitor", "FI32Q1220240501.bin"), firmware);
-            Action<string> serve = version => File.WriteAllText(Path.Combine(root, "monitor", "version.xml"),
-                "<monitor><fw><model>FI32Q</model><version>" + version + "</version><date>20240501</date><size>512</size></fw></monitor>");
-
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -454,23 +449,47 @@ namespace Apps.Tests
             server.BeginOutputReadLine();
             server.BeginErrorReadLine();
             Environment.SetEnvironmentVariable("MONITOR_FW_SERVER_ADDR", "http://127.0.0.1:" + port + "/");
-            try
+            for (int i = 0; i < 100; i++)
             {
-                for (int i = 0; i < 100; i++)
+                try
                 {
-                    try
+                    using (new TcpClient("127.0.0.1", port))
                     {
-                        using (new TcpClient("127.0.0.1", port))
-                        {
-                            break;
-                        }
-                    }
-                    catch (SocketException)
-                    {
-                        Thread.Sleep(100);
+                        break;
                     }
                 }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            return server;
+        }
 
+        private static void StopFirmwareServer(Process server)
+        {
+            Environment.SetEnvironmentVariable("MONITOR_FW_SERVER_ADDR", null);
+            if (!server.HasExited)
+            {
+                server.Kill();
+            }
+            server.WaitForExit();
+        }
+
+        [Fact]
+        public void Firmware_IsOfferedWhenTheServersVersionIsNewer_AndDownloadedAndFlashed()
+        {
+            string root = Path.Combine(m_fixture.Folder, "server");
+            Directory.CreateDirectory(Path.Combine(root, "monitor"));
+            Directory.CreateDirectory(Path.Combine(root, "base3", "GCCDB", "monitor"));
+            byte[] firmware = Enumerable.Range(0, 512).Select(i => (byte)(i * 3)).ToArray();
+            File.WriteAllBytes(Path.Combine(root, "base3", "GCCDB", "monitor", "FI32Q1220240501.bin"), firmware);
+            Action<string> serve = version => File.WriteAllText(Path.Combine(root, "monitor", "version.xml"),
+                "<monitor><fw><model>FI32Q</model><version>" + version + "</version><date>20240501</date><size>512</size></fw></monitor>");
+
+            Process server = StartFirmwareServer(root);
+            try
+            {
                 // The monitor reports version 0: the same version on the server is up to date.
                 serve("0");
                 m_fixture.UiEvents.Clear();
@@ -508,12 +527,7 @@ namespace Apps.Tests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("MONITOR_FW_SERVER_ADDR", null);
-                if (!server.HasExited)
-                {
-                    server.Kill();
-                }
-                server.WaitForExit();
+                StopFirmwareServer(server);
             }
         }
 
@@ -586,38 +600,9 @@ namespace Apps.Tests
             File.WriteAllText(Path.Combine(root, "monitor", "version.xml"),
                 "<monitor><fw><model>GS27Q</model><version>12</version><date>20240501</date><size>512</size></fw></monitor>");
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var server = Process.Start(new ProcessStartInfo("python3", "-m http.server --bind 127.0.0.1 " + port + " --directory " + root)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            });
-            server.OutputDataReceived += (s, e) => { };
-            server.ErrorDataReceived += (s, e) => { };
-            server.BeginOutputReadLine();
-            server.BeginErrorReadLine();
-            Environment.SetEnvironmentVariable("MONITOR_FW_SERVER_ADDR", "http://127.0.0.1:" + port + "/");
+            Process server = StartFirmwareServer(root);
             try
             {
-                for (int i = 0; i < 100; i++)
-                {
-                    try
-                    {
-                        using (new TcpClient("127.0.0.1", port))
-                        {
-                            break;
-                        }
-                    }
-                    catch (SocketException)
-                    {
-                        Thread.Sleep(100);
-                    }
-                }
-
                 AsModel("GS27Q", new Dictionary<int, int>(), () =>
                 {
                     Osd.update_1_only = 0;
@@ -643,12 +628,7 @@ namespace Apps.Tests
             finally
             {
                 Osd.update_1_only = 0;
-                Environment.SetEnvironmentVariable("MONITOR_FW_SERVER_ADDR", null);
-                if (!server.HasExited)
-                {
-                    server.Kill();
-                }
-                server.WaitForExit();
+                StopFirmwareServer(server);
             }
         }
 
