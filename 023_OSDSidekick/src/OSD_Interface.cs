@@ -385,6 +385,7 @@ namespace OSDSidekick
                         }
                         // Get the root element.
                         XmlNode rootNode = xmlDoc.DocumentElement;
+                        hw_siv.Clear();
                         DisplayNodes_HW(rootNode);
 
                         // Items are matched by substring of Title, and a later match overwrites an

@@ -319,6 +319,9 @@ namespace Apps.Tests
             Assert.Contains(sent, l => l.StartsWith("GenLib_x64 SetGPU_Usage"));
             Assert.Contains("GenLib_x64 SetMouse_DPI 800", sent);
             Wpf(Set(24, 0));
+            // Each pass reads the dump afresh: the list holds its three items, not those of every pass.
+            var readings = (System.Collections.IList)typeof(OSD_Interface).GetField("hw_siv", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(FoundMonitor(out _));
+            Assert.Equal(3, readings.Count);
             Assert.DoesNotContain(Logged(() => Pump(1.5)), l => l.Contains("SetCPU_Temp"));
             Assert.Equal(0, DDC.GetDASHOn(Genesys));
 
