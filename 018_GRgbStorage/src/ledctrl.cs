@@ -203,9 +203,10 @@ namespace GRgbStorage
 				ret = single.SetLedEffect((IT8232_LedMode)((Byte)mode), iColor, speedLv, BrightnessLv, true);
 			}
 
-			// Turns every switch channel off afterwards, so a drive is reachable only inside this
-			// loop.
-			Write_NCT5945(0x00, m_Mbid);		/* close all M.2 SSD, Type A or Type C */
+			// Where a switch was found, every channel is turned off afterwards, so a drive is
+			// reachable only inside this loop.
+			if (smbSwitch.bSwExist)
+				Write_NCT5945(0x00, m_Mbid);		/* close all M.2 SSD, Type A or Type C */
 			return ret;
 		}
 

@@ -40,8 +40,13 @@ namespace Apps.Tests
             var drives = new RGB_MDot2Collection(Folder, PLATFORM.Intel, board);
             Assert.Equal("SELTEVIA RGB M.2 SSD", drives.DeviceName);
             ClearApply();
+            // This board has no switch: whatever sits at the switch's address is left alone.
+            byte other = 0x5A;
+            InvkSMBCtrl.MCU_Rw(0xE8, 0x00, other, ref other);
 
             Assert.Equal(0u, drives.SetLedEffect((int)IT8232_LedMode.Pulse, 0x12FF8000, 3, 9));
+            InvkSMBCtrl.MCU_Rw(0xE8, 0x00, 0, ref other, 1);
+            Assert.Equal(0x5A, other);
 
             var (block, apply) = Held();
             Assert.Equal(7u, BitConverter.ToUInt32(block, 0));            // the M.2 drive's three zones
